@@ -334,9 +334,8 @@ namespace TalviTec.DorvaVik.Author.DafConvert
         /// <returns>実行フォルダ</returns>
         private string GetCurrentFolder()
         {
-            // CodeBase is a URI; after GetDirectoryName it begins with "file:\", which is stripped
-            // to leave a local path.
-            return System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(ProxyConvert)).CodeBase).Substring("file:\\".Length);
+            // CodeBase is a URI; its LocalPath is the local path on Windows and on Linux alike.
+            return System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetAssembly(typeof(ProxyConvert)).CodeBase).LocalPath);
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters {
         /// <summary>
         /// 素材情報（MdMaterial）を作成する
         /// </summary>
-        protected MdMaterial GetMaterial(string streamFile, string soundFile, Size? outputMovieSize) {
+        protected MdMaterial GetMaterial(string streamFile, string soundFile, Size? outputMovieSize = null) {
             List<MdSource> sources = new List<MdSource>();
             // A source is added only for a non-empty path. Only the file name is stored as the
             // URL, so it is relative to the stream folder.

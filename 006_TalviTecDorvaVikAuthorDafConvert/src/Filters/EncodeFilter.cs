@@ -9,7 +9,6 @@ using System.Windows;
 using log4net;
 using TalviTec.DorvaVik.Author.DafConvert.Properties;
 using TalviTec.DorvaVik.Framework;
-using TalviTec.DorvaVik.Common.Log;
 using TalviTec.DorvaVik.Server;
 
 namespace TalviTec.DorvaVik.Author.DafConvert.Filters

@@ -13,7 +13,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
     /// <summary>
     /// 音声インデックスを作成するフィルタ
     /// </summary>
-    public class VoiceIndexFilter : AbstractConvertFilter
+    public class VoiceIndexFilter : AbstractConvertFilter, IConvertFilter
     {
         /// <summary>
         /// ロガー

@@ -1,0 +1,1 @@
+voice index pattern data (stand-in): Japanese

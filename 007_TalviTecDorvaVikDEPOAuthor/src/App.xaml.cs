@@ -265,7 +265,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
             {
                 if (_authorMgr.Project is IVideoProject)
                 {
-                    if (((IVideoProject)_authorMgr.Project).Mode == VideoProjectMode.PresentationVideo)
+                    if (((IVideoProject)_authorMgr.Project).Mode == VideoProjectMode.VideoOnly)
                     {
                         // The default answer is No, so the project changes to slide video only on
                         // an explicit Yes.

@@ -166,7 +166,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
             // mode. Plain video projects subscribe to neither set.
             if (this._isVideoProject)
             {
-                if (this._videoProjectMode == VideoProjectMode.SlideShow)
+                if (this._videoProjectMode == VideoProjectMode.SlideVideo)
                 {
                     // スライド動画の場合
                     ((IVideoProject)this._toolMgr.Project).SyncCommandStateUpdated += new SyncCommandsUpdatedEventHandler(Project_SyncCommandStateUpdated);
@@ -521,7 +521,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
         {
             //  AuthorViewHandlerが初期化時NULLであるvideoPlayerを生成するように変更されたため
             //  初回リセット時に表示を再度設定するように変更
-            if (this._videoProjectMode == VideoProjectMode.SlideShow ||
+            if (this._videoProjectMode == VideoProjectMode.SlideVideo ||
                 this._videoProjectMode == VideoProjectMode.EasyCapture)
             {
                 // The main view is added only when it is not already a child, so repeated mode
@@ -589,7 +589,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
             if (this._isVideoProject)
             {
                 // タイムライン付きレイアウト
-                if (this._videoProjectMode == VideoProjectMode.SlideShow)
+                if (this._videoProjectMode == VideoProjectMode.SlideVideo)
                 {
                     // スライド動画の場合
                     // 収録編集レイアウトにイベントを設定
@@ -767,7 +767,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
             {
                 IVideoProject project = (IVideoProject)this._toolMgr.Project;
 
-                if (this._videoProjectMode == VideoProjectMode.VideoProject)
+                if (this._videoProjectMode == VideoProjectMode.VideoOnly)
                 {
                     // 動画の場合
                     this.InitializeVideoProject();
@@ -1537,11 +1537,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor
 
             // A project mode other than these three leaves the message empty.
             string confirmationMsg = "";
-            if (project.Mode == VideoProjectMode.VideoProject)
+            if (project.Mode == VideoProjectMode.VideoOnly)
             {
                 confirmationMsg = Properties.Resources.MSG_CUT_SOURCE_CONFIRMATION2;
             }
-            else if (project.Mode == VideoProjectMode.SlideShow)
+            else if (project.Mode == VideoProjectMode.SlideVideo)
             {
                 confirmationMsg = Properties.Resources.MSG_CUT_SOURCE_CONFIRMATION1;
             }
@@ -1965,7 +1965,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
                 this.ddmNarrationImport.IsEnabled = enabled;
 
                 // スライド動画編集
-                if (this._videoProjectMode == VideoProjectMode.SlideShow)
+                if (this._videoProjectMode == VideoProjectMode.SlideVideo)
                 {
                     this.mSlideImport.IsEnabled            = enabled;
                     this.mScriptOffset.IsEnabled           = enabled;
@@ -2086,8 +2086,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor
 
             long duration = ((IVideoProject)this._toolMgr.Project).SourceLayers.GetAllDuration();
             // Easy capture shows the same duration through its own status formatter.
-            if (((IVideoProject)this._toolMgr.Project).Mode == VideoProjectMode.VideoProject ||
-                ((IVideoProject)this._toolMgr.Project).Mode == VideoProjectMode.SlideShow)
+            if (((IVideoProject)this._toolMgr.Project).Mode == VideoProjectMode.VideoOnly ||
+                ((IVideoProject)this._toolMgr.Project).Mode == VideoProjectMode.SlideVideo)
             {
                 this.SetStatusVideo(duration);
             }

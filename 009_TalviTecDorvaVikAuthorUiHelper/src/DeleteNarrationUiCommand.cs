@@ -38,17 +38,17 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             TargetTimeIndexes = _videoProject.TimeIndexTable.GetTimeIndexes();
             // The mode is checked again in Undo. If it changes between Do and Undo, the
             // mode-specific data is either not restored or restored from fields still null.
-            if (_videoProject.Mode == VideoProjectMode.AddCaption)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
             }
-            else if (_videoProject.Mode == VideoProjectMode.TagCapture)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
                 // This keeps the Commands array as returned, not a GetSyncCommands result.
                 TargetSyncCommands = _videoProject.SyncData.Commands;
             }
-            else if (_videoProject.Mode == VideoProjectMode.AddCapture)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 NextCommandId = _videoProject.VoiceImageData.NextCommandId;
                 TargetCaptureCommandList = _videoProject.VoiceImageData.GetCaptureCommandList();
@@ -74,7 +74,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             TargetTimeIndexes = currentTimeIndexes;
 
             //モード別の処理
-            if (_videoProject.Mode == VideoProjectMode.AddCaption)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 //コマンドバックアップ前のコマンドリストを取得する
                 List<CaptionData> currentTargetCaption = _videoProject.CaptionDataTable.GetCaptionDataList();
@@ -83,7 +83,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
                 //バックアップ情報を退避した情報に書き換える
                 TargetCaptionDatas = currentTargetCaption;
             }
-            else if (_videoProject.Mode == VideoProjectMode.TagCapture)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 //コマンドバックアップ前のコマンドリストを取得する
                 List<CaptionData> currentTargetCaption = _videoProject.CaptionDataTable.GetCaptionDataList();
@@ -95,7 +95,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
                 TargetCaptionDatas = currentTargetCaption;
                 TargetSyncCommands = currentSyncCommands;
             }
-            else if (_videoProject.Mode == VideoProjectMode.AddCapture)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 //現在の情報を退避しておく
                 List<ICaptureCommand> tempTargetCaptureCommandList = _videoProject.VoiceImageData.GetCaptureCommandList();

@@ -43,16 +43,16 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             // What gets snapshotted depends on the mode, and Undo restores the same set for the
             // same mode. Changing the mode between Do and Undo would restore data that was never
             // captured.
-            if (_videoProject.Mode == VideoProjectMode.Movie)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
             }
-            else if (_videoProject.Mode == VideoProjectMode.MoviePart)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
                 TargetSyncCommands = _videoProject.SyncData.Commands;
             }
-            else if (_videoProject.Mode == VideoProjectMode.PowerUp)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 NextCommandId = _videoProject.VoiceImageData.NextCommandId;
                 TargetCaptureCommandList = _videoProject.VoiceImageData.GetCaptureCommandList();
@@ -72,16 +72,16 @@ namespace TalviTec.DorvaVik.Author.UiHelper
         public void Undo()
         {
             _videoProject.TimeIndexTable.UpdateTimeIndexes(true, TargetTimeIndexes);
-            if (_videoProject.Mode == VideoProjectMode.Movie)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 _videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
             }
-            else if (_videoProject.Mode == VideoProjectMode.MoviePart)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 _videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
                 _videoProject.SyncData.UpdateSyncCommands(true, TargetSyncCommands);
             }
-            else if (_videoProject.Mode == VideoProjectMode.PowerUp)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 _videoProject.VoiceImageData.UndoCaptureCommand(TargetCaptureCommandList,
                                                                 TargetVoiceImageItemList,

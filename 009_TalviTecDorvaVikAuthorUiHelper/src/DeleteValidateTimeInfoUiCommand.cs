@@ -37,18 +37,18 @@ namespace TalviTec.DorvaVik.Author.UiHelper
         {
             TargetLayers = _videoProject.SourceLayers.GetSourceLayers();
             TargetTimeIndexes = _videoProject.TimeIndexTable.GetTimeIndexes();
-            if (_videoProject.Mode == VideoProjectMode.Movie)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
             }
-            else if (_videoProject.Mode == VideoProjectMode.MoviePart)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
                 // Unlike the delete-timeline and divide commands, this one takes the sync commands
                 // through GetSyncCommands rather than the Commands property.
                 TargetSyncCommands = _videoProject.SyncData.GetSyncCommands();
             }
-            else if (_videoProject.Mode == VideoProjectMode.PowerUp)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 NextCommandId = _videoProject.VoiceImageData.NextCommandId;
                 TargetCaptureCommandList = _videoProject.VoiceImageData.GetCaptureCommandList();
@@ -83,16 +83,16 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             int oldSelectedId = _videoProject.SourceLayers.SelectedId;
             _videoProject.SourceLayers.UpdateSourceLayers(TargetLayers);
             _videoProject.TimeIndexTable.UpdateTimeIndexes(true, TargetTimeIndexes);
-            if (_videoProject.Mode == VideoProjectMode.Movie)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 _videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
             }
-            else if (_videoProject.Mode == VideoProjectMode.MoviePart)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 _videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
                 _videoProject.SyncData.UpdateSyncCommands(true, TargetSyncCommands);
             }
-            else if (_videoProject.Mode == VideoProjectMode.PowerUp)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 _videoProject.VoiceImageData.UndoCaptureCommand(TargetCaptureCommandList,
                                                                 TargetVoiceImageItemList,

@@ -31,16 +31,16 @@ namespace TalviTec.DorvaVik.Author.UiHelper
         {
             TargetLayers = _videoProject.SourceLayers.GetSourceLayers();
             TargetTimeIndexes = _videoProject.TimeIndexTable.GetTimeIndexes();
-            if (_videoProject.Mode == VideoProjectMode.Movie)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
             }
-            else if (_videoProject.Mode == VideoProjectMode.MoviePart)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
                 TargetSyncCommands = _videoProject.SyncData.Commands;
             }
-            else if (_videoProject.Mode == VideoProjectMode.PowerUp)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 NextCommandId = _videoProject.VoiceImageData.NextCommandId;
                 TargetCaptureCommandList = _videoProject.VoiceImageData.GetCaptureCommandList();
@@ -67,13 +67,13 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             TargetLayers = redoLayers;
             TargetTimeIndexes = redoIndexes;
 
-            if (_videoProject.Mode == VideoProjectMode.Movie)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 var captionDataList = _videoProject.CaptionDataTable.GetCaptionDataList();
                 _videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
                 TargetCaptionDatas = captionDataList;
             }
-            else if (_videoProject.Mode == VideoProjectMode.MoviePart)
+            else if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 var captionDataList = _videoProject.CaptionDataTable.GetCaptionDataList();
                 var syncCmds = _videoProject.SyncData.Commands;
@@ -82,7 +82,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
                 TargetCaptionDatas = captionDataList;
                 TargetSyncCommands = syncCmds;
             }
-            else if (_videoProject.Mode == VideoProjectMode.PowerUp)
+            else if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 // Command list, item list and next id are kept together, because
                 // UndoCaptureCommand restores all three as one.

@@ -51,18 +51,18 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             // capture data.
             this.TargetLayers = _videoProject.SourceLayers.GetSourceLayers();
             this.TargetTimeIndexes = _videoProject.TimeIndexTable.GetTimeIndexes();
-            // Caption and Sync both capture the caption list; Sync also captures the sync
+            // VideoOnly and SlideVideo both capture the caption list; SlideVideo also captures the sync
             // commands. Undo must restore exactly the same set for the same mode.
-            if (_videoProject.Mode == VideoProjectMode.Caption)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 this.TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
             }
-            if (_videoProject.Mode == VideoProjectMode.Sync)
+            if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 this.TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
                 this.TargetSyncCommands = _videoProject.SyncData.Commands;
             }
-            if (_videoProject.Mode == VideoProjectMode.VoiceImage)
+            if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 // NextCommandId is saved so that undo also rewinds the id counter, keeping ids
                 // issued after undo consistent with the restored capture list.
@@ -83,16 +83,16 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             // changed since; a different mode would restore a different set of structures.
             _videoProject.SourceLayers.UpdateSourceLayers(this.TargetLayers);
             _videoProject.TimeIndexTable.UpdateTimeIndexes(true, this.TargetTimeIndexes);
-            if (_videoProject.Mode == VideoProjectMode.Caption)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 _videoProject.CaptionDataTable.UndoCaptionDataList(this.TargetCaptionDatas);
             }
-            if (_videoProject.Mode == VideoProjectMode.Sync)
+            if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 _videoProject.CaptionDataTable.UndoCaptionDataList(this.TargetCaptionDatas);
                 _videoProject.SyncData.UpdateSyncCommands(true, this.TargetSyncCommands);
             }
-            if (_videoProject.Mode == VideoProjectMode.VoiceImage)
+            if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 _videoProject.VoiceImageData.UndoCaptureCommand(
                     this.TargetCaptureCommandList, this.TargetVoiceImageItemList, this.NextCommandId);

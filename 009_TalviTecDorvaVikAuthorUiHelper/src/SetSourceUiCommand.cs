@@ -66,16 +66,16 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             // time-index data, which undo must return to as it was.
             TargetLayers = _videoProject.SourceLayers.GetSourceLayers();
             TargetTimeIndexes = _videoProject.TimeIndexTable.GetTimeIndexes();
-            if (_videoProject.Mode == VideoProjectMode.Caption)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 this.TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
             }
-            if (_videoProject.Mode == VideoProjectMode.Sync)
+            if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 this.TargetCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
                 this.TargetSyncCommands = _videoProject.SyncData.Commands;
             }
-            if (_videoProject.Mode == VideoProjectMode.VoiceImage)
+            if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 this.NextCommandId = _videoProject.VoiceImageData.NextCommandId;
                 this.TargetCaptureCommandList = _videoProject.VoiceImageData.GetCaptureCommandList();
@@ -103,7 +103,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             this.TargetLayers = tmpLayers;
             this.TargetTimeIndexes = tmpTimeIndexes;
 
-            if (_videoProject.Mode == VideoProjectMode.Caption)
+            if (_videoProject.Mode == VideoProjectMode.VideoOnly)
             {
                 // Each mode block follows the same pattern: read the current data, restore the
                 // stored data, then keep what was read for the next toggle.
@@ -114,7 +114,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
                 this.TargetCaptionDatas = tmpCaptionDatas;
 
             }
-            if (_videoProject.Mode == VideoProjectMode.Sync)
+            if (_videoProject.Mode == VideoProjectMode.SlideVideo)
             {
                 List<CaptionData> tmpCaptionDatas = _videoProject.CaptionDataTable.GetCaptionDataList();
                 ISyncCommand[] tmpSyncCommands = _videoProject.SyncData.Commands;
@@ -125,7 +125,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
                 this.TargetCaptionDatas = tmpCaptionDatas;
                 this.TargetSyncCommands = tmpSyncCommands;
             }
-            if (_videoProject.Mode == VideoProjectMode.VoiceImage)
+            if (_videoProject.Mode == VideoProjectMode.EasyCapture)
             {
                 List<ICaptureCommand> tmpCaptureCommandList = _videoProject.VoiceImageData.GetCaptureCommandList();
                 List<VoiceImageItem> tmpVoiceImageItemList = _videoProject.VoiceImageData.GetVoiceImageItemList();

@@ -50,16 +50,16 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 			TargetTimeIndexes = this._videoProject.TimeIndexTable.GetTimeIndexes();	// TimeIndexList
 
 			// PresentationModeごとにMetaDataが異なる。
-			if (this._videoProject.Mode == VideoProjectMode.Presentation)
+			if (this._videoProject.Mode == VideoProjectMode.VideoOnly)
 			{
 				TargetCaptionDatas = this._videoProject.CaptionDataTable.GetCaptionDataList();	// CaptionDataTable
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.Instruction)
+			else if (this._videoProject.Mode == VideoProjectMode.SlideVideo)
 			{
 				TargetCaptionDatas = this._videoProject.CaptionDataTable.GetCaptionDataList();	// CaptionDataTable
 				TargetSyncCommands = this._videoProject.SyncData.GetSyncCommands();	// SyncDataCommand
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.VoiceImage)
+			else if (this._videoProject.Mode == VideoProjectMode.EasyCapture)
 			{
 				// The next command id is saved with the lists so that Undo can restore the id
 				// counter along with the capture commands.
@@ -200,7 +200,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 						_videoProject.SourceLayers.UpdateValidateTimeInfo(eachValidateInfo);
 
 						// PPTor白紙ならば、NarrationDataの開始位置も設定する。
-						if (eachLayer.SourceType == SourceType.NarrationData)
+						if (eachLayer.SourceType == SourceType.Narration)
 						{
 							// A clip backed by narration has its narration start kept in step with
 							// the shifted clip.
@@ -274,17 +274,17 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 			_videoProject.TimeIndexTable.UpdateTimeIndexes(true, TargetTimeIndexes);	// index
 
 			// PresentationModeごとにMetaDataが異なる。
-			if (this._videoProject.Mode == VideoProjectMode.Presentation)
+			if (this._videoProject.Mode == VideoProjectMode.VideoOnly)
 			{
 				_videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.Instruction)
+			else if (this._videoProject.Mode == VideoProjectMode.SlideVideo)
 			{
 				// 同期情報
 				_videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
 				_videoProject.SyncData.UpdateSyncCommands(true, TargetSyncCommands);
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.VoiceImage)
+			else if (this._videoProject.Mode == VideoProjectMode.EasyCapture)
 			{
 				_videoProject.VoiceImageData.UndoCaptureCommand(
 					TargetCaptureCommandList,

@@ -49,18 +49,18 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 			this.TargetTimeIndexes = this._videoProject.TimeIndexTable.GetTimeIndexes();
 
 			// PresentationModeごとにMetaDataが異なる。
-			if (this._videoProject.Mode == VideoProjectMode.Presentation)
+			if (this._videoProject.Mode == VideoProjectMode.VideoOnly)
 			{
 				this.TargetCaptionDatas = this._videoProject.CaptionDataTable.GetCaptionDataList();
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.Instruction)
+			else if (this._videoProject.Mode == VideoProjectMode.SlideVideo)
 			{
 				// 同期情報
 				this.TargetCaptionDatas = this._videoProject.CaptionDataTable.GetCaptionDataList();
 				// The Commands property is used here, while other commands call GetSyncCommands().
 				this.TargetSyncCommands = this._videoProject.SyncData.Commands;
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.VoiceImage)
+			else if (this._videoProject.Mode == VideoProjectMode.EasyCapture)
 			{
 				// キャプチャコマンド
 				this.NextCommandId = this._videoProject.VoiceImageData.NextCommandId;
@@ -90,13 +90,13 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 			TargetLayers = validateTimeInfoList_before;
 			TargetTimeIndexes = timeIndexItemArray_before;
 
-			if (this._videoProject.Mode == VideoProjectMode.Presentation)
+			if (this._videoProject.Mode == VideoProjectMode.VideoOnly)
 			{
 				List<CaptionData> tmpCaptionData = this._videoProject.CaptionDataTable.GetCaptionDataList();
 				this._videoProject.CaptionDataTable.UndoCaptionDataList(TargetCaptionDatas);
 				this.TargetCaptionDatas = tmpCaptionData;
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.Instruction)
+			else if (this._videoProject.Mode == VideoProjectMode.SlideVideo)
 			{
 				List<CaptionData> tmpCaptionData = this._videoProject.CaptionDataTable.GetCaptionDataList();
 				ISyncCommand[] tmpSyncCommands = this._videoProject.SyncData.Commands;
@@ -107,7 +107,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 				this.TargetCaptionDatas = tmpCaptionData;
 				this.TargetSyncCommands = tmpSyncCommands;
 			}
-			else if (this._videoProject.Mode == VideoProjectMode.VoiceImage)
+			else if (this._videoProject.Mode == VideoProjectMode.EasyCapture)
 			{
 				List<ICaptureCommand> tmpCaptureCommandList = this._videoProject.VoiceImageData.GetCaptureCommandList();
 				List<VoiceImageItem> tmpVoiceImageItemList = this._videoProject.VoiceImageData.GetVoiceImageItemList();

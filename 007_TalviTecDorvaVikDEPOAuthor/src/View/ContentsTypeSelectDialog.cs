@@ -163,14 +163,14 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             {
                 case ProjectActionType.CreateNewVideoProject:
                     _authorMgr.CreateNewVideoProject();
-                    ((IVideoProject)_authorMgr.Project).Mode = VideoProjectMode.Video;
+                    ((IVideoProject)_authorMgr.Project).Mode = VideoProjectMode.VideoOnly;
                     RunMainWindow();
                     // The main window is shown before this dialog closes.
                     Close();
                     break;
                 case ProjectActionType.CreateNewSlideProject:
                     _authorMgr.CreateNewVideoProject();
-                    ((IVideoProject)_authorMgr.Project).Mode = VideoProjectMode.Slide;
+                    ((IVideoProject)_authorMgr.Project).Mode = VideoProjectMode.SlideVideo;
                     RunMainWindow();
                     Close();
                     break;
@@ -236,11 +236,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             {
                 // Only a project opened in video mode is offered a switch to slide mode; No is the
                 // default answer.
-                if (_authorMgr.Project is IVideoProject && ((IVideoProject)_authorMgr.Project).Mode == VideoProjectMode.Video)
+                if (_authorMgr.Project is IVideoProject && ((IVideoProject)_authorMgr.Project).Mode == VideoProjectMode.VideoOnly)
                 {
                     if (MessageBox.Show(Properties.Resources.MSG_CONFIRM_CHANGE_PROJECT_TO_SLIDE, Properties.Resources.DIALOG_TITLE, MessageBoxButton.YesNo, MessageBoxImage.Information, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        ((IVideoProject)_authorMgr.Project).Mode = VideoProjectMode.Slide;
+                        ((IVideoProject)_authorMgr.Project).Mode = VideoProjectMode.SlideVideo;
                     }
                 }
 

@@ -653,15 +653,15 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     string message = "";
 
                     //音声の入っている時間が減るのか
-                    if (_project.Mode == VideoProjectMode.BalloonGeneral)
+                    if (_project.Mode == VideoProjectMode.VideoOnly)
                     {
                         message = Properties.Resources.MSG_CHANGE_NARRATION_CONFIRMATION2;
                     }
-                    else if (_project.Mode == VideoProjectMode.NarrationUp)
+                    else if (_project.Mode == VideoProjectMode.SlideVideo)
                     {
                         message = Properties.Resources.MSG_CHANGE_NARRATION_CONFIRMATION1;
                     }
-                    else if (_project.Mode == VideoProjectMode.Still)
+                    else if (_project.Mode == VideoProjectMode.EasyCapture)
                     {
                         message = Properties.Resources.MSG_CHANGE_NARRATION_CONFIRMATION3;
                     }

@@ -395,7 +395,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             }
             else
             {
-                if (_captureEncoder.EncoderState == EncoderState.Pause)
+                if (_captureEncoder.EncoderState == EncoderState.Paused)
                 {
                     _stopWatch.Stop();
                     bool enablePreview = true;
@@ -410,9 +410,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
                     return;
                 }
-                else if (_captureEncoder.EncoderState == EncoderState.Complete)
+                else if (_captureEncoder.EncoderState == EncoderState.EncodeDone)
                 {
-                    // Complete can arrive without a preceding Pause, so the stopwatch may still be
+                    // EncodeDone can arrive without a preceding Paused, so the stopwatch may still be
                     // running.
                     if (_stopWatch.IsRunning)
                     {
@@ -425,7 +425,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 }
             }
 
-            // Any state other than Pause or Complete resets the buttons to the initial display.
+            // Any state other than Paused or EncodeDone resets the buttons to the initial display.
             this.UpdateDisplay(true, false, false, false, Properties.Resources.MSG_CAPTURE_INIT);
         }
 

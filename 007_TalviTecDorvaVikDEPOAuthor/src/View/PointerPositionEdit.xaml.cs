@@ -156,7 +156,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         public void SetApplicationMode(Model.ViewHandler.ApplicationMode mode)
         {
             // In EDIT mode a mode change does not refresh this panel.
-            if (this._project.Mode == VideoProjectMode.EDIT)
+            if (mode == Model.ViewHandler.ApplicationMode.Edit)
             {
                 return;
             }

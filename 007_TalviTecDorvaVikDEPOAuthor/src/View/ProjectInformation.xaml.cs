@@ -160,7 +160,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
                         // Mode is read again at dispose time. If it could change after
                         // construction, the wrong handler set would be detached.
-                        if (((IVideoProject)_project).Mode == VideoProjectMode.SynchronousProjection)
+                        if (((IVideoProject)_project).Mode == VideoProjectMode.SlideVideo)
                         {
                             ((IVideoProject)_project).SyncCommandStateUpdated -= new SyncCommandsUpdatedEventHandler(ProjectInformation_SyncCommandStateUpdated);
                             ((IVideoProject)_project).LimitsImageDeliveryTypeChanged -= new LimitsImageDeliveryTypeChangedEventHandler(ProjectInformation_LimitsImageDeliveryTypeChanged);
@@ -290,9 +290,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     ((IVideoProject)_project).TimeIndexTable.TimeIndexCleared += new EventHandler(TimeIndexTable_TimeIndexCleared);
                 }
 
-                // Slide-sync events exist only in SynchronousProjection mode, and capture events
-                // only in EasyCapture mode. Normal mode hooks neither.
-                if (((IVideoProject)_project).Mode == VideoProjectMode.SynchronousProjection)
+                // Slide-sync events exist only in SlideVideo mode, and capture events
+                // only in EasyCapture mode. VideoOnly mode hooks neither.
+                if (((IVideoProject)_project).Mode == VideoProjectMode.SlideVideo)
                 {
                     ((IVideoProject)_project).SyncCommandStateUpdated += new SyncCommandsUpdatedEventHandler(ProjectInformation_SyncCommandStateUpdated);
                     ((IVideoProject)_project).LimitsImageDeliveryTypeChanged += new LimitsImageDeliveryTypeChangedEventHandler(ProjectInformation_LimitsImageDeliveryTypeChanged);
@@ -343,9 +343,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // separately in UpdateContextMenu each time the selection changes.
             if (_project is IVideoProject)
             {
-                // In Normal mode there are no slides or captures, so the display toggles and
+                // In VideoOnly mode there are no slides or captures, so the display toggles and
                 // delete entries are hidden together with their separators.
-                if (((IVideoProject)_project).Mode == VideoProjectMode.Normal)
+                if (((IVideoProject)_project).Mode == VideoProjectMode.VideoOnly)
                 {
                     // 同期用メニューを非表示
                     separator1.Visibility = Visibility.Collapsed;
@@ -361,7 +361,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     ctxDownLoadOK.Visibility = Visibility.Collapsed;
                     ctxDownLoadNG.Visibility = Visibility.Collapsed;
                 }
-                // VideoProjectMode.SynchronousProjection orther
+                // VideoProjectMode.SlideVideo orther
             }
             else if (_project is IDocumentProject)
             {
@@ -1543,7 +1543,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // document project. Callers must check for null first.
             if (_project is IVideoProject)
             {
-                if (((IVideoProject)_project).Mode.Equals(VideoProjectMode.Normal))
+                if (((IVideoProject)_project).Mode.Equals(VideoProjectMode.VideoOnly))
                 {
                     return PROJECT_TYPE_VIDEO;
                 }

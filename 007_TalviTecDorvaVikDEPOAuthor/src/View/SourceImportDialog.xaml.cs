@@ -170,9 +170,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // DialogウィンドウをXAMLで定義している場合、必ず最後にこれをコールする
             InitializeComponent();
 
-            // Skip is offered only when the caller asks for it and the project mode is not
-            // GuideKook.
-            if(_project.Mode != ProjectModeType.GuideKook && isSkip)
+            // Skip is offered only when the caller asks for it and the project is not a
+            // video-only project.
+            if(_project.Mode != VideoProjectMode.VideoOnly && isSkip)
                 btnSkip.Visibility = Visibility.Visible;
             else
                 btnSkip.Visibility = Visibility.Collapsed;

@@ -152,7 +152,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // The edit constructor needs the capture info for the tag's ReferenceCaptureId,
             // because its title is shown in the read-only capture box.
             CaptureInfo _captureInfo = _project.VoiceImageData.GetCaptureInfo(_tagCommand.ReferenceCaptureId);
-            txtReferenceCapture.Text = string.Format(Resources.CAPTURE_DATA_ID_TITLE, _tagCommand.ReferenceCaptureId, _captureInfo.Title);
+            txtReferenceCapture.Text = string.Format(Properties.Resources.CAPTURE_DATA_ID_TITLE, _tagCommand.ReferenceCaptureId, _captureInfo.Title);
             txtReferenceCapture.IsEnabled = false;
 
             // チェックを通ってなかったらOKボタンを不活性に
@@ -167,11 +167,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             // Each call appends the hotkey text to the current label content. A second call would
             // add it twice, so this runs once per constructor.
-            lblText.Content = lblText.Content.ToString() + Resources.LABEL_HOTKEY_T;
-            lblCharacterSize.Content = lblCharacterSize.Content.ToString() + Resources.LABEL_HOTKEY_S;
-            lblBackground.Content = lblBackground.Content.ToString() + Resources.LABEL_HOTKEY_B;
-            lblStartTime.Content = lblStartTime.Content.ToString() + Resources.LABEL_HOTKEY_G;
-            lblEndTime.Content = lblEndTime.Content.ToString() + Resources.LABEL_HOTKEY_E;
+            lblText.Content = lblText.Content.ToString() + Properties.Resources.LABEL_HOTKEY_T;
+            lblCharacterSize.Content = lblCharacterSize.Content.ToString() + Properties.Resources.LABEL_HOTKEY_S;
+            lblBackground.Content = lblBackground.Content.ToString() + Properties.Resources.LABEL_HOTKEY_B;
+            lblStartTime.Content = lblStartTime.Content.ToString() + Properties.Resources.LABEL_HOTKEY_G;
+            lblEndTime.Content = lblEndTime.Content.ToString() + Properties.Resources.LABEL_HOTKEY_E;
         }
 
         /// <summary>
@@ -266,18 +266,18 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 // what an int of milliseconds can hold.
                 DateTime dtMinimum = new DateTime(2000, 1, 1);
                 TimeSpan maxTime = new TimeSpan(0, 0, 0, 0, (int)totalTime);
-                string valMax = dtMinimum.Add(maxTime).ToString(Resources.TIME_CODE_FORMAT_DECI_SEC);
+                string valMax = dtMinimum.Add(maxTime).ToString(Properties.Resources.TIME_CODE_FORMAT_DECI_SEC);
 
-                System.Windows.MessageBox.Show(string.Format(Resources.MSG_COMMAND_SET_ERROR, valMax),
-                                               Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                System.Windows.MessageBox.Show(string.Format(Properties.Resources.MSG_COMMAND_SET_ERROR, valMax),
+                                               Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
             // 開始　＞　終了　を禁止する
             if (startTime > endTime)
             {
-                System.Windows.MessageBox.Show(Resources.MSG_EX_STARTIME_AND_ENDTIME,
-                    Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                System.Windows.MessageBox.Show(Properties.Resources.MSG_EX_STARTIME_AND_ENDTIME,
+                    Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             // キャプチャ情報の取得
@@ -328,10 +328,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // タグの終了位置がスライド画像(CaptureCommand)の区間外の場合処理を行わない
             if (isCorrectCommand)
             {
-                System.Windows.MessageBox.Show(string.Format(Resources.MSG_COMMAND_PROPERTY_SET_ERROR,
+                System.Windows.MessageBox.Show(string.Format(Properties.Resources.MSG_COMMAND_PROPERTY_SET_ERROR,
                     ConvertTimeFormatSeconds(targetCaptureCommand.StartPosition),
                     ConvertTimeFormatSeconds(targetCaptureCommand.EndPosition)),
-                    Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                    Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             #endregion
@@ -364,8 +364,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                             ((tmpCaptureCommand.StartPosition >= startTime) && (endTime >= (tmpCaptureCommand.StartPosition + tmpCaptureCommand.Duration)))
                             ))
                         {
-                            System.Windows.MessageBox.Show(Resources.MSG_EX_ALREADY_CAPTURE_COMMAND,
-                                Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                            System.Windows.MessageBox.Show(Properties.Resources.MSG_EX_ALREADY_CAPTURE_COMMAND,
+                                Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                             return;
                         }
                     }
@@ -395,8 +395,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                             ((tmpCaptureCommand.StartPosition >= startTime) && (endTime >= (tmpCaptureCommand.StartPosition + tmpCaptureCommand.Duration)))
                             ))
                         {
-                            System.Windows.MessageBox.Show(Resources.MSG_EX_ALREADY_CAPTURE_COMMAND,
-                                Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                            System.Windows.MessageBox.Show(Properties.Resources.MSG_EX_ALREADY_CAPTURE_COMMAND,
+                                Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                             return;
                         }
                     }
@@ -416,7 +416,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             catch (Framework.MdApplicationException mse)
             {
                 System.Windows.MessageBox.Show(mse.Message,
-                     Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                     Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
@@ -568,7 +568,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotStartHourEmpty() == false)
             {
                 imgErrorStartHour.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartHour.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorStartHour.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -577,7 +577,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsStartHourNumeric() == false)
             {
                 imgErrorStartHour.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartHour.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorStartHour.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 
@@ -586,7 +586,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckStartHourNumeric() == false)
             {
                 imgErrorStartHour.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartHour.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorStartHour.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 
@@ -616,7 +616,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotStartMinuteEmpty() == false)
             {
                 imgErrorStartMinute.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartMinute.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorStartMinute.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -625,7 +625,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsStartMinuteNumeric() == false)
             {
                 imgErrorStartMinute.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartMinute.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorStartMinute.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -634,7 +634,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckStartMinuteNumeric() == false)
             {
                 imgErrorStartMinute.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartMinute.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorStartMinute.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -664,7 +664,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotStartSecondEmpty() == false)
             {
                 imgErrorStartSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartSecond.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorStartSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -673,7 +673,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsStartSecondNumeric() == false)
             {
                 imgErrorStartSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartSecond.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorStartSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -682,7 +682,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckStartSecondNumeric() == false)
             {
                 imgErrorStartSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartSecond.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorStartSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -712,7 +712,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotStartDeciSecondEmpty() == false)
             {
                 imgErrorStartDeciSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartDeciSecond.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorStartDeciSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -721,7 +721,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsStartDeciSecondNumeric() == false)
             {
                 imgErrorStartDeciSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartDeciSecond.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorStartDeciSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 
@@ -730,7 +730,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckStartDeciSecondNumeric() == false)
             {
                 imgErrorStartDeciSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorStartDeciSecond.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorStartDeciSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 
@@ -760,7 +760,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotEndHourEmpty() == false)
             {
                 imgErrorEndHour.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndHour.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorEndHour.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -769,7 +769,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsEndHourNumeric() == false)
             {
                 imgErrorEndHour.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndHour.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorEndHour.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 
@@ -778,7 +778,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckEndHourNumeric() == false)
             {
                 imgErrorEndHour.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndHour.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorEndHour.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 
@@ -808,7 +808,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotEndMinuteEmpty() == false)
             {
                 imgErrorEndMinute.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndMinute.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorEndMinute.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -817,7 +817,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsEndMinuteNumeric() == false)
             {
                 imgErrorEndMinute.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndMinute.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorEndMinute.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -826,7 +826,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckEndMinuteNumeric() == false)
             {
                 imgErrorEndMinute.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndMinute.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorEndMinute.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -856,7 +856,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotEndSecondEmpty() == false)
             {
                 imgErrorEndSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndSecond.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorEndSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -865,7 +865,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsEndSecondNumeric() == false)
             {
                 imgErrorEndSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndSecond.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorEndSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -874,7 +874,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckEndSecondNumeric() == false)
             {
                 imgErrorEndSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndSecond.ToolTip = Resources.MSG_TIME_DIGIT_2;
+                imgErrorEndSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_2;
                 return;
             }
 
@@ -904,7 +904,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsNotEndDeciSecondEmpty() == false)
             {
                 imgErrorEndDeciSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndDeciSecond.ToolTip = Resources.MSG_TIME_DIGIT_0;
+                imgErrorEndDeciSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_0;
 
                 return;
             }
@@ -913,7 +913,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.IsEndDeciSecondNumeric() == false)
             {
                 imgErrorEndDeciSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndDeciSecond.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorEndDeciSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 
@@ -922,7 +922,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_tagSettingViewModel.CheckEndDeciSecondNumeric() == false)
             {
                 imgErrorEndDeciSecond.Visibility = System.Windows.Visibility.Visible;
-                imgErrorEndDeciSecond.ToolTip = Resources.MSG_TIME_DIGIT_1;
+                imgErrorEndDeciSecond.ToolTip = Properties.Resources.MSG_TIME_DIGIT_1;
                 return;
             }
 

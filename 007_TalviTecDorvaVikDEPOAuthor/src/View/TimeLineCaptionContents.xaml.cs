@@ -29,7 +29,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (SelectTimeLineCompleted != null)
             {
                 SelectTimeLineCompleted(this,
-                    new TimeLineUiUpdatedEventArgs(TimeLineEventType.Caption));
+                    new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
     }

@@ -79,7 +79,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             if (SelectTimeLineCompleted != null)
             {
-                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.SelectCaption));
+                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
     }

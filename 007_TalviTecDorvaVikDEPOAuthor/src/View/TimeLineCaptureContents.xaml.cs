@@ -147,7 +147,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // blocks are handled by the blocks themselves.
             if (SelectTimeLineCompleted != null)
             {
-                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.SelectedTimeline));
+                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
     }

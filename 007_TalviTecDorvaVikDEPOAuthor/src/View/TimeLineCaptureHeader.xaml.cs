@@ -121,7 +121,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             
             if (SelectTimeLineCompleted != null)
             {
-                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.SelectedTimeline));
+                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
 

@@ -51,7 +51,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             {
                 // 時間軸のヘッダをクリックした時は、ステータス関係なく、
                 // PUB_TIME_LINE_EVENT_SELECTEDを投げる
-                this.SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.PUB_TIME_LINE_EVENT_SELECTED));
+                this.SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
     }

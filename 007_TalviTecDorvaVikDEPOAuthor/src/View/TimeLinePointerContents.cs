@@ -46,7 +46,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 				return;
 			}
             // Pointer tells shared listeners which track was selected; the sender is this control.
-            this.SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Pointer));
+            this.SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
 		}
 
 	}

@@ -622,7 +622,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             e.Handled = true;         
              if(SelectTimeLineCompleted != null)
             {
-                TimeLineUiUpdatedEventArgs arg = new TimeLineUiUpdatedEventArgs(TimeLineEventType.LayerContents);
+                TimeLineUiUpdatedEventArgs arg = new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select);
                 SelectTimeLineCompleted(this, arg);
             }
         }

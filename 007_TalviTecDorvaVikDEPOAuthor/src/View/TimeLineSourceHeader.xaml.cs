@@ -51,7 +51,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             // Image-material projects hide the output toggles but still lay them out. Hidden keeps
             // the column widths, where Collapsed would shift the layer label.
-            if (_project.Mode == VideoProjectMode.ImageMaterial)
+            if (_project.Mode == VideoProjectMode.EasyCapture)
             {
                 btnVideoOutput.Visibility = Visibility.Hidden;
                 btnAudioOutput.Visibility = Visibility.Hidden;
@@ -140,7 +140,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // be set before media is loaded.
             if (layerData.HasSource)
             {
-                if (layerData.SourceType == SourceType.ImageMaterial)
+                if (layerData.SourceType == SourceType.Image)
                 {
                     // 動画出力ボタンを連動して制御しない場合、以下の仕様が実現できない
                     // #3698 動画なしの静止画像素材を読み込む際の「動画出力ON」
@@ -205,7 +205,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // 選択イベントを発行
             if (SelectTimeLineCompleted != null)
             {
-                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Source));
+                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
 

@@ -224,7 +224,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             // Asks for confirmation with No as the default button because every tag is removed at
             // once.
-            if (MessageBox.Show(Resources.MSG_SYNC_COMMAND_CLEAR_CONFIRMATION, Resources.TITLE_MSG, MessageBoxButton.YesNo, MessageBoxImage.Information,
+            if (MessageBox.Show(Properties.Resources.MSG_SYNC_COMMAND_CLEAR_CONFIRMATION, Properties.Resources.TITLE_MSG, MessageBoxButton.YesNo, MessageBoxImage.Information,
                                 MessageBoxResult.No) == MessageBoxResult.Yes)
             {
                 IUiCommand allDelCommand = new DeleteAllCaptureCommandUiCommand(_project);
@@ -459,7 +459,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // string; the date part is never shown.
             var tbase = new DateTime(2000, 1, 1);
             var t = new TimeSpan(0, 0, 0, 0, time);
-            return tbase.Add(t).ToString(Resources.TIME_CODE_FORMAT_DECI_SEC);
+            return tbase.Add(t).ToString(Properties.Resources.TIME_CODE_FORMAT_DECI_SEC);
         }
     }
 }

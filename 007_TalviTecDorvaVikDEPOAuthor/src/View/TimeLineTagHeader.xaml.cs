@@ -32,14 +32,14 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_project.VoiceImageData.IsMaxCaptureCommandCount())
             {
                 MessageBox.Show(
-                    string.Format(Resources.MSG_EX_COMMAND_MAXLENGTH, 500),
-                    Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                    string.Format(Properties.Resources.MSG_EX_COMMAND_MAXLENGTH, 500),
+                    Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
             if (!_project.SourceLayers.HasSource)
             {
-                MessageBox.Show(Resources.MSG_EX_TARGET_OUT_OF_RANGE, Resources.TITLE_MSG, MessageBoxButton.OK,
+                MessageBox.Show(Properties.Resources.MSG_EX_TARGET_OUT_OF_RANGE, Properties.Resources.TITLE_MSG, MessageBoxButton.OK,
                                 MessageBoxImage.Error);
                 return;
             }
@@ -48,7 +48,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // one.
             if (_playControl.CurrentCaptureCommand == null)
             {
-                MessageBox.Show(Resources.MSG_TIMELINE_WINDOW_NO_CAPTURE_COMMAND, Resources.TITLE_MSG,
+                MessageBox.Show(Properties.Resources.MSG_TIMELINE_WINDOW_NO_CAPTURE_COMMAND, Properties.Resources.TITLE_MSG,
                                 MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
@@ -77,7 +77,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             if (SelectTimeLineCompleted != null)
             {
-                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Tag));
+                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
     }

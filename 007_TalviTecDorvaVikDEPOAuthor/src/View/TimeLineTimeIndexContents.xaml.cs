@@ -51,7 +51,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             {
                 // The null check skips raising when no handler is attached; any mouse button on
                 // the grid reports the time-index track as selected, with this row as the sender.
-                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.TYPE_SET_TIME_INDEX));
+                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
 

@@ -44,14 +44,14 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (_project.TimeIndexTable.IsMaxTimeIndexCount())
             {
                 MessageBox.Show(
-                    string.Format(Resources.MSG_EX_INDEX_MAXLEGNTH, MAX_TIMEINDEX_COMMAND_COUNT),
-                    Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                    string.Format(Properties.Resources.MSG_EX_INDEX_MAXLEGNTH, MAX_TIMEINDEX_COMMAND_COUNT),
+                    Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
             if (!_project.SourceLayers.HasSource)
             {
-                MessageBox.Show(Resources.MSG_EX_TARGET_OUT_OF_RANGE, Resources.TITLE_MSG, MessageBoxButton.OK,
+                MessageBox.Show(Properties.Resources.MSG_EX_TARGET_OUT_OF_RANGE, Properties.Resources.TITLE_MSG, MessageBoxButton.OK,
                     MessageBoxImage.Error);
                 return;
             }
@@ -76,7 +76,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // timeline row was chosen.
             if (SelectTimeLineCompleted != null)
             {
-                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.TimeIndex));
+                SelectTimeLineCompleted(this, new TimeLineUiUpdatedEventArgs(TimeLineEventType.Select));
             }
         }
 

@@ -111,7 +111,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             else
             {
                 this.imgErrorOffset.Visibility = Visibility.Visible;
-                this.imgErrorOffset.ToolTip = Resources.MSG_OFFSET_DIALOG_INVALID;
+                this.imgErrorOffset.ToolTip = Properties.Resources.MSG_OFFSET_DIALOG_INVALID;
 
                 // OK stays disabled until the text parses. It also starts disabled in the XAML, so
                 // an untouched field cannot be confirmed.
@@ -149,7 +149,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             }
             catch (MdApplicationException ex)
             {
-                MessageBox.Show(ex.Message, Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ex.Message, Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 // In a window opened with ShowDialog, setting DialogResult also closes it, so the
                 // dialog closes after the error message as well.
                 this.DialogResult = true;

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using TalviTec.DorvaVik.Author.Encode;
 using TalviTec.DorvaVik.Author.SettingsManager;
+using TalviTec.DorvaVik.Author.DafConvert;
 using TalviTec.DorvaVik.DEPOAuthor.Model.ViewHandler;
 using TalviTec.DorvaVik.DEPOAuthor.Properties;
 using TalviTec.DorvaVik.Author.UiHelper;
@@ -104,17 +105,17 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
         private void SetAccessKey()
         {
-            rbJapanese.Content = rbJapanese.Content + Resources.LABEL_HOTKEY_N;
-            rbEnglish.Content = rbEnglish.Content + Resources.LABEL_HOTKEY_E;
-            rbBoth.Content = rbBoth.Content + Resources.LABEL_HOTKEY_B;
+            rbJapanese.Content = rbJapanese.Content + Properties.Resources.LABEL_HOTKEY_N;
+            rbEnglish.Content = rbEnglish.Content + Properties.Resources.LABEL_HOTKEY_E;
+            rbBoth.Content = rbBoth.Content + Properties.Resources.LABEL_HOTKEY_B;
 
-            ckbMP4Conversion.Content = ckbMP4Conversion.Content + Resources.LABEL_HOTKEY_M;
+            ckbMP4Conversion.Content = ckbMP4Conversion.Content + Properties.Resources.LABEL_HOTKEY_M;
 
-            rbRecordMode.Content = rbRecordMode.Content + Resources.LABEL_HOTKEY_G;
-            rbEditMode.Content = rbEditMode.Content + Resources.LABEL_HOTKEY_E;
-            rbPreviewMode.Content = rbPreviewMode.Content + Resources.LABEL_HOTKEY_P;
+            rbRecordMode.Content = rbRecordMode.Content + Properties.Resources.LABEL_HOTKEY_G;
+            rbEditMode.Content = rbEditMode.Content + Properties.Resources.LABEL_HOTKEY_E;
+            rbPreviewMode.Content = rbPreviewMode.Content + Properties.Resources.LABEL_HOTKEY_P;
 
-            ckbShowTimeLine.Content = ckbShowTimeLine.Content + Resources.LABEL_HOTKEY_S;
+            ckbShowTimeLine.Content = ckbShowTimeLine.Content + Properties.Resources.LABEL_HOTKEY_S;
         }
 
         /// <summary>
@@ -225,7 +226,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 }
                 catch (Exception)
                 {
-                    MessageBox.Show(Resources.EX_OPTION_DIALOG_AUDIO_SETTING, Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(Properties.Resources.EX_OPTION_DIALOG_AUDIO_SETTING, Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
         }
@@ -445,7 +446,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             // mp4ビットレート
             this.cmbBitrateSelect.SelectedIndex = 
-                (int)_depoSettings.DefaultProfile;
+                (int)_depoSettings.DefaultProfile - 1;
 
             // MP4変換
             this.ckbMP4Conversion.IsChecked = _depoSettings.DefaultMP4Conversion;

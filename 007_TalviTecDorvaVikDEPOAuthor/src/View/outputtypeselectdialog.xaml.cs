@@ -25,8 +25,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
         private void SetAccessKey()
         {
-            rd_movie.Content = rd_movie.Content + Resources.LABEL_HOTKEY_G;
-            rd_sound.Content = rd_sound.Content + Resources.LABEL_HOTKEY_S;
+            rd_movie.Content = rd_movie.Content + Properties.Resources.LABEL_HOTKEY_G;
+            rd_sound.Content = rd_sound.Content + Properties.Resources.LABEL_HOTKEY_S;
         }
 
         private void btn_OK_Click(object sender, RoutedEventArgs e)

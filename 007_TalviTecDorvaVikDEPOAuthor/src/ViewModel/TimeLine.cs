@@ -104,7 +104,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel
             // 生成時のイベント発生
             if (CreateTimeLineCompleted != null && isRaiseEvent)
             {
-                CreateTimeLineCompleted(this, new TimeLineUpdatedEventArgs(TimeLineEventType.Create, TimeLineCommandType.Other));
+                CreateTimeLineCompleted(this, new TimeLineUpdatedEventArgs(TimeLineEventType.Create, TimeLineCommandType.Do));
             }
         }
 
@@ -183,7 +183,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel
         {
             if (ReorderTimeLineCompleted != null)
             {
-                ReorderTimeLineCompleted(this, new TimeLineUpdatedEventArgs(TimeLineEventType.Up, TimeLineCommandType.Other));
+                ReorderTimeLineCompleted(this, new TimeLineUpdatedEventArgs(TimeLineEventType.ReorderUp, TimeLineCommandType.Other));
             }
         }
 
@@ -191,7 +191,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel
         {
             if (ReorderTimeLineCompleted != null)
             {
-                ReorderTimeLineCompleted(this, new TimeLineUpdatedEventArgs(TimeLineEventType.Down, TimeLineCommandType.Other));
+                ReorderTimeLineCompleted(this, new TimeLineUpdatedEventArgs(TimeLineEventType.ReorderDown, TimeLineCommandType.Other));
             }
         }
 

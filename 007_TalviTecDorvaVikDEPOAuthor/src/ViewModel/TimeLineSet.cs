@@ -479,7 +479,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel
           }
           break;
 
-        case VideoProjectMode.Slide:
+        case VideoProjectMode.SlideVideo:
           if ((_timeLineRoot == null) || (0 == _timeLineRoot.WithSlide.Count))
           {
             AddTimeLines(TimeLineType.Page | TimeLineType.Caption | TimeLineType.Time | TimeLineType.Point, null, 1);
@@ -563,7 +563,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel
             _timeLineRoot.VideoOnly = configurations;
             break;
 
-          case VideoProjectMode.Slide:
+          case VideoProjectMode.SlideVideo:
             _timeLineRoot.WithSlide.Clear();
             _timeLineRoot.WithSlide = configurations;
             break;

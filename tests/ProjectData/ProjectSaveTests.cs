@@ -1,0 +1,123 @@
+using System.IO;
+using System.Linq;
+using System.Xml;
+using TalviTec.DorvaVik.Author.DafConvert;
+using TalviTec.DorvaVik.Author.DafConvert.Ex;
+using TalviTec.DorvaVik.Author.ProjectConvert;
+using TalviTec.DorvaVik.Author.ProjectDataManager;
+using TalviTec.DorvaVik.Server;
+using Xunit;
+
+namespace TalviTec.DorvaVik.Tests.ProjectData
+{
+	public class ProjectSaveTests
+	{
+		[Fact]
+		public void SavedProjectLoadsWithItsLayersNarrationCaptionsTimeIndexesAndMetadata()
+		{
+			string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			try
+			{
+				string video = TestMedia.MakeVideo(Path.Combine(root, "media"));
+				string wave = Path.Combine(root, "media", "narr.wav");
+				File.WriteAllBytes(wave, new byte[] { 1, 2, 3 });
+
+				var project = new VideoProject { Mode = VideoProjectMode.SlideVideo, LimitsImageDeliveryType = true };
+				int videoLayer = project.SourceLayers.AddSourceLayer(true);
+				project.SourceLayers.SetSource(videoLayer, 0, new SourceData { Path = video, FileName = "clip.mp4", Duration = 2000, HasAudio = true, HasVideo = true });
+				project.SourceLayers.SetSelectedId(videoLayer);
+				project.SourceLayers.DivideValidateTimeInfo(800);
+				var narration = new NarrationData(project.SourceLayers.AddSourceLayer(true)) { StartTime = 2000, Duration = 1500, Path = wave, NarrationText = "説明", Speed = 1.5f };
+				project.NarrationDatas.AddNarrationData(narration);
+				CaptionData caption = project.CaptionDataTable.GetNewCaptionData();
+				caption.StartTime = 100;
+				caption.EndTime = 900;
+				caption.Caption = "字幕";
+				project.CaptionDataTable.AddCaptionData(caption);
+				project.TimeIndexTable.AddTimeIndex(new TimeIndexItem { Position = 1200, Title = "第1章" });
+				project.MetaData.UpdateMetaDataItem(new MetaDataItem { Title = "講義", User1 = 3 });
+
+				string folder = Path.Combine(root, "project");
+				project.Save(folder);
+				var loaded = new VideoProject();
+				loaded.Load(folder);
+
+				Assert.Equal(VideoProjectMode.SlideVideo, loaded.Mode);
+				Assert.True(loaded.LimitsImageDeliveryType);
+				Assert.True(loaded.IsDafCreatable);
+				SourceLayerData[] layers = loaded.SourceLayers.GetSourceLayers();
+				Assert.Equal(new[] { videoLayer, narration.NarrationId }, layers.Select(l => l.LayerId));
+				Assert.Equal(videoLayer, loaded.SourceLayers.SelectedId);
+				Assert.Equal(2, layers[0].SourceInfo.ValidateTimeInfoList.Count);
+				Assert.Equal(800, layers[0].SourceInfo.GetValidateTimeInfo(2).SourceStartTime);
+				Assert.True(File.Exists(layers[0].SourceInfo.SourceData.Path));
+				Assert.Equal(Path.Combine(folder, "wmv", "clip.mp4"), layers[0].SourceInfo.SourceData.Path);
+				NarrationData loadedNarration = loaded.NarrationDatas.GetNarrationDataList().Single();
+				Assert.Equal("説明", loadedNarration.NarrationText);
+				Assert.Equal(1.5f, loadedNarration.Speed);
+				Assert.True(File.Exists(loadedNarration.Path));
+				Assert.Equal(3500, loaded.SourceLayers.GetAllDuration());
+				Assert.Equal("字幕", loaded.CaptionDataTable.GetCaptionDataList().Single().Caption);
+				Assert.NotEqual(caption.CaptionId, loaded.CaptionDataTable.GetNewCaptionData().CaptionId);
+				Assert.Equal("第1章", loaded.TimeIndexTable.GetTimeIndexes().Single().Title);
+				Assert.Equal("講義", loaded.MetaData.MetaDataItem.Title);
+				Assert.Equal(3, loaded.MetaData.MetaDataItem.User1);
+
+				// What the converter's ProjectFilter and EncodeFilter read.
+				var settings = new XmlDocument();
+				settings.Load(Path.Combine(folder, "project", "project.xml"));
+				Assert.Equal("1", settings.SelectSingleNode("/projectSettings/dafCreatable").InnerText);
+				Assert.Equal("", settings.SelectSingleNode("/projectSettings/sourceVideoPath").InnerText);
+				Assert.Equal("0", settings.SelectSingleNode("/projectSettings/outputType").InnerText);
+				var videoSrc = MediaSrcSerializer.VideoSourceDeeserialize(Path.Combine(folder, "project", "VideoSrc.xml"));
+				Assert.Equal(new long[] { 0, 2000 }, new[] { videoSrc.Single().StartTime, videoSrc.Single().EndTime });
+				Assert.Equal("clip.mp4", videoSrc[0].FilePath);
+				var audioSrc = MediaSrcSerializer.AudioSourceDeeserialize(Path.Combine(folder, "project", "AudioSrc.xml"));
+				Assert.Equal(new[] { false, false, true }, audioSrc.Select(a => a.IsNarration));
+				Assert.Equal("narr.wav", audioSrc[2].FilePath);
+				Assert.Equal(800, audioSrc[1].SourceStartTime);
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
+		public void SavedProjectConvertsToADaf()
+		{
+			string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			try
+			{
+				string video = TestMedia.MakeVideo(Path.Combine(root, "media"));
+				var project = new VideoProject();
+				int layerId = project.SourceLayers.AddSourceLayer(true);
+				project.SourceLayers.SetSource(layerId, 0, new SourceData { Path = video, FileName = "clip.mp4", Duration = 2000, HasAudio = true, HasVideo = true });
+				project.TimeIndexTable.AddTimeIndex(new TimeIndexItem { Position = 1000, Title = "Intro" });
+				project.MetaData.UpdateMetaDataItem(new MetaDataItem { Title = "Lecture" });
+				string folder = Path.Combine(root, "project");
+				project.Save(folder);
+				string work = Directory.CreateDirectory(Path.Combine(root, "work")).FullName;
+				string projectFile = Path.Combine(root, "lecture.project");
+				new ProjectArchive(work).Pack(folder, projectFile);
+				string daf = Path.Combine(root, "lecture.daf");
+
+				using (ProxyConvert convert = new ProxyConvert())
+				{
+					convert.CreateDafFromProject(daf, work, new ConvertParameter { SliderImageWidth = 160, SliderAppletWidth = 320 }, projectFile);
+				}
+
+				using (DafStream stream = new DafStream(daf, true))
+				{
+					Assert.Contains("Intro", stream.ReadByString(new DafEntry { EntryType = "timeindex", EntryName = "timeindex.xml" }));
+					Assert.Contains("Lecture", stream.ReadByString(new DafEntry { EntryType = "metadata", EntryName = "metadata.xml" }));
+					Assert.True(stream.GetEntries().Single(e => e.EntryType == "wmv" && e.EntryName == "video.mp4").FileSize > 0);
+				}
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+	}
+}

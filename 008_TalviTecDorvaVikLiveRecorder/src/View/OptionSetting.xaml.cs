@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using TalviTec.DorvaVik.Author;
 using TalviTec.DorvaVik.Author.SettingsManager;
+using TalviTec.DorvaVik.Author.DafConvert;
 using TalviTec.DorvaVik.AuthorCommon.ViewModel;
 using TalviTec.DorvaVik.LiveRecorder.Properties;
 using Microsoft.WindowsAPICodePack.Dialogs;
@@ -175,10 +176,10 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
         {
             switch (voiceIndexType)
             {
-                case VoiceIndexType.VoiceAnnotation:
+                case VoiceIndexType.Japanese:
                     radioJP.IsChecked = true;
                     break;
-                case VoiceIndexType.VoiceForeign:
+                case VoiceIndexType.English:
                     radioENG.IsChecked = true;
                     break;
                 // Any value other than the two single-language types selects both languages.
@@ -195,13 +196,13 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
         private VoiceIndexType GetVoiceFieldValue()
         {
             if (radioJP.IsChecked == true)
-                return VoiceIndexType.VoiceAnnotation;
+                return VoiceIndexType.Japanese;
             if (radioENG.IsChecked == true)
-                return VoiceIndexType.VoiceForeign;
+                return VoiceIndexType.English;
 
             // Reached when neither single-language button is checked, so both languages are the
             // fallback.
-            return VoiceIndexType.VoiceAnnotationAndForeign;
+            return VoiceIndexType.Both;
         }
 
         private bool CheckWorkDir()

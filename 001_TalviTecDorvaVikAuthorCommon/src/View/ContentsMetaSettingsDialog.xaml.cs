@@ -154,11 +154,11 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 			// Appends each access-key suffix to its label's text. The label's Target in XAML moves
 			// focus to the matching text box, and running this twice would append the suffix
 			// twice.
-			this.lblTitle.Content = this.lblTitle.Content.ToString() + Resources.LABEL_HOTKEY_T;
-			this.lblAuthor.Content = this.lblAuthor.Content.ToString() + Resources.LABEL_HOTKEY_A;
-			this.lblCopyright.Content = this.lblCopyright.Content.ToString() + Resources.LABEL_HOTKEY_G;
-			this.lblDescription.Content = this.lblDescription.Content.ToString() + Resources.LABEL_HOTKEY_D;
-			this.lblKeyword.Content = this.lblKeyword.Content.ToString() + Resources.LABEL_HOTKEY_W;
+			this.lblTitle.Content = this.lblTitle.Content.ToString() + Properties.Resources.LABEL_HOTKEY_T;
+			this.lblAuthor.Content = this.lblAuthor.Content.ToString() + Properties.Resources.LABEL_HOTKEY_A;
+			this.lblCopyright.Content = this.lblCopyright.Content.ToString() + Properties.Resources.LABEL_HOTKEY_G;
+			this.lblDescription.Content = this.lblDescription.Content.ToString() + Properties.Resources.LABEL_HOTKEY_D;
+			this.lblKeyword.Content = this.lblKeyword.Content.ToString() + Properties.Resources.LABEL_HOTKEY_W;
 		}
 
 		#endregion Constructor
@@ -175,7 +175,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 			else
 			{
 				this.imgErrorTitle.Visibility = Visibility.Visible;
-				this.imgErrorTitle.ToolTip = Resources.MSG_METADATA_DIALOG_TITLE;
+				this.imgErrorTitle.ToolTip = Properties.Resources.MSG_METADATA_DIALOG_TITLE;
 			}
 		}
 
@@ -189,7 +189,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 			else
 			{
 				this.imgErrorOption1.Visibility = Visibility.Visible;
-				this.imgErrorOption1.ToolTip = Resources.MSG_METADATA_DIALOG_NUMERIC;
+				this.imgErrorOption1.ToolTip = Properties.Resources.MSG_METADATA_DIALOG_NUMERIC;
 			}
 		}
 
@@ -203,7 +203,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 			else
 			{
 				this.imgErrorOption2.Visibility = Visibility.Visible;
-				this.imgErrorOption2.ToolTip = Resources.MSG_METADATA_DIALOG_NUMERIC;
+				this.imgErrorOption2.ToolTip = Properties.Resources.MSG_METADATA_DIALOG_NUMERIC;
 			}
 
 		}
@@ -459,7 +459,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 			// answer is No, and any answer other than Yes cancels the close.
 			if (!this._canClose &&
 				this._checkEditControl.IsChanged &&
-				MessageBox.Show(Resources.MSG_CLOSE_CONFIRMATION, this._messageTitle,
+				MessageBox.Show(Properties.Resources.MSG_CLOSE_CONFIRMATION, this._messageTitle,
 					MessageBoxButton.YesNo, MessageBoxImage.Asterisk, MessageBoxResult.No) != MessageBoxResult.Yes)
 			{
 				e.Cancel = true;

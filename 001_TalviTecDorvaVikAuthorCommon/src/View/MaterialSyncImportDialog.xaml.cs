@@ -147,10 +147,10 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 		{
 			OpenFileDialog openFileDialog = new OpenFileDialog();
 
-			openFileDialog.Title = Resources.TITLE_SLIDE_IMPORT;
+			openFileDialog.Title = Properties.Resources.TITLE_SLIDE_IMPORT;
 
 			openFileDialog.Filter =
-				Resources.FILTER_SLIDE_IMPORT;
+				Properties.Resources.FILTER_SLIDE_IMPORT;
 
 			openFileDialog.ShowDialog();
 
@@ -169,7 +169,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 					catch (MdApplicationException me)
 					{
 						System.Windows.MessageBox.Show(me.Message,
-							Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Hand);
+							Properties.Resources.TITLE_MSG, MessageBoxButton.OK, MessageBoxImage.Hand);
 						return;
 					}
 

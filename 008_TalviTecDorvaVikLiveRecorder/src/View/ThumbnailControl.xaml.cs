@@ -48,8 +48,8 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
 			
             // The title is cut to TITLE_MAX_SIZE by LeftB with "..." appended; the tooltip keeps
             // the full text.
-            thumbTitle.Text = LiveRecorderUtility.LeftB(string.Format(Resources.LABEL_PAGE_NAME_FORMAT, page.PageId, page.Title), TITLE_MAX_SIZE, ADD_STRING);
-            thumbTitle.ToolTip = string.Format(Resources.LABEL_PAGE_NAME_FORMAT, page.PageId, page.Title);
+            thumbTitle.Text = LiveRecorderUtility.LeftB(string.Format(Properties.Resources.LABEL_PAGE_NAME_FORMAT, page.PageId, page.Title), TITLE_MAX_SIZE, ADD_STRING);
+            thumbTitle.ToolTip = string.Format(Properties.Resources.LABEL_PAGE_NAME_FORMAT, page.PageId, page.Title);
 
             // 選択有無のイベント
             parentControl = parentCtl;

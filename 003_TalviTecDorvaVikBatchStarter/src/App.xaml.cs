@@ -87,17 +87,17 @@ namespace TalviTec.DorvaVik.BatchStarter
 			// Any other inner exception shows no message before shutdown.
 			if (exception is LicenceInvalidException)
 			{
-				MessageBox.Show(string.Format(Properties.Resources.EX_MSG_LICENCE_INVALID, exception.Message), Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(string.Format(BatchStarter.Properties.Resources.EX_MSG_LICENCE_INVALID, exception.Message), BatchStarter.Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
 				return;
 			}
 			if (exception is LicenceNotFoundException)
 			{
-				MessageBox.Show(Properties.Resources.EX_MSG_LICENCE_NOT_FOUND, Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(BatchStarter.Properties.Resources.EX_MSG_LICENCE_NOT_FOUND, BatchStarter.Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
 				return;
 			}
 			if (exception is LicenceExpiredException)
 			{
-				MessageBox.Show(Properties.Resources.EX_MSG_LICENCE_EXPIRED, Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(BatchStarter.Properties.Resources.EX_MSG_LICENCE_EXPIRED, BatchStarter.Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
 			}
 		}
 
@@ -167,20 +167,20 @@ namespace TalviTec.DorvaVik.BatchStarter
 			// エラーの終了メッセージを表示する
 			// ※スプラッシュウィンドウを残っている場合を考慮して必ずメインウィンドウのオーナーになるように
 			//   Applicationの静的メソッドを使わずにMessageBoxクラスの静的メソッドを使用する。
-			MessageBox.Show(string.Format(Properties.Resources.EX_MSG_SYSTEM_ERROR, ((ErrorFileLogWriter)logWriter).LogFilePath), Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
+			MessageBox.Show(string.Format(BatchStarter.Properties.Resources.EX_MSG_SYSTEM_ERROR, ((ErrorFileLogWriter)logWriter).LogFilePath), BatchStarter.Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
 		}
 
 		private bool HandleMutexDuplex()
 		{
 			// The Global prefix makes the name visible across all sessions, so a copy started in
 			// another logon session is refused too.
-			_mutexDuplex = new Mutex(false, "Global\\" + Properties.Resources.MUTEX_DUPLEX);
+			_mutexDuplex = new Mutex(false, "Global\\" + BatchStarter.Properties.Resources.MUTEX_DUPLEX);
 			// Timeout 0 tests without blocking; an abandoned mutex throws here and reaches the
 			// outer catch.
 			bool ret = _mutexDuplex.WaitOne(0, false);
 			if (!ret)
 			{
-				MessageBox.Show(Properties.Resources.EX_MSG_DUPLEX, Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(BatchStarter.Properties.Resources.EX_MSG_DUPLEX, BatchStarter.Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
 				Shutdown();
 			}
 			return ret;
@@ -188,21 +188,21 @@ namespace TalviTec.DorvaVik.BatchStarter
 
 		private bool HandleMutexExclude()
 		{
-            _mutexDa = new Mutex(false, "Global\\" + Properties.Resources.MUTEX_EXCLUDE_DA);
+            _mutexDa = new Mutex(false, "Global\\" + BatchStarter.Properties.Resources.MUTEX_EXCLUDE_DA);
             if(!_mutexDa.WaitOne(0, false))
             {
-                MessageBox.Show(Properties.Resources.EX_MSG_EXCLUDE_DA, Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(BatchStarter.Properties.Resources.EX_MSG_EXCLUDE_DA, BatchStarter.Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
 				Shutdown();
 			    return false;
             }
 
 			// If this check fails, _mutexDa stays owned until Application_Exit releases it.
-			_mutexLr = new Mutex(false, "Global\\" + Properties.Resources.MUTEX_EXCLUDE_LR);
+			_mutexLr = new Mutex(false, "Global\\" + BatchStarter.Properties.Resources.MUTEX_EXCLUDE_LR);
 
 			bool ret = _mutexLr.WaitOne(0, false);
 			if (!ret)
 			{
-				MessageBox.Show(Properties.Resources.EX_MSG_EXCLUDE_LR, Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(BatchStarter.Properties.Resources.EX_MSG_EXCLUDE_LR, BatchStarter.Properties.Resources.TITLE_MAIN, MessageBoxButton.OK, MessageBoxImage.Error);
                 Shutdown();
 			}
 			return ret;

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using TalviTec.DorvaVik.Author.Ui.Logics;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.Author.CommonUtility.Log;
-using TalviTec.DorvaVik.Author.Util;
 using TalviTec.DorvaVik.Author.ProjectManager;
 using TalviTec.DorvaVik.Framework;
 

@@ -1706,14 +1706,14 @@ namespace TalviTec.DorvaVik.DEPOAuthor
 
                 //ノートがあってスライドページのときナレーション取込
                 if (!String.IsNullOrEmpty(pages[syncPageIdx].Note.Trim()) &&
-                     pages[syncPageIdx].PageType == SlidePageType.Material)
+                     pages[syncPageIdx].PageType == SlidePageType.PowerPoint)
                 {
                     // PPTNarration レイアウトにナレーションが設定されていない場合があるため、
                     // TextBox に直に Note を設定する
                     PPTNarration pNartion = new PPTNarration(pages[syncPageIdx].Note);
                     noteStrList.Add(pages[syncPageIdx].Note);
 
-                    if (pages[syncPageIdx].PageType == SlidePageType.Material)
+                    if (pages[syncPageIdx].PageType == SlidePageType.PowerPoint)
                     {
                         // A material page with a note starts a group, and every following page
                         // whose AnimationCount is 1 joins it. One narration then covers the slide
@@ -1835,7 +1835,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
                                             //１ページの動画時間が残りページ表示時間を超える時は残りのページはコマンドを作成しない
                                             break;
                                         }
-                                        ISyncCommand command = new PageCommand(SyncTimeType.Dynamic, page.PageId, switchTime);
+                                        ISyncCommand command = new PageCommand(0, page.PageId, switchTime);
                                         commands.Add(command);
                                         switchTime = switchTime + oneSyncPageDuration;
                                         //[スクリプト変換上限]同期コマンド上限ﾁｪｯｸ
@@ -2385,7 +2385,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
             TimeLinePanel timeLinePanel = this._viewHandler.GetTimeLinePanel() as TimeLinePanel;
             if (timeLinePanel != null)
             {
-                timeLinePanel.ReorderTimeLine(ReorderTimeLineDirection.Upper);
+                timeLinePanel.ReorderTimeLine(ReorderTimeLineDirection.Up);
             }
         }
         #endregion
@@ -2404,7 +2404,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor
             TimeLinePanel timeLinePanel = this._viewHandler.GetTimeLinePanel() as TimeLinePanel;
             if (timeLinePanel != null)
             {
-                timeLinePanel.ReorderTimeLine(ReorderTimeLineDirection.Lower);
+                timeLinePanel.ReorderTimeLine(ReorderTimeLineDirection.Down);
             }
         }
         #endregion

@@ -3,7 +3,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 	/// <summary>
 	/// Undo/RedoのできるCommandインタフェースです。
 	/// </summary>
-	public interface IUndoableUiCommand
+	public interface IUndoableUiCommand : IUiCommand
 	{
 		/// <summary>
 		/// A method of Undo action

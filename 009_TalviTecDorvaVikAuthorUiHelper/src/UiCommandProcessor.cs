@@ -172,6 +172,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             // UiCommnadのタイプによって対応する。
             // Normal   : 即時実行                                 / undo可。
             // NoChange : 外観の変化のための実行                   / undo不可。
+            // ExecTask : 処理の実行                               / undo不可。
             // NoUndo   : 強制実行時はスタックをクリアして実行、
             //            それ以外は呼出し側に通知する             / undo不可。
             //
@@ -197,6 +198,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
                             break;
 
                         case UiCommandType.NoChange:
+                        case UiCommandType.ExecTask:
                             command.Do();
                             break;
 

@@ -15,5 +15,9 @@ namespace TalviTec.DorvaVik.Author.UiHelper
 		/// </summary>
 		NoUndo = 1,
 		NoChange = 2,
+		/// <summary>
+		/// 処理の実行のみ（undo不可）
+		/// </summary>
+		ExecTask = 3,
 	}
 }

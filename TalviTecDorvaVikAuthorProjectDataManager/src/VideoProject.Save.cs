@@ -143,6 +143,10 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                 File.Delete(timeIndexFile);
             }
             WriteXml(Path.Combine(projectFolder, METADATA_FOLDER_NAME, METADATA_FOLDER_NAME + ".xml"), _metaData.MetaDataItem);
+
+            SaveSync(projectFolder);
+            SaveCapture(projectFolder);
+            SaveLive(projectFolder);
         }
 
         /// <summary>
@@ -246,6 +250,10 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                 item.Parse(File.ReadAllText(metaDataFile));
                 _metaData.UpdateMetaDataItem(item);
             }
+
+            LoadSync(projectFolder);
+            LoadCapture(projectFolder);
+            LoadLive(projectFolder);
         }
 
         /// <summary>

@@ -269,7 +269,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 		{
 			// The URL doubles as its own list title.
 			string title = url;
-			AddSyncSlide(SlidePageType.URL, title, url);
+			AddSyncSlide(SlidePageType.Url, title, url);
 		}
 
 		/// <summary>
@@ -339,11 +339,11 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 				case ".xdw":
 				case ".xbd":
 				case ".pdf":
-					return SlidePageType.PDF;
+					return SlidePageType.Document;
 
 				case ".jpg":
 				case ".jpeg":
-					return SlidePageType.Jpeg;
+					return SlidePageType.JpegImage;
 
 				case ".wmv":
 				case ".mp4":

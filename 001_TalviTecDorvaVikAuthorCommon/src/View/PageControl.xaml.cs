@@ -203,15 +203,15 @@ namespace TalviTec.DorvaVik.AuthorCommon.View {
             this.OnSyncCommandExecuting(new SyncCommandExecutingEventArgs(command));
 
             switch (page.PageType) {
-                case SlidePageType.Image:
-                case SlidePageType.AudioImage:
-                case SlidePageType.VideoImage:
+                case SlidePageType.JpegImage:
+                case SlidePageType.PowerPoint:
+                case SlidePageType.Document:
                     this.SetImageCtl(command, page);
                     break;
-                case SlidePageType.Browsing:
+                case SlidePageType.Url:
                     this.SetBrowserCtl(command, page);
                     break;
-                case SlidePageType.VideoOnly:
+                case SlidePageType.Movie:
                     this.SetMediaCtl(command, page);
                     break;
             }

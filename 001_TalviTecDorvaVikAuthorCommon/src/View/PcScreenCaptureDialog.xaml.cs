@@ -129,7 +129,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
             : this(project, commandProcessor, workFolder, messageTitle, true)
         {
             // Wishプロジェクトの場合、PCキャプチャは即上書きなので常時待機状態にする
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Wait);            
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);            
         }
 
         /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using TalviTec.DorvaVik.Author.CommonUtility.Log;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.Author.Util;
 using TalviTec.DorvaVik.Framework;
 
 namespace TalviTec.DorvaVik.Author.Ui.Logics

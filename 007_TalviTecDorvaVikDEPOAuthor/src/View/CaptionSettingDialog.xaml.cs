@@ -138,7 +138,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             InitializeComponent();
 
             // プレイヤーの状態を変更
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Paused);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             // The player is paused before its time is read, so the position taken below stays
             // fixed while the dialog is open.
@@ -180,7 +180,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             InitializeComponent();
 
             // プレイヤーの状態を変更
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Paused);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             _project = project;
             _commandProcessor = commandProcessor;

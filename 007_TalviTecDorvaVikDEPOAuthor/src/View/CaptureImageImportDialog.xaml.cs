@@ -102,7 +102,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // The player is stopped before any import so playback does not run while the dialog is
             // open.
             this.InitializeComponent();
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.STOP);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Stop);
             this._project = project;
             this._commandProcessor = commandProcessor;
             this._captureList = new List<CaptureInfo>();

@@ -144,7 +144,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             // Playback is held before switching the child view, so that neither view is left in
             // the middle of playing.
-            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Start);
+            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
             this._previewCtl.SetApplicationMode(mode);
             this._editCtl.SetApplicationMode(mode);
             SetChildControl(mode);
@@ -188,7 +188,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         /// </summary>
         private void InitializeParameters()
         {
-            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Start);
+            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
             this.ClearAudioControl();
             // The old timer is stopped and detached first, so that only one timer ever drives the
             // position.
@@ -229,9 +229,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         /// </summary>
         private void thumb_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (this._prePlayerState == VideoPlayerStatus.Playing)
+            if (this._prePlayerState == VideoPlayerStatus.Play)
             {
-                this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Playing);
+                this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Play);
             }
         }
 
@@ -242,7 +242,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         private void thumb_PreviewMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             this._prePlayerState = this._playControl.PlayerStatus;
-            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Start);
+            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
         }
 
         private void thumb_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
@@ -263,7 +263,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 // Does the same as a direct thumb press: remembers the state and holds playback
                 // during the drag.
                 this._prePlayerState = this._playControl.PlayerStatus;
-                this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Start);
+                this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
             }
         }
 
@@ -352,7 +352,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             switch (e.PlayerStatus)
             {
-                case VideoPlayerStatus.Playing:
+                case VideoPlayerStatus.Play:
                     _dispatcherTimer.Start();
                     // If Play is pressed at or past the end, playback restarts from 0. Otherwise
                     // the current position is published so that listeners can line up.
@@ -374,7 +374,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     this.btnPlay.Visibility = System.Windows.Visibility.Visible;
                     this.btnPause.Visibility = System.Windows.Visibility.Hidden;
                     break;
-                case VideoPlayerStatus.Start:
+                case VideoPlayerStatus.Pause:
                     _dispatcherTimer.Stop();
                     this.btnPlay.Visibility = System.Windows.Visibility.Visible;
                     this.btnPause.Visibility = System.Windows.Visibility.Hidden;
@@ -532,14 +532,14 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         private void btnPlay_Click(object sender, RoutedEventArgs e)
         {
             _dispatcherTimer.Start();
-            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Playing);
+            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Play);
         }
 
         private void btnPause_Click(object sender, RoutedEventArgs e)
         {
             _dispatcherTimer.Stop();
 
-            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Start);
+            this._playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
         }
 
         private void btnStop_Click(object sender, RoutedEventArgs e)

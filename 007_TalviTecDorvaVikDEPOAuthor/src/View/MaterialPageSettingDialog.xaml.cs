@@ -102,9 +102,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             InitializeComponent();
 
-            // The player is set to the AppAction state while the dialog is open. This happens
+            // The player is paused while the dialog is open. This happens
             // right after InitializeComponent, before any field is assigned.
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.AppAction);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             this._project = project;
 
@@ -365,17 +365,17 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             switch (slidePageType)
             {
-                case SlidePageType.Ppt:
+                case SlidePageType.PowerPoint:
                     {
                         return new PptPage(pageId, title, keyword, comment);
                     }
 
-                case SlidePageType.Xdw:
+                case SlidePageType.Document:
                     {
                         return new XdwPage(pageId, title, keyword, comment);
                     }
 
-                case SlidePageType.Img:
+                case SlidePageType.JpegImage:
                     {
                         return new ImgPage(pageId, title, keyword, comment);
                     }
@@ -387,7 +387,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                         return new UrlPage(pageId, title, keyword, comment, url);
                     }
 
-                case SlidePageType.Wmv:
+                case SlidePageType.Movie:
                     {
                         return new WmvPage(pageId, title, keyword, comment);
                     }

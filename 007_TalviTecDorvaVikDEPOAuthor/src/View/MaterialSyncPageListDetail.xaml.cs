@@ -378,8 +378,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             int idxImage = 0;
             switch (slide.SlideType)
             {
-                case SlidePageType.File:
-                    // File slides are told apart by extension, case-insensitively, so "A.PDF" gets
+                case SlidePageType.Document:
+                    // Document slides are told apart by extension, case-insensitively, so "A.PDF" gets
                     // the PDF icon at index 5 and other files get index 0.
                     if (System.IO.Path.GetExtension(slide.Url).ToLower() == ".pdf")
                     {
@@ -396,10 +396,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 case SlidePageType.Url:
                     idxImage = 2;
                     break;
-                case SlidePageType.Teacher:
+                case SlidePageType.ScreenCapture:
                     idxImage = 3;
                     break;
-                case SlidePageType.Pptx:
+                case SlidePageType.PowerPoint:
                     idxImage = 4;
                     break;
                 default:

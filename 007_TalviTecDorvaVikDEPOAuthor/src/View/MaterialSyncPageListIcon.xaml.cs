@@ -210,8 +210,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             int idxImage = 0;
             switch (slide.SlideType)
             {
-                case SlidePageType.File:
-                    // File slides are told apart by extension, case-insensitively; PDF gets index
+                case SlidePageType.Document:
+                    // Document slides are told apart by extension, case-insensitively; PDF gets index
                     // 5, other files index 0.
                     if (Path.GetExtension(slide.Url).ToLower() == ".pdf")
                     {
@@ -228,10 +228,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 case SlidePageType.Url:
                     idxImage = 2;
                     break;
-                case SlidePageType.Teacher:
+                case SlidePageType.ScreenCapture:
                     idxImage = 3;
                     break;
-                case SlidePageType.Pptx:
+                case SlidePageType.PowerPoint:
                     idxImage = 4;
                     break;
                 default:

@@ -300,12 +300,12 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 		{
 			switch (e.PlayerStatus)
 			{
-				case VideoPlayerStatus.STOP:
+				case VideoPlayerStatus.Stop:
 					// Stop rewinds to the start of the source, while Pause keeps the position.
 					this._mediaPlayer.Position = TimeSpan.FromMilliseconds(0);
 					this._mediaPlayer.Pause();
 					break;
-				case VideoPlayerStatus.PAUSE:
+				case VideoPlayerStatus.Pause:
 					this._mediaPlayer.Pause();
 					break;
 			}

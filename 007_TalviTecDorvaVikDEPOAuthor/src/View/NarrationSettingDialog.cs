@@ -230,7 +230,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             
             // The main video player is paused so the preview audio in this dialog does not overlap
             // the project playback.
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.PAUSE);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
             _authMgr = authMgr;
             _project = (IVideoProject)authMgr.Project;
             _commandProcessor = commandProcessor;
@@ -281,7 +281,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             InitializeComponent();
 
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.PAUSE);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
             _authMgr = authMgr;
             _project = (IVideoProject)authMgr.Project;
             _commandProcessor = commandProcessor;

@@ -258,11 +258,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         private void imgSlide_Drop(object sender, DragEventArgs e)
         {
             ISyncCommand command = this._playControl.CurrentSyncCommand;
-            if (command.Type == SyncCommandType.POINTER)
+            if (command.Type == SyncCommandType.Pointer)
             {
                 IPointerCommand pointer = (IPointerCommand)command;
                 // Pointers with colour NONE cannot be moved.
-                if (pointer.Color != PointerColor.NONE)
+                if (pointer.Color != PointerColor.None)
                 {
                     System.Windows.Point mousePoint = e.GetPosition(this.imgSlide);
                     // The drop point is stored as a percentage of the displayed slide, not in
@@ -394,7 +394,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             ISyncCommand command = this._playControl.CurrentSyncCommand;
             if (command != null)
             {
-                if (command.Type == SyncCommandType.POINTER)
+                if (command.Type == SyncCommandType.Pointer)
                 {
                     IPointerCommand pointerCommand = (IPointerCommand)command;
                     Rectangle pointerRectangle = this.GetPointerRectangle(pointerCommand);
@@ -425,7 +425,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         private BitmapImage GetThumbnailImage(ISyncPage page)
         {
             // シンクページがテキストページだった場合
-            if (page.PageType == SlidePageType.TEXT)
+            if (page.PageType == SlidePageType.Url)
             {
                 // Text pages have no thumbnail and show a shared common image instead.
                 return AuthorCommonUtility.GetBitmapImage(new Uri(Properties.Resources.FOLDER_NAME_COMMON_CONTENTS + Properties.Resources.FILE_NAME_URL_IMAGE, UriKind.Relative));
@@ -523,19 +523,19 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             String onlyPointerReferenceFileName = Path.GetFileName(pointerFilePath);
             // Any file name not matched below is treated as BLUE, which is how the blue pointer
             // file gets its key.
-            PointerColor color = PointerColor.BLUE;
+            PointerColor color = PointerColor.Blue;
 
             if (onlyPointerReferenceFileName == Properties.Resources.FILE_NAME_POINTER_RED)
             {
-                color = PointerColor.RED;
+                color = PointerColor.Red;
             }
             else if (onlyPointerReferenceFileName == Properties.Resources.FILE_NAME_POINTER_GREEN)
             {
-                color = PointerColor.GREEN;
+                color = PointerColor.Green;
             }
             else if (onlyPointerReferenceFileName == Properties.Resources.FILE_NAME_POINTER_NONE)
             {
-                color = PointerColor.NONE;
+                color = PointerColor.None;
             }
 
             return color;
@@ -550,15 +550,15 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             String onlyPointerReferenceFileName = Path.GetFileName(iconImagePath);
             // Any file name not matched below maps to PAGE.
-            SyncCommandType type = SyncCommandType.PAGE;
+            SyncCommandType type = SyncCommandType.Page;
 
             if (onlyPointerReferenceFileName == Properties.Resources.FILE_NAME_SLIDE)
             {
-                type = SyncCommandType.PAGE;
+                type = SyncCommandType.Page;
             }
             else if (onlyPointerReferenceFileName == Properties.Resources.FILE_NAME_POINTER)
             {
-                type = SyncCommandType.POINTER;
+                type = SyncCommandType.Pointer;
             }
 
             return type;
@@ -575,7 +575,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             String commandTypeString = this.GetCommandNameString(command.Type);
             String secondElement = String.Empty;
 
-            if (command.Type == SyncCommandType.POINTER)
+            if (command.Type == SyncCommandType.Pointer)
             {
                 IPointerCommand pointerCommand = (IPointerCommand)command;
                 secondElement = this.GetColorString(pointerCommand.Color);
@@ -602,10 +602,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             switch (color)
             {
-                case PointerColor.RED: colorString = Properties.Resources.LABEL_POINTER_COLOR_RED; break;
-                case PointerColor.GREEN: colorString = Properties.Resources.LABEL_POINTER_COLOR_GREEN; break;
-                case PointerColor.BLUE: colorString = Properties.Resources.LABEL_POINTER_COLOR_BLUE; break;
-                case PointerColor.NONE: colorString = Properties.Resources.LABEL_POINTER_COLOR_NONE; break;
+                case PointerColor.Red: colorString = Properties.Resources.LABEL_POINTER_COLOR_RED; break;
+                case PointerColor.Green: colorString = Properties.Resources.LABEL_POINTER_COLOR_GREEN; break;
+                case PointerColor.Blue: colorString = Properties.Resources.LABEL_POINTER_COLOR_BLUE; break;
+                case PointerColor.None: colorString = Properties.Resources.LABEL_POINTER_COLOR_NONE; break;
                 // Unknown colours throw rather than showing an empty label.
                 default: throw new ArgumentException();
             }
@@ -623,8 +623,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             switch (type)
             {
-                case SyncCommandType.PAGE: typeString = Properties.Resources.LABEL_COMMAND_TYPE_PAGE; break;
-                case SyncCommandType.POINTER: typeString = Properties.Resources.LABEL_COMMAND_TYPE_POINTER; break;
+                case SyncCommandType.Page: typeString = Properties.Resources.LABEL_COMMAND_TYPE_PAGE; break;
+                case SyncCommandType.Pointer: typeString = Properties.Resources.LABEL_COMMAND_TYPE_POINTER; break;
                 // Unknown command types throw rather than showing an empty label.
                 default: throw new ArgumentException();
             }

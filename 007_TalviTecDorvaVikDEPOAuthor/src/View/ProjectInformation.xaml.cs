@@ -947,7 +947,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                         // this import, and only their notes are turned into narration.
                         int startSlideCount = ((IVideoProject)_project).SyncData.GetPagesSortedByOrder().Length;
                         // スライドファイルインポート時には現在のノートパソコン画面を非表示にする
-                        _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Recognition);
+                        _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
                         // インポートダイアログ
                         using (MaterialSyncImportDialog view = new MaterialSyncImportDialog(project, _commandProcessor, Properties.Resources.TITLE_MSG))
@@ -1432,9 +1432,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         /// <param name="e"></param>
         private void ctxProperty_Click(object sender, RoutedEventArgs e)
         {
-            // The player is switched to Recognition before the property dialog opens, as is done
+            // The player is paused before the property dialog opens, as is done
             // for slide import.
-            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Recognition);
+            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             using (ContentsMetaSettingsDialog view = new ContentsMetaSettingsDialog(_project, _commandProcessor, Properties.Resources.TITLE_MSG))
             {
@@ -1609,11 +1609,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             {
                 return NODE_INDEX_SLIDE_OTHERS;
             }
-            else if (slide.SlideType == SlidePageType.IE)
+            else if (slide.SlideType == SlidePageType.Url)
             {
                 return NODE_INDEX_SLIDE_URL;
             }
-            else if (slide.SlideType == SlidePageType.Video)
+            else if (slide.SlideType == SlidePageType.Movie)
             {
                 return NODE_INDEX_SLIDE_VIDEO;
             }
@@ -1831,7 +1831,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 StackPanel stackPanel = new StackPanel();
 
                 // URL slides use a separate label format with no download status.
-                if (syncSlide.SlideType == SlidePageType.IE)
+                if (syncSlide.SlideType == SlidePageType.Url)
                 {
                     // 表示位置を固定にする対策として、「次スライド表示」欄の記述を変更するため分岐させた
                     string urlIconPath = Properties.Resources.FOLDER_NAME_COMMON_CONTENTS + Properties.Resources.FILE_NAME_URL_IMAGE_PATH;
@@ -1929,10 +1929,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 case SlidePageType.JpegImage:
                     index = 1;
                     break;
-                case SlidePageType.IE:
+                case SlidePageType.Url:
                     index = 2;
                     break;
-                case SlidePageType.Video:
+                case SlidePageType.Movie:
                     index = 3;
                     break;
                 case SlidePageType.PowerPoint:

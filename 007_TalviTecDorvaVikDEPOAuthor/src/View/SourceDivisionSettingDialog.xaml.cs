@@ -100,9 +100,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             this.InitializeComponent();
 
-            // Puts the shared player into the source-division state before this dialog's own
+            // Puts the shared player in pause before this dialog's own
             // player starts.
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.SourceDivision);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             this._project = project;
             this._commandProcessor = commandProcessor;

@@ -152,9 +152,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
         public SourceImportDialog(IAuthorMgr authMgr, IUiCommandProcessor commandProcessor, IPlayControl playControl, int layerId, bool isSkip = false)
         {
-            // The player is switched to Preview before anything else, and the constructor is the
+            // The player is paused before anything else, and the constructor is the
             // only place that does this.
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Preview);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             _authMgr = authMgr;
             IToolMgr toolMgr = (IToolMgr)authMgr;

@@ -102,7 +102,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             InitializeComponent();
 
             // プレイヤーを操作不可にする。
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.TagEdit);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             _project = project;
             _commandProcessor = commandProcessor;
@@ -136,7 +136,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             InitializeComponent();
 
             // プレイヤーを操作不可にする。
-            playControl.SetVideoPlayerStatus(VideoPlayerStatus.TagEdit);
+            playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
             _project = project;
             _commandProcessor = commandProcessor;
@@ -298,7 +298,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             bool isCorrectCommand = false;
             foreach (ICaptureCommand _captureCommand in _captureCommandList)
             {
-                if (_captureCommand.Type != CaptureCommandType.TagCommand)
+                if (_captureCommand.Type != CaptureCommandType.Tag)
                 {
                     // The range is half-open. A start equal to EndPosition belongs to the next
                     // slide, not this one.
@@ -348,9 +348,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 // (2)同一キャプチャデータを持つコマンドが存在する場合 
                 foreach (ICaptureCommand tmpCaptureCommand in _captureCommandList)
                 {
-                    // Commands of type ImageCaptureCommand are skipped. Every other type, tags
+                    // Commands of type Capture are skipped. Every other type, tags
                     // included, takes part in the overlap test.
-                    if (tmpCaptureCommand.Type != CaptureCommandType.ImageCaptureCommand)
+                    if (tmpCaptureCommand.Type != CaptureCommandType.Capture)
                     {
                         // This is an overlap test against [StartPosition, StartPosition +
                         // Duration). It matches if the start lies inside, if the end lies inside
@@ -382,7 +382,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
                 foreach (ICaptureCommand tmpCaptureCommand in _captureCommandList)
                 {
-                    if (tmpCaptureCommand.Type != CaptureCommandType.ImageCaptureCommand)
+                    if (tmpCaptureCommand.Type != CaptureCommandType.Capture)
                     {
                         // タグを挿入しようとしている位置に、  
                         // (1)編集対象のかつ

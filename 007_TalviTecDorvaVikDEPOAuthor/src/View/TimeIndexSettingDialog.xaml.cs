@@ -78,7 +78,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 			InitializeComponent();
 			// The player is paused so that the PlayerTime read below is stable while the dialog is
 			// open.
-			playControl.SetVideoPlayerStatus(VideoPlayerStatus.Paused);
+			playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
 			_project = project;
 			_commandProcessor = commandProcessor;
@@ -103,7 +103,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 		public TimeIndexSettingDialog(IVideoProject project, IUiCommandProcessor commandProcessor, IPlayControl playControl, TimeIndexItem timeIndex)
 		{
 			InitializeComponent();
-			playControl.SetVideoPlayerStatus(VideoPlayerStatus.Paused);
+			playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
 
 			_project = project;
 			_commandProcessor = commandProcessor;

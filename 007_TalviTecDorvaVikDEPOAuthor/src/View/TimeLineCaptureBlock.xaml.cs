@@ -104,7 +104,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             // Keeps the player in the Playing state while the left edge is dragged, so the
             // playhead follows the edge.
-            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Playing);
+            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Play);
 
             // A negative posX means the left edge was dragged past the timeline start; the block
             // is pinned at 0 and shrinks by that overshoot, e.g. posX -20 with width 100 gives
@@ -212,7 +212,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             // Puts the player into the Playing state for the duration of the drag, matching the
             // resize handler.
-            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Playing);
+            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Play);
 
             var timeline = Parent as Canvas;
 

@@ -48,7 +48,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // no-drop cursor.
             if (e.Data.GetDataPresent(Properties.Resources.DRAGDROP_FORMAT_CAPTURE))
             {
-                _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Playing);
+                _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Play);
                 e.Effects = DragDropEffects.Move;
             }
             else

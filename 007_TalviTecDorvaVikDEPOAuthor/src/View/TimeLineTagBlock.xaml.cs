@@ -80,7 +80,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     rect.Stroke = Brushes.Blue;
                     break;
 
-                case TagColorType.Green:
+                case TagColorType.YellowGreen:
                     rect.Stroke = Brushes.Lime;
                     break;
             }
@@ -119,7 +119,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         {
             // Playback is stopped so the scale position set below is not overwritten by the
             // running player.
-            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Stopped);
+            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Stop);
 
             // Dragging the left edge past the canvas start pins the block at 0 and shrinks the
             // width by the overshoot, e.g. posX -10 with width 60 gives width 50.
@@ -150,7 +150,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
         private void resizingAdorner_DragDeltaRight(FrameworkElement adornedElement, double posX)
         {
-            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Stopped);
+            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Stop);
 
             // Timeline end in pixels; the right edge may not extend past the total source
             // duration.
@@ -235,7 +235,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         private void UserControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             _isDrag = true;
-            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Stopped);
+            _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Stop);
 
             TagCommand tagCommand = (TagCommand) GetCaptureCommand();
             // A tag must have a reference capture command; its span bounds where the tag may be

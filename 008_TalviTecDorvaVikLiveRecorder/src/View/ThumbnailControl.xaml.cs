@@ -31,7 +31,7 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
             Uri uri = null;
 		
 			// 動画以外の場合、サムネイル画像
-			if ( page.PageType != SlidePageType.Media )
+			if ( page.PageType != SlidePageType.Movie )
 			{
 				// Non-media pages are assumed to be IImgPage with an absolute thumbnail path; a
 				// relative path makes the Uri constructor throw.

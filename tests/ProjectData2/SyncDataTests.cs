@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using TalviTec.DorvaVik.Author.ProjectDataManager;
+using TalviTec.DorvaVik.Framework;
+using Xunit;
+
+namespace TalviTec.DorvaVik.Tests.ProjectData2
+{
+	public class SyncDataTests : IDisposable
+	{
+		private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+		public void Dispose()
+		{
+			Directory.Delete(_folder, true);
+		}
+
+		internal static VideoProject ImportSlides(string folder)
+		{
+			var project = new VideoProject { Mode = VideoProjectMode.SlideVideo };
+			ISyncSlide[] slides =
+			{
+				new SyncSlide(SlidePageType.JpegImage, "a", SlideFiles.MakeJpeg(folder, "a.jpg")),
+				new SyncSlide(SlidePageType.JpegImage, "b", SlideFiles.MakeJpeg(folder, "b.jpg")),
+				new SyncSlide(SlidePageType.Document, "c", SlideFiles.MakePdf(folder, "c.pdf"))
+			};
+			var failures = new List<Exception>();
+			project.SyncData.ImportSlideProgressChanged += (sender, e) => failures.Add(e.Exception);
+			SlideFiles.Wait(handler => project.SyncData.ImportSlideCompleted += handler, () => project.SyncData.ImportSlideAsync(slides));
+			Assert.Equal(new Exception[3], failures);
+			return project;
+		}
+
+		[Fact]
+		public void JpegAndPdfSlidesBecomePagesWithThumbnails()
+		{
+			VideoProject project = ImportSlides(_folder);
+
+			ISyncPage[] pages = project.SyncData.GetPagesSortedByOrder();
+			Assert.Equal(new[] { "a", "b", "c" }, pages.Select(page => page.Title));
+			Assert.Equal(new[] { SlidePageType.JpegImage, SlidePageType.JpegImage, SlidePageType.Document }, pages.Select(page => page.PageType).ToArray());
+			Assert.All(pages.Cast<IImgPage>(), page => Assert.True(File.Exists(page.LargeThumbnailPath) && File.Exists(page.SmallThumbnailPath)));
+			Assert.Equal(pages[2].PageId, project.SyncData.GetSyncSlide(pages[2].ParentSlideId).Pages.Single().PageId);
+		}
+
+		[Fact]
+		public void CommandsOffsetAndGoThroughTheScriptWithABadLineCounted()
+		{
+			VideoProject project = ImportSlides(_folder);
+			ISyncPage[] pages = project.SyncData.GetPagesSortedByOrder();
+			ISyncData sync = project.SyncData;
+			sync.AddSyncCommand(new PageCommand(0, pages[0].PageId, 1000));
+			sync.AddSyncCommand(new PointerCommand(0, pages[0].PageId, 1500, 0.5f, 0.25f, PointerColor.Red, 0));
+			sync.AddSyncCommand(new PageCommand(0, pages[1].PageId, 3000));
+			// A pointer on a page that is not shown at its position is refused.
+			Assert.Throws<MdOperationForbiddenException>(() => sync.AddSyncCommand(new PointerCommand(0, pages[0].PageId, 3500, 0, 0, PointerColor.Blue, 0)));
+			Assert.True(sync.CanSetNonePointerCommand(sync.Commands[1].CommandId));
+
+			sync.OffsetSyncCommand(500, 1200);
+			Assert.Equal(new long[] { 1000, 2000, 3500 }, sync.Commands.Select(command => command.Position));
+
+			string script = Path.Combine(_folder, "script.txt");
+			sync.ExportSyncCommandScript(script);
+			File.AppendAllText(script, "4000,page,99\nnot a command\n");
+			ScriptImportedEventArgs result = null;
+			sync.SyncCommandScriptImported += (sender, e) => result = e;
+			sync.ImportSyncCommandScript(script);
+
+			Assert.Equal(new[] { 3, 1, 1 }, new[] { result.CasesOfValid, result.CasesOfInvalidPageId, result.CasesOfInvalidScriptFormat });
+			var pointer = (IPointerCommand)sync.Commands[1];
+			Assert.Equal(new object[] { 2000L, 0.5f, 0.25f, PointerColor.Red, sync.Commands[0].CommandId },
+				new object[] { pointer.Position, pointer.X, pointer.Y, pointer.Color, pointer.ReferenceCommandId });
+		}
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using TalviTec.DorvaVik.Author.DafConvert;
+using TalviTec.DorvaVik.Author.DafConvert.Ex;
+using TalviTec.DorvaVik.Author.ProjectConvert;
+using TalviTec.DorvaVik.Author.ProjectDataManager;
+using TalviTec.DorvaVik.Tests.ProjectData;
+using Xunit;
+
+namespace TalviTec.DorvaVik.Tests.ProjectData2
+{
+	public class SyncSaveTests : IDisposable
+	{
+		private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+		public void Dispose()
+		{
+			Directory.Delete(_folder, true);
+		}
+
+		private VideoProject MakeSlideProject()
+		{
+			VideoProject project = SyncDataTests.ImportSlides(_folder);
+			ISyncPage[] pages = project.SyncData.GetPagesSortedByOrder();
+			project.SyncData.AddSyncCommand(new PageCommand(0, pages[2].PageId, 0));
+			project.SyncData.AddSyncCommand(new PointerCommand(0, pages[2].PageId, 500, 0.5f, 0.5f, PointerColor.Green, 0));
+			return project;
+		}
+
+		[Fact]
+		public void SavedProjectKeepsSlidesPagesCommandsAndCaptureData()
+		{
+			VideoProject project = VoiceImageDataTests.AddEasyCapture(MakeSlideProject(), _folder);
+			project.SyncData.UpdatePageOrder(3, 1);
+			string saved = Path.Combine(_folder, "saved");
+			project.Save(saved);
+
+			var loaded = new VideoProject();
+			loaded.Load(saved);
+
+			Assert.Equal(new[] { "c", "a", "b" }, loaded.SyncData.GetPagesSortedByOrder().Select(page => page.Title).ToArray());
+			Assert.True(File.Exists(((IImgPage)loaded.SyncData.GetPagesSortedByOrder()[0]).LargeThumbnailPath));
+			Assert.Equal(new[] { SyncCommandType.Page, SyncCommandType.Pointer }, loaded.SyncData.Commands.Select(command => command.Type).ToArray());
+			Assert.Equal(PointerColor.Green, ((IPointerCommand)loaded.SyncData.Commands[1]).Color);
+			VoiceImageData data = loaded.VoiceImageData;
+			Assert.Equal(new[] { "one", "two" }, data.GetCaptureInfoList().Select(info => info.Title).ToArray());
+			Assert.True(File.Exists(data.GetCaptureInfoList()[1].FullSizeFilePath));
+			Assert.Equal("tag", ((TagCommand)data.GetCaptureCommandList(CaptureCommandType.Tag).Single()).Text);
+			Assert.Equal(project.VoiceImageData.NextCommandId, data.NextCommandId);
+		}
+
+		[Fact]
+		public void SlideProjectConvertsToADafWhoseSyncTableHoldsItsCommands()
+		{
+			VideoProject project = MakeSlideProject();
+			int layerId = project.SourceLayers.AddSourceLayer(true);
+			project.SourceLayers.SetSource(layerId, 0, new SourceData { Path = TestMedia.MakeVideo(_folder), FileName = "clip.mp4", Duration = 2000, HasAudio = true, HasVideo = true });
+			string folder = Path.Combine(_folder, "project");
+			project.Save(folder);
+			string work = Directory.CreateDirectory(Path.Combine(_folder, "work")).FullName;
+			string projectFile = Path.Combine(_folder, "lecture.project");
+			new ProjectArchive(work).Pack(folder, projectFile);
+			string daf = Path.Combine(_folder, "lecture.daf");
+
+			using (ProxyConvert convert = new ProxyConvert())
+			{
+				convert.CreateDafFromProject(daf, work, new ConvertParameter { SliderImageWidth = 160, SliderAppletWidth = 320 }, projectFile);
+			}
+
+			using (DafStream stream = new DafStream(daf, true))
+			{
+				string sync = stream.ReadByString(new DafEntry { EntryType = "sync", EntryName = "sync.xml" });
+				Assert.Contains("<name>page</name>", sync);
+				Assert.Contains("<argument>0.5,0.5,green</argument>", sync);
+			}
+		}
+	}
+}

@@ -51,7 +51,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.Model
             CaptureHandler.Init();
 
             // 使用デバイス選択
-            List<Device> devices = DeviceHandler.GetCaptureDeviceList(DeviceType.Video);
+            List<Device> devices = DeviceHandler.GetCaptureDeviceList(DeviceType.VideoCaptureDevice);
             // An empty device list is reported as an application error with a localised message.
             if (devices.Count == 0)
             {
@@ -74,7 +74,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.Model
             IntPtr hwnd = new WindowInteropHelper(previewWin).Handle;
 
             // プレビュー先ウィンドウハンドルとデバイス情報をメソッドに指定
-            CaptureHandler.SetWindow(hwnd, DisplayMode.Normal);
+            CaptureHandler.SetWindow(hwnd, DisplayMode.DM_ASPECT_RATIO);
 
             // プレビュー開始
             CaptureHandler.Start();

@@ -14,7 +14,6 @@ using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.Author.Ui.Logics;
 using System.Collections.Generic;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.Author.Common;
 
 using System.Reflection;
 using log4net;

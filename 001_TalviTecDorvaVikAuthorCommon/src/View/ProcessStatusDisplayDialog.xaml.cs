@@ -25,6 +25,15 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
         /// コンストラクタ
         /// </summary>
         /// <param name="processState">処理の進行状況を管理するオブジェクト</param>
+        public ProcessStatusDisplayDialog(IProcessState processState)
+            : this(processState, string.Empty)
+        {
+        }
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="processState">処理の進行状況を管理するオブジェクト</param>
         /// <param name="messageTitle">メッセージボックスとして表示するときのタイトル文字列</param>
         public ProcessStatusDisplayDialog(IProcessState processState, string messageTitle)
             : this(processState, messageTitle, true, false, false, null)

@@ -5,7 +5,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
     /// <summary>
     /// SplashのDialogクラス
     /// </summary>
-    public partial class SplashScreenDialog : Window
+    public partial class SplashScreenDialog : DialogBase
     {
         /// <summary>
         /// コンストラクタ

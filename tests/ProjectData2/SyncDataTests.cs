@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Framework;
+using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.ProjectData2
@@ -34,13 +35,15 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 		}
 
 		[Fact]
-		public void JpegAndPdfSlidesBecomePagesWithThumbnails()
+		public void JpegPdfAndMovieSlidesBecomePagesWithThumbnails()
 		{
 			VideoProject project = ImportSlides(_folder);
+			SlideFiles.Wait(handler => project.SyncData.ImportSlideCompleted += handler, () => project.SyncData.ImportSlideAsync(
+				new ISyncSlide[] { new SyncSlide(SlidePageType.ScreenCapture, "screen", TestMedia.MakeVideo(_folder)) }, "d"));
 
 			ISyncPage[] pages = project.SyncData.GetPagesSortedByOrder();
-			Assert.Equal(new[] { "a", "b", "c" }, pages.Select(page => page.Title));
-			Assert.Equal(new[] { SlidePageType.JpegImage, SlidePageType.JpegImage, SlidePageType.Document }, pages.Select(page => page.PageType).ToArray());
+			Assert.Equal(new[] { "a", "b", "c", "d" }, pages.Select(page => page.Title));
+			Assert.Equal(new[] { SlidePageType.JpegImage, SlidePageType.JpegImage, SlidePageType.Document, SlidePageType.Movie }, pages.Select(page => page.PageType).ToArray());
 			Assert.All(pages.Cast<IImgPage>(), page => Assert.True(File.Exists(page.LargeThumbnailPath) && File.Exists(page.SmallThumbnailPath)));
 			Assert.Equal(pages[2].PageId, project.SyncData.GetSyncSlide(pages[2].ParentSlideId).Pages.Single().PageId);
 		}
@@ -72,6 +75,41 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 			var pointer = (IPointerCommand)sync.Commands[1];
 			Assert.Equal(new object[] { 2000L, 0.5f, 0.25f, PointerColor.Red, sync.Commands[0].CommandId },
 				new object[] { pointer.Position, pointer.X, pointer.Y, pointer.Color, pointer.ReferenceCommandId });
+		}
+
+		[Fact]
+		public void DeletedSlideInvalidatesItsCommandsAndARemovedPageCommandTakesItsPointers()
+		{
+			VideoProject project = ImportSlides(_folder);
+			ISyncPage[] pages = project.SyncData.GetPagesSortedByOrder();
+			ISyncData sync = project.SyncData;
+			sync.AddSyncCommand(new PageCommand(0, pages[0].PageId, 0));
+			sync.AddSyncCommand(new PointerCommand(0, pages[0].PageId, 100, 0, 0, PointerColor.Blue, 0));
+			sync.AddSyncCommand(new PageCommand(0, pages[1].PageId, 5000));
+			sync.CutCommandPositionAdjust(1000, 3000);
+			Assert.Equal(new long[] { 0, 100, 3000 }, sync.Commands.Select(command => command.Position).ToArray());
+
+			sync.DeleteSlide(pages[1].ParentSlideId);
+			Assert.Equal(new[] { true, true, false }, sync.Commands.Select(command => command.IsValid).ToArray());
+			Assert.Equal(new[] { 1, 2 }, sync.GetPagesSortedByOrder().Select(page => page.PageOrder).ToArray());
+
+			sync.RemoveSyncCommand(true, sync.Commands[0].CommandId);
+			Assert.Equal(SyncCommandType.Page, sync.Commands.Single().Type);
+		}
+
+		[Fact]
+		public void AFailedSlideIsReportedWhileTheOthersAreImported()
+		{
+			var project = new VideoProject();
+			ISyncSlide missing = new SyncSlide(SlidePageType.JpegImage, "x", Path.Combine(Directory.CreateDirectory(_folder).FullName, "missing.jpg"));
+			var reported = new List<ISyncSlide>();
+			project.SyncData.ImportSlideProgressChanged += (sender, e) => { if (e.Exception is MdApplicationException) reported.Add(e.Slide); };
+			SlideFiles.Wait(handler => project.SyncData.ImportSlideCompleted += handler, () => project.SyncData.ImportSlideAsync(
+				new[] { missing, new SyncSlide(SlidePageType.Url, "web", "http://localhost/") }, "page"));
+
+			Assert.Equal(new[] { missing }, reported);
+			Assert.Equal("http://localhost/", project.SyncData.Pages.Single().Url);
+			Assert.Equal("page", project.SyncData.Pages.Single().Title);
 		}
 	}
 }

@@ -75,5 +75,27 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 				Assert.Contains("<argument>0.5,0.5,green</argument>", sync);
 			}
 		}
+
+		[Fact]
+		public void LiveProjectKeepsItsRecordingTimeAndTheCommandsRecorded()
+		{
+			var project = new LiveProject();
+			SlideFiles.Wait(handler => project.SyncData.ImportSlideCompleted += handler, () => project.SyncData.ImportSlideAsync(
+				new ISyncSlide[] { new SyncSlide(SlidePageType.JpegImage, "a", SlideFiles.MakeJpeg(_folder, "a.jpg")) }));
+			int pageId = project.SyncData.Pages[0].PageId;
+			project.SyncData.AddSyncCommand(new PageCommand(-1, pageId, 1200));
+			project.SyncData.AddSyncCommand(new PointerCommand(-1, pageId, 2400, 0.1f, 0.2f, PointerColor.Blue, 0));
+			var start = new DateTime(2024, 4, 1, 9, 0, 0);
+			project.RecordingDateTime = new RecordingDateTime(start, start.AddMinutes(90)) { Duration = 5400000 };
+			string saved = Path.Combine(_folder, "live");
+			project.Save(saved);
+
+			var loaded = new LiveProject();
+			loaded.Load(saved);
+
+			Assert.Equal(new object[] { start, start.AddMinutes(90), 5400000L },
+				new object[] { loaded.RecordingDateTime.Start, loaded.RecordingDateTime.End, loaded.RecordingDateTime.Duration });
+			Assert.Equal(new long[] { 1200, 2400 }, loaded.SyncData.Commands.Select(command => command.Position).ToArray());
+		}
 	}
 }

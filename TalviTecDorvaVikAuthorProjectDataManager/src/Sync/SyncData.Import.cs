@@ -131,7 +131,9 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                         }
                         break;
                     default:
-                        pages.Add(new WmvPage(0, null, "", ""));
+                        string frame = Path.Combine(slide.FolderPath, Path.GetFileNameWithoutExtension(file) + ".jpg");
+                        Run("ffmpeg", string.Format("-v error -y -i \"{0}\" -frames:v 1 -vf scale=640:-2 \"{1}\"", file, frame), file);
+                        pages.Add(CreateImgPage(new WmvPage(0, null, "", ""), frame));
                         break;
                 }
             }
@@ -168,9 +170,18 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         /// </summary>
         private static string[] ConvertPdf(string pdfFile, string folder)
         {
-            ProcessStartInfo startInfo = new ProcessStartInfo("pdftoppm")
+            Run("pdftoppm", string.Format("-jpeg -scale-to 1024 \"{0}\" \"{1}\"", pdfFile, Path.Combine(folder, "page")), pdfFile);
+            // page-1.jpg, page-2.jpg ...（ページ数により桁がそろう）
+            return Directory.GetFiles(folder, "page-*.jpg").OrderBy(file => file.Length).ThenBy(file => file, StringComparer.Ordinal).ToArray();
+        }
+
+        /// <summary>
+        /// 外部プログラムでページの画像を作る
+        /// </summary>
+        private static void Run(string program, string arguments, string file)
+        {
+            ProcessStartInfo startInfo = new ProcessStartInfo(program, arguments)
             {
-                Arguments = string.Format("-jpeg -scale-to 1024 \"{0}\" \"{1}\"", pdfFile, Path.Combine(folder, "page")),
                 UseShellExecute = false,
                 RedirectStandardError = true,
                 CreateNoWindow = true
@@ -181,11 +192,9 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                 process.WaitForExit();
                 if (process.ExitCode != 0)
                 {
-                    throw new MdApplicationException(string.Format("PDF ファイル {0} をページにできません。{1}", Path.GetFileName(pdfFile), error));
+                    throw new MdApplicationException(string.Format("ファイル {0} からページの画像を作れません。{1}", Path.GetFileName(file), error));
                 }
             }
-            // page-1.jpg, page-2.jpg ...（ページ数により桁がそろう）
-            return Directory.GetFiles(folder, "page-*.jpg").OrderBy(file => file.Length).ThenBy(file => file, StringComparer.Ordinal).ToArray();
         }
     }
 }

@@ -92,9 +92,9 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
     }
 
     /// <summary>
-    /// 動画のページ（動画ファイルはスライドのフォルダにある）
+    /// 動画のページ（動画ファイルはスライドのフォルダにある。画像は動画の最初のフレーム）
     /// </summary>
-    public class WmvPage : SyncPage
+    public class WmvPage : ImgPage
     {
         public WmvPage(int pageId, string title, string keyword, string comment)
             : base(pageId, title, keyword, comment)

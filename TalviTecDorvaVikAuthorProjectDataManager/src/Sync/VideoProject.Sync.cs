@@ -98,7 +98,10 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
             string syncFile = Path.Combine(projectFolder, SYNC_FOLDER_NAME, SYNC_FOLDER_NAME + ".xml");
             if (syncData.Slides.Length == 0 && syncData.CommandCount == 0)
             {
-                File.Delete(syncFile);
+                if (File.Exists(syncFile))
+                {
+                    File.Delete(syncFile);
+                }
                 return;
             }
             WriteXml(syncFile, new SyncOption
@@ -183,11 +186,11 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                 case SlidePageType.JpegImage:
                     page = new ImgPage(id, title, text, note);
                     break;
-                case SlidePageType.Url:
-                    page = new UrlPage(id, title, text, note, (string)element.Attribute("url"));
+                case SlidePageType.Movie:
+                    page = new WmvPage(id, title, text, note);
                     break;
                 default:
-                    page = new WmvPage(id, title, text, note);
+                    page = new UrlPage(id, title, text, note, (string)element.Attribute("url"));
                     break;
             }
             ImgPage imgPage = page as ImgPage;
@@ -210,14 +213,15 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
             SyncPageOption option = new SyncPageOption
             {
                 PageId = page.PageId,
-                PageTypeId = GetTypeId(page.PageType, GetLargePath(page) ?? slide.Url),
+                PageTypeId = GetTypeId(page.PageType, GetLargePath(page)),
                 PageNumber = Array.IndexOf(slide.Pages, page) + 1,
                 RefernceSlideId = slide.SlideId,
                 CanDisplay = !LimitsImageDeliveryType,
                 Title = page.Title,
                 Text = page.Text,
                 Note = page.Note,
-                URL = page.PageType == SlidePageType.Url ? page.Url : slide.SlideId + "/" + Path.GetFileName(GetLargePath(page) ?? slide.Url)
+                URL = page.PageType == SlidePageType.Url ? page.Url
+                    : slide.SlideId + "/" + (page.PageType == SlidePageType.Movie ? slide.Url : Path.GetFileName(GetLargePath(page)))
             };
             IImgPage imgPage = page as IImgPage;
             if (imgPage != null)

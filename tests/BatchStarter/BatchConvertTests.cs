@@ -58,7 +58,8 @@ namespace TalviTec.DorvaVik.Tests.BatchStarter
 			Assert.True(File.Exists(Path.Combine(_folder, "a.daf")));
 			Assert.False(File.Exists(Path.Combine(_folder, "b.daf")));
 			Assert.True(File.Exists(Path.Combine(_folder, "c.daf")));
-			Assert.False(control.IsBusy);
+			// The batch resets its flags right after raising its last event, on the converter's thread.
+			Assert.True(SpinWait.SpinUntil(() => !control.IsBusy, TimeSpan.FromSeconds(10)));
 		}
 
 		[Fact]
@@ -82,7 +83,8 @@ namespace TalviTec.DorvaVik.Tests.BatchStarter
 			Assert.True(_ended.WaitOne(TimeSpan.FromMinutes(2)));
 			Assert.Equal(new[] { "begun", "started 1/2", "succeeded 1/2", "batch aborted 1/1/2" }, _log);
 			Assert.False(File.Exists(Path.Combine(_folder, "c.daf")));
-			Assert.False(control.IsBusy);
+			// The batch resets its flags right after raising its last event, on the converter's thread.
+			Assert.True(SpinWait.SpinUntil(() => !control.IsBusy, TimeSpan.FromSeconds(10)));
 		}
 
 		/// <summary>The control with every event written to the log; the batch's end sets _ended.</summary>

@@ -24,12 +24,12 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         /// <summary>
         /// ソース上の開始時間
         /// </summary>
-        public double SourceStartTime { get; set; }
+        public long SourceStartTime { get; set; }
 
         /// <summary>
         /// ソース上の終了時間
         /// </summary>
-        public double SourceEndTime
+        public long SourceEndTime
         {
             get { return SourceStartTime + Duration; }
         }

@@ -214,7 +214,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                         InfoId = (int)info.Attribute("id"),
                         StartTime = (long)info.Attribute("startTime"),
                         EndTime = (long)info.Attribute("endTime"),
-                        SourceStartTime = (double)info.Attribute("sourceStartTime")
+                        SourceStartTime = (long)info.Attribute("sourceStartTime")
                     });
                 }
                 layers.Add(layer);

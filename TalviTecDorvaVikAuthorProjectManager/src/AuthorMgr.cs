@@ -25,9 +25,14 @@ namespace TalviTec.DorvaVik.Author.ProjectManager
 
 		public bool IsDapx { get; set; }
 
+		/// <summary>
+		/// 新しい動画プロジェクトを作る（ソースを取り込む空のレイヤーを1つ選択しておく）
+		/// </summary>
 		public void CreateNewVideoProject()
 		{
-			SetProject(new VideoProject(), null, null);
+			VideoProject project = new VideoProject();
+			project.SourceLayers.SetSelectedId(project.SourceLayers.AddSourceLayer(false));
+			SetProject(project, null, null);
 		}
 
 		public void CreateNewDocumentProject()

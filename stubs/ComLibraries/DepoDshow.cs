@@ -5,6 +5,8 @@
 //    cluster.dat: one line "startMs,endMs" per cluster of 3 shots (read by SLIDERLib and MANGALib);
 //  - voice index: UTF-8 text "mode=N", "duration=ms" and one line per language with the first line
 //    of its pattern file (PatternFolder/ja.pat, en.pat).
+// The audio setting wizard plays three seconds of the named microphone (an ffmpeg lavfi source, see
+// stubs/Encode CaptureDeviceViewer) through ffplay, so the level can be heard.
 // The work runs inside Run(), so GetStatus() reports 0 (not processing) once Run() returns.
 using System.Collections.Generic;
 using System.IO;
@@ -194,6 +196,20 @@ namespace DepoDshow
 
         public void Stop()
         {
+        }
+    }
+
+    public interface IAudioSettingWizard
+    {
+        void Show(string deviceName);
+    }
+
+    public class AudioSettingWizardClass : IAudioSettingWizard
+    {
+        /// <summary>Plays the device for three seconds; an unknown device fails.</summary>
+        public void Show(string deviceName)
+        {
+            Ffmpeg.Run("ffplay", "-nodisp -autoexit -t 3 -f lavfi -i " + deviceName);
         }
     }
 }

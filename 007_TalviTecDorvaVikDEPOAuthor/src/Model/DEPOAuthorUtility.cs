@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using TalviTec.DorvaVik.Author;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.Author.Util;
 using TalviTec.DorvaVik.Server;
 using log4net;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.Author.Util;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.DEPOAuthor.Model;
 using TalviTec.DorvaVik.DEPOAuthor.Model.ViewHandler;

@@ -15,7 +15,6 @@ using TalviTec.DorvaVik.AuthorCommon.Model;
 using TalviTec.DorvaVik.Author.SettingsManager;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
-using TalviTec.DorvaVik.Author.ProjectHandler;
 using TalviTec.DorvaVik.Author.Ui;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.DEPOAuthor.Model;

@@ -82,8 +82,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
 		public void SetApplicationMode(ApplicationMode mode)
 		{
-			// Only a Recording mode request is passed on, and only when a listener is subscribed.
-			if (ApplicationModeChanged != null && mode == ApplicationMode.Recording)
+			// Only a Record mode request is passed on, and only when a listener is subscribed.
+			if (ApplicationModeChanged != null && mode == ApplicationMode.Record)
 			{
 				ApplicationModeChanged(mode);
 			}

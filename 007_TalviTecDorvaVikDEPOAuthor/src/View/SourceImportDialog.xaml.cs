@@ -16,17 +16,11 @@ using Bitmap = System.Drawing.Bitmap;
 
 using TalviTec.DorvaVik.DEPOAuthor.Properties;
 using TalviTec.DorvaVik.Framework;
-using TalviTec.DorvaVik.Framework.Common;
 using TalviTec.DorvaVik.Author;
-using TalviTec.DorvaVik.Author.Common;
-using TalviTec.DorvaVik.AuthorMiddle.Common;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 
 using TalviTec.DorvaVik.Author.ProjectManager;
-using TalviTec.DorvaVik.AuthorCommon.Ui;
-using TalviTec.DorvaVik.Author.Ui.AsyncCommon;
 using TalviTec.DorvaVik.Author.Ui;
-using TalviTec.DorvaVik.Author.Ui.Modals;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.Win32;
 using TalviTec.DorvaVik.Author.Ui.Logics;

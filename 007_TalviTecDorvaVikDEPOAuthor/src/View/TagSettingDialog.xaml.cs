@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.AuthorCommon.Utility;
 using TalviTec.DorvaVik.AuthorCommon.ViewModel;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.DEPOAuthor.ViewModel;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.DEPOAuthor.ViewModel;
-using TalviTec.DorvaVik.UiHelper;
 
 namespace TalviTec.DorvaVik.DEPOAuthor.View
 {

@@ -1,6 +1,5 @@
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
-using TalviTec.DorvaVik.Author.ProjectDataManager.EventArgs;
 using TalviTec.DorvaVik.DEPOAuthor.ViewModel;
 
 namespace TalviTec.DorvaVik.DEPOAuthor.View

@@ -1,13 +1,11 @@
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.DEPOAuthor.Model.ViewHandler;
-using TalviTec.DorvaVik.DEPOAuthor.Model.ViewHandler.WindowInfo;
 using TalviTec.DorvaVik.DEPOAuthor.Properties;
 using System;
 using System.Windows.Controls;
 using log4net;
 using System.Reflection;
-using TalviTec.DorvaVik.DEPOAuthor.Utility;
 using TalviTec.DorvaVik.DEPOAuthor.Model;
 
 namespace TalviTec.DorvaVik.DEPOAuthor.View

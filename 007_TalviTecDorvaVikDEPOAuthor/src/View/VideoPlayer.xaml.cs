@@ -224,7 +224,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         /// アプリケーションモードの設定
         /// </summary>
         /// <param name="mode">モード</param>
-        public void SetApplicationMode(ViewHandler.ApplicationMode mode)
+        public void SetApplicationMode(Model.ViewHandler.ApplicationMode mode)
         {
             _playControl.SetVideoPlayerStatus(VideoPlayerStatus.Pause);
         }

@@ -350,11 +350,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             _thumbnail = new MaterialSyncPageListThumbnail(_viewHandler, _project);
 
             gridParent.Children.Clear();
-            // Capture mode starts in thumbnails and Edit mode in details; any other mode leaves
+            // Record mode starts in thumbnails and Edit mode in details; any other mode leaves
             // gridParent empty.
             switch (mode)
             {
-                case ApplicationMode.Capture:
+                case ApplicationMode.Record:
                     gridParent.Children.Add(_thumbnail);
                     _thumbnail.SetSelectedIndex(_pageId);
                     _listDisplayType = ListDisplayType.Thumbnail;

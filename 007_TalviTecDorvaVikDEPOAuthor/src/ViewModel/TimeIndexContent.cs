@@ -8,7 +8,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel
     /// Time index row: a millisecond position with a title. ConvertTime is the text form of the
     /// position.
     /// </summary>
-    class TimeIndexContent : ViewModelBase
+    public class TimeIndexContent : ViewModelBase
     {
         private long _position;
         private string _title;

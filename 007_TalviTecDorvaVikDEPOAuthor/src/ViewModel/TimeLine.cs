@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Media;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.DEPOAuthor.Messages;
 using TalviTec.DorvaVik.DEPOAuthor.Model.ViewHandler;
 using TalviTec.DorvaVik.DEPOAuthor.View;
 using TalviTec.DorvaVik.Author.ProjectManager;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TalviTec.DorvaVik.DEPOAuthor.Model;
 using TalviTec.DorvaVik.Author.UiHelper;
-using TalviTec.DorvaVik.Author.Common.Log;
 using TalviTec.DorvaVik.DEPOAuthor.View;
 
 namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel

@@ -2,7 +2,6 @@ using System;
 
 using TalviTec.DorvaVik.Framework;
 using TalviTec.DorvaVik.Author.ProjectManager;
-using TalviTec.DorvaVik.Author.Event;
 
 namespace TalviTec.DorvaVik.DEPOAuthor.ViewModel
 {

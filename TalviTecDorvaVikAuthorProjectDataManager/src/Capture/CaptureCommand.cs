@@ -135,7 +135,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
             get { return ColorType.ToString(); }
         }
 
-        public double FontSize { get; set; }
+        public int FontSize { get; set; }
 
         public string Text { get; set; }
 

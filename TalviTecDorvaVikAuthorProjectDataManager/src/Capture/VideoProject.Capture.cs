@@ -129,7 +129,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                     command = new TagCommand((int)element.Attribute("id"), (int)element.Attribute("captureId"), (int)element.Attribute("referenceCommandId"))
                     {
                         ColorType = ParseEnum<TagColorType>(element.Attribute("color")),
-                        FontSize = (double)element.Attribute("fontSize"),
+                        FontSize = (int)element.Attribute("fontSize"),
                         X = (float)element.Attribute("x"),
                         Y = (float)element.Attribute("y"),
                         Text = element.Value

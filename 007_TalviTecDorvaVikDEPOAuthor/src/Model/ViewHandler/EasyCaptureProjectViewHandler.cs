@@ -172,9 +172,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.Model.ViewHandler
         /// <returns>画面のレイアウト</returns>
         protected override ApplicationMode GetStartupApplicationMode()
         {
-            // List mode is not supported here, so a List startup setting falls back to Edit.
+            // Record mode is not supported here, so a Record startup setting falls back to Edit.
             ApplicationMode mode = GetStartupApplicationModeUserSetting();
-            if (mode == ApplicationMode.List)
+            if (mode == ApplicationMode.Record)
             {
                 return ApplicationMode.Edit;
             }

@@ -6,7 +6,6 @@ using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.DEPOAuthor.View;
-using TalviTec.DorvaVik.Author.Common.ExceptionHandle;
 
 namespace TalviTec.DorvaVik.DEPOAuthor.Model.ViewHandler
 {

@@ -163,7 +163,7 @@ namespace TalviTec.DorvaVik.LiveRecorder
                 mediaFileInfo.GetMediaInfo(_project.SourceVideo.Path);
 
                 // プロジェクトの内容画表示
-                this.lblDuration.Text = mediaFileInfo.Duration.ConvertTimeViewWA();
+                this.lblDuration.Text = LiveRecorderUtility.ConvertTimeViewWA(mediaFileInfo.Duration);
             }
             else
             {

@@ -226,6 +226,21 @@ namespace TalviTec.DorvaVik.LiveRecorder.Model
             }
         }
 
+        /// <summary>
+        /// 録画した区間をエンコーダで動画ファイルにまとめる。別スレッドで実行し、終わると
+        /// FileMargeCompleted を発行する。実行中に呼ばれた場合は何もしない。
+        /// </summary>
+        public void FileMarge()
+        {
+            if (Interlocked.CompareExchange(ref _usingAsync, 1, 0) != 0)
+            {
+                return;
+            }
+
+            EncodeStopCaller caller = new EncodeStopCaller(_encode.FileMarge);
+            caller.BeginInvoke(new AsyncCallback(EncodeStopCallback), caller);
+        }
+
         #endregion
 
         #region Private Methods

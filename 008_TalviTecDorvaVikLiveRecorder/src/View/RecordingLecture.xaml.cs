@@ -355,7 +355,7 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
         private void RecordStart()
         {
             var rStatus = this._recordControl.GetStatus();
-            if (rStatus == LiveRecorderUtility.RecordStatus.Nothing)
+            if (rStatus == LiveRecorderUtility.RecordStatus.Init)
             {
                 // 最初のページコマンドを再生する。
                 var page = (this.pageCtl.CurrentPage != null) ? this.pageCtl.CurrentPage :
@@ -409,7 +409,7 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
             if (r == MessageBoxResult.Yes)
             {
                 // 録画を停止する。
-                if (this._recordControl.GetStatus() != LiveRecorderUtility.RecordStatus.Nothing)
+                if (this._recordControl.GetStatus() != LiveRecorderUtility.RecordStatus.Init)
                 {
                     this._recordControl.Stop();
 
@@ -559,7 +559,7 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
             bool abortFlg = this._recordControl.GetAbortFlg();
 
             // 録画中ならば録画日時データを設定。
-            if (status != LiveRecorderUtility.RecordStatus.Nothing
+            if (status != LiveRecorderUtility.RecordStatus.Init
                 && abortFlg == false)
             {
                 this._project.RecordingDateTime =

@@ -264,23 +264,20 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
             List<long> times = layers.Where(layer => layer.HasVideo && layer.IsOutputVideo)
                                      .SelectMany(layer => layer.SourceInfo.ValidateTimeInfoList)
                                      .SelectMany(info => new[] { info.StartTime, info.EndTime })
-                                     .Distinct().OrderBy(time => time).ToList();
+                                     .Concat(new[] { 0L }).Distinct().OrderBy(time => time).ToList();
             List<XElement> sources = new List<XElement>();
             XElement last = null;
             for (int i = 0; i + 1 < times.Count; i++)
             {
                 long start = times[i];
                 int layerId = _sourceLayers.GetVideoOutputLayerId(start);
-                if (layerId < 0)
-                {
-                    continue;
-                }
-                SourceLayerData layer = layers.First(l => l.LayerId == layerId);
-                ValidateTimeInfo info = _sourceLayers.GetValidateTimeInfo(layerId, start);
-                string fileName = layer.SourceInfo.SourceData.FileName;
-                long sourceStart = (long)(info.SourceStartTime + (start - info.StartTime));
+                // 映像を出力するレイヤーのない区間は、ファイル名なし（黒画面）で埋める。変換は区間を順につなぐため
+                SourceLayerData layer = layerId < 0 ? null : layers.First(l => l.LayerId == layerId);
+                ValidateTimeInfo info = layer == null ? null : _sourceLayers.GetValidateTimeInfo(layerId, start);
+                string fileName = layer == null ? "" : layer.SourceInfo.SourceData.FileName;
+                long sourceStart = layer == null ? 0 : (long)(info.SourceStartTime + (start - info.StartTime));
                 if (last != null && (string)last.Element("FilePath") == fileName && (long)last.Element("EndTime") == start
-                    && (long)last.Element("SourceStartTime") + start - (long)last.Element("StartTime") == sourceStart)
+                    && (layer == null || (long)last.Element("SourceStartTime") + start - (long)last.Element("StartTime") == sourceStart))
                 {
                     last.SetElementValue("EndTime", times[i + 1]);
                     continue;
@@ -290,28 +287,45 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                     new XElement("StartTime", start),
                     new XElement("EndTime", times[i + 1]),
                     new XElement("SourceStartTime", sourceStart),
-                    new XElement("OriginalDuration", layer.SourceInfo.SourceData.Duration));
+                    new XElement("OriginalDuration", layer == null ? 0 : layer.SourceInfo.SourceData.Duration));
                 sources.Add(last);
             }
             return new XDocument(new XElement("ArrayOfVideoSrc", sources));
         }
 
         /// <summary>
-        /// 音声を出力する区間：音声出力レイヤーの全期間（ナレーションはファイル名のみ）
+        /// 音声を出力する区間：音声出力レイヤーの全期間を時間順に（ナレーションはファイル名のみ）。
+        /// 変換は区間を順につなぐため、区間の間はファイル名なし（無音）で埋める（先頭は CreateSoundlessWave の無音が埋める）
         /// </summary>
         private static XDocument GetAudioSrcList(SourceLayerData[] layers)
         {
-            return new XDocument(new XElement("ArrayOfAudioSrc",
-                from layer in layers
-                where layer.HasAudio && layer.IsOutputAudio
-                from info in layer.SourceInfo.ValidateTimeInfoList
-                let isNarration = layer.SourceType == SourceType.Narration
-                select new XElement("AudioSrc",
-                    new XElement("FilePath", isNarration ? Path.GetFileName(layer.SourceInfo.NarrationData.Path) : layer.SourceInfo.SourceData.FileName),
-                    new XElement("StartTime", info.StartTime),
-                    new XElement("EndTime", info.EndTime),
-                    new XElement("SourceStartTime", (long)info.SourceStartTime),
-                    new XElement("IsNarration", isNarration))));
+            List<XElement> sources = new List<XElement>();
+            long end = -1;
+            foreach (var clip in from layer in layers
+                                 where layer.HasAudio && layer.IsOutputAudio
+                                 from info in layer.SourceInfo.ValidateTimeInfoList
+                                 orderby info.StartTime
+                                 select new { layer, info, isNarration = layer.SourceType == SourceType.Narration })
+            {
+                if (end >= 0 && clip.info.StartTime > end)
+                {
+                    sources.Add(GetAudioSrc("", end, clip.info.StartTime, 0, false));
+                }
+                sources.Add(GetAudioSrc(clip.isNarration ? Path.GetFileName(clip.layer.SourceInfo.NarrationData.Path) : clip.layer.SourceInfo.SourceData.FileName,
+                    clip.info.StartTime, clip.info.EndTime, (long)clip.info.SourceStartTime, clip.isNarration));
+                end = Math.Max(end, clip.info.EndTime);
+            }
+            return new XDocument(new XElement("ArrayOfAudioSrc", sources));
+        }
+
+        private static XElement GetAudioSrc(string filePath, long startTime, long endTime, long sourceStartTime, bool isNarration)
+        {
+            return new XElement("AudioSrc",
+                new XElement("FilePath", filePath),
+                new XElement("StartTime", startTime),
+                new XElement("EndTime", endTime),
+                new XElement("SourceStartTime", sourceStartTime),
+                new XElement("IsNarration", isNarration));
         }
 
         private static void CopyFile(string sourcePath, string destPath)

@@ -84,6 +84,33 @@ namespace TalviTec.DorvaVik.Tests.ProjectData
 		}
 
 		[Fact]
+		public void SpansWithoutVideoOrAudioAreSavedAsEmptyClipsSoTheConverterKeepsTheTimeline()
+		{
+			string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			try
+			{
+				string video = TestMedia.MakeVideo(Path.Combine(root, "media"));
+				var project = new VideoProject();
+				int videoLayer = project.SourceLayers.AddSourceLayer(true);
+				project.SourceLayers.SetSource(videoLayer, 1000, new SourceData { Path = video, FileName = "clip.mp4", Duration = 2000, HasAudio = true, HasVideo = true });
+				var narration = new NarrationData(project.SourceLayers.AddSourceLayer(true)) { StartTime = 4000, Duration = 500, Path = video };
+				project.NarrationDatas.AddNarrationData(narration);
+				string folder = Path.Combine(root, "project");
+				project.Save(folder);
+
+				// The converter joins the clips one after another.
+				var videoSrc = MediaSrcSerializer.VideoSourceDeeserialize(Path.Combine(folder, "project", "VideoSrc.xml"));
+				Assert.Equal(new[] { ":0-1000", "clip.mp4:1000-3000" }, videoSrc.Select(v => v.FilePath + ":" + v.StartTime + "-" + v.EndTime));
+				var audioSrc = MediaSrcSerializer.AudioSourceDeeserialize(Path.Combine(folder, "project", "AudioSrc.xml"));
+				Assert.Equal(new[] { "clip.mp4:1000-3000", ":3000-4000", Path.GetFileName(video) + ":4000-4500" }, audioSrc.Select(a => a.FilePath + ":" + a.StartTime + "-" + a.EndTime));
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
 		public void SavedProjectConvertsToADaf()
 		{
 			string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

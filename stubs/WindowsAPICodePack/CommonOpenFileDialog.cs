@@ -25,9 +25,9 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
 			Extensions = extensionList.Split(',', ';').Select(x => x.Trim().TrimStart('*', '.')).ToArray();
 		}
 
-		public string DisplayName { get; private set; }
+		internal string DisplayName { get; private set; }
 
-		public string[] Extensions { get; private set; }
+		internal string[] Extensions { get; private set; }
 
 		internal string ToFormsFilter()
 		{

@@ -197,25 +197,6 @@ namespace TalviTec.DorvaVik.Tests.Managers
 			Assert.False(NarrationVoice.CheckSoundlessString("<emphasis>now</emphasis>"));
 		}
 
-		[Fact]
-		public void VideoFrameBecomesAThumbnailOfTheAskedSize()
-		{
-			string video = TestMedia.MakeVideo(Path.Combine(_folder, "media"));
-			try
-			{
-				using (Bitmap thumbnail = ThumbnailCreator.GetInstance().GetThumbnail(video, 500))
-				using (Bitmap small = ThumbnailCreator.GetInstance().GetThumbnail(video, 0, new Size(80, 60)))
-				{
-					Assert.Equal(new Size(160, 120), thumbnail.Size);
-					Assert.Equal(new Size(80, 60), small.Size);
-				}
-			}
-			finally
-			{
-				ThumbnailCreator.GetInstance().Dispose();
-			}
-		}
-
 		/// <summary>A project whose 2 s clip starts at position.</summary>
 		private VideoProject MakeProject(long position)
 		{

@@ -324,13 +324,13 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 		}
 
 		/// <summary>
-		/// Option 1 and 2 must be whole numbers in Int32 range. " 42 " and "-7" pass; "", "4.2" and
-		/// "2147483648" fail.
+		/// Option 1 and 2 must be empty or whole numbers in Int32 range. "", " 42 " and "-7" pass;
+		/// "4.2" and "2147483648" fail.
 		/// </summary>
 		private bool CheckOptionNumeric(TextBox textBox)
 		{
 			int ret;
-			return int.TryParse(textBox.Text, out ret);
+			return string.IsNullOrEmpty(textBox.Text) || int.TryParse(textBox.Text, out ret);
 		}
 
 		/// <summary>
@@ -350,8 +350,8 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 
 		private MetaDataItem GetMetaDataItemFromInput()
 		{
-			// int.Parse throws on any text that CheckOptionNumeric rejects, such as an empty box.
-			// Call this only while CheckAll() holds.
+			// An empty option box gives a null number. int.Parse throws on any other text that
+			// CheckOptionNumeric rejects, so call this only while CheckAll() holds.
 			var item = new MetaDataItem
 			{
 				Title = this.GetTextValue(txtTitle),
@@ -359,8 +359,8 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 				Copyright = this.GetTextValue(txtCopyright),
 				Description = this.GetTextValue(txtDescription),
 				Keywords = this.GetTextValue(txtKeyword),
-				User1 = int.Parse(this.txtOption1.Text),
-				User2 = int.Parse(this.txtOption2.Text),
+				User1 = string.IsNullOrEmpty(this.txtOption1.Text) ? (int?)null : int.Parse(this.txtOption1.Text),
+				User2 = string.IsNullOrEmpty(this.txtOption2.Text) ? (int?)null : int.Parse(this.txtOption2.Text),
 				User3 = this.GetTextValue(txtOption3),
 				User4 = this.GetTextValue(txtOption4),
 				User5 = this.GetTextValue(txtOption5),
@@ -411,7 +411,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 			this.txtCopyright.Text = item.Copyright;
 			this.txtKeyword.Text = item.Keywords;
 
-			// A null number leaves its box empty, and an empty box fails CheckOptionNumeric.
+			// A null number leaves its box empty, and an empty box passes CheckOptionNumeric.
 			if(item.User1 != null)
 			{
 				this.txtOption1.Text = item.User1.ToString();

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using TalviTec.DorvaVik.Author.Encode;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
+using TalviTec.DorvaVik.Author.ProjectManager;
 using TalviTec.DorvaVik.Author.Ui;
 using TalviTec.DorvaVik.Author.Ui.Logics;
 using TalviTec.DorvaVik.Author.UiHelper;
@@ -145,6 +146,42 @@ namespace TalviTec.DorvaVik.Tests.LiveRecorder
 			{
 				RestoreCaptureSettings();
 			}
+		}
+
+		[Fact]
+		public void AUrlSlideGetsTheDefaultThumbnailAndIsRecordedSavedAndReopenedAsAUrlPage()
+		{
+			var slides = new[]
+			{
+				new SyncSlide(SlidePageType.JpegImage, "a", SlideFiles.MakeJpeg(_folder, "a.jpg")),
+				new SyncSlide(SlidePageType.Url, "http://example.com/", "http://example.com/")
+			};
+			SlideFiles.Wait(handler => _project.SyncData.ImportSlideCompleted += handler,
+				() => _processor.Do(new AddSyncSlideUiCommand(_project, slides), true));
+			ISyncPage[] pages = _project.SyncData.GetPagesSortedByOrder();
+			// ThumbnailControl, for SetupPresentationDialog and cmbSlide: a Url page gets the URL icon, any other is an IImgPage.
+			Assert.Equal(new[] { SlidePageType.JpegImage, SlidePageType.Url }, pages.Select(page => page.PageType).ToArray());
+			Assert.True(File.Exists(new Uri(((IImgPage)pages[0]).SmallThumbnailPath).LocalPath));
+			Assert.False(pages[1] is IImgPage);
+
+			var recordControl = new RecordControl(Path.Combine(_folder, "recorded.wmv"), false);
+			ShowPage(recordControl, pages[0]);
+			recordControl.Start();
+			Thread.Sleep(300);
+			ShowPage(recordControl, pages[1]);
+			recordControl.Stop();
+			recordControl.Dispose();
+			// Saved and opened as LiveMgr does.
+			string work = Directory.CreateDirectory(Path.Combine(_folder, "work")).FullName;
+			string projectFile = Path.Combine(_folder, "live.lrpx");
+			ProjectStore.Save(_project, ProjectStore.CreateFolder(work), projectFile, work);
+			string projectFolder;
+			var opened = (ILiveProject)ProjectStore.Open(projectFile, work, () => new LiveProject(), out projectFolder);
+
+			ISyncCommand recorded = opened.SyncData.Commands[1];
+			Assert.InRange(recorded.Position, 250, 1000);
+			ISyncPage urlPage = opened.SyncData.GetSyncPage(recorded.ReferencePageId);
+			Assert.Equal(new object[] { SlidePageType.Url, "http://example.com/" }, new object[] { urlPage.PageType, urlPage.Url });
 		}
 
 		[Fact]

@@ -30,16 +30,16 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
             // イメージの取得とタイトル
             Uri uri = null;
 		
-			// 動画以外の場合、サムネイル画像
-			if ( page.PageType != SlidePageType.Movie )
+			// URL以外の場合、サムネイル画像
+			if ( page.PageType != SlidePageType.Url )
 			{
-				// Non-media pages are assumed to be IImgPage with an absolute thumbnail path; a
+				// Non-URL pages are assumed to be IImgPage with an absolute thumbnail path; a
 				// relative path makes the Uri constructor throw.
 				uri = new Uri(((IImgPage)page).SmallThumbnailPath);
 				thumbImg.Source = AuthorCommonUtility.GetBitmapImage(uri.LocalPath);
 			}
 
-			// 動画の場合、デフォルトのサムネイル画像
+			// URLの場合、デフォルトのサムネイル画像
 			else
 			{
 				uri = new Uri("/AuthorCommon;component/Contents/Slide_URL2.png", UriKind.Relative);

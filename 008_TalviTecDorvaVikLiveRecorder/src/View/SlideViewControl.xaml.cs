@@ -51,6 +51,7 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
 
             _project = project;
             _commandProcessor = commandProcessor;
+            chkImageOnly.IsChecked = _project.LimitsImageDeliveryType;
 
             SetListViewSlideFiles();
 

@@ -701,12 +701,13 @@ namespace TalviTec.DorvaVik.LiveRecorder
         {
             SaveProject dialog = new SaveProject(_liveMgr, _commandProcessor, _projectRecordState, true);
             dialog.Owner = this;
-            dialog.ShowDialog();
+            if (dialog.ShowDialog() == true)
+            {
+                // プロジェクトから最終動画を初期化
+                SetSourceVideo();
 
-            // プロジェクトから最終動画を初期化
-            SetSourceVideo();
-
-            _liveMgr.ClearDirty();
+                _liveMgr.ClearDirty();
+            }
         }
     }
 }

@@ -39,7 +39,7 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 		{
 			VideoProject project = ImportSlides(_folder);
 			SlideFiles.Wait(handler => project.SyncData.ImportSlideCompleted += handler, () => project.SyncData.ImportSlideAsync(
-				new ISyncSlide[] { new SyncSlide(SlidePageType.ScreenCapture, "screen", TestMedia.MakeVideo(_folder)) }, "d"));
+				new ISyncSlide[] { new SyncSlide(SlidePageType.Movie, "screen", TestMedia.MakeVideo(_folder)) }, "d"));
 
 			ISyncPage[] pages = project.SyncData.GetPagesSortedByOrder();
 			Assert.Equal(new[] { "a", "b", "c", "d" }, pages.Select(page => page.Title));

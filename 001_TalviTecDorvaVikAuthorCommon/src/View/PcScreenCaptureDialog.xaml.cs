@@ -263,7 +263,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
         /// <returns>同期スライド</returns>
         private ISyncSlide GetSlide(String title, String path)
         {
-            return new SyncSlide(SlidePageType.ScreenCapture, title, path);
+            return new SyncSlide(SlidePageType.Movie, title, path);
         }
 
         /// <summary>

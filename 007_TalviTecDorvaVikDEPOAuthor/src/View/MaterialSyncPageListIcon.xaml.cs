@@ -222,13 +222,13 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                         idxImage = 0;
                     }
                     break;
-                case SlidePageType.Movie:
+                case SlidePageType.JpegImage:
                     idxImage = 1;
                     break;
                 case SlidePageType.Url:
                     idxImage = 2;
                     break;
-                case SlidePageType.ScreenCapture:
+                case SlidePageType.Movie:
                     idxImage = 3;
                     break;
                 case SlidePageType.PowerPoint:

@@ -21,19 +21,14 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         JpegImage,
 
         /// <summary>
-        /// 動画
+        /// 動画（画面キャプチャの録画も）
         /// </summary>
         Movie,
 
         /// <summary>
         /// Webページ
         /// </summary>
-        Url,
-
-        /// <summary>
-        /// 画面キャプチャの録画（スライドのみ。ページは動画）
-        /// </summary>
-        ScreenCapture
+        Url
     }
 
     /// <summary>

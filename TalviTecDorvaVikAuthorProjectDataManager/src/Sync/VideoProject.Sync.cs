@@ -51,7 +51,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
             foreach (ISyncSlide slide in syncData.Slides)
             {
                 string slideFolder = Path.Combine(projectFolder, SYNC_FILES_FOLDER_NAME, slide.SlideId.ToString());
-                if (slide.FolderPath != null)
+                if (slide.FolderPath != null && Directory.Exists(slide.FolderPath))
                 {
                     foreach (string file in Directory.GetFiles(slide.FolderPath))
                     {
@@ -252,7 +252,6 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                 case SlidePageType.Url:
                     return 0;
                 case SlidePageType.Movie:
-                case SlidePageType.ScreenCapture:
                     return 4;
                 default:
                     return Path.GetExtension(file).ToLower() == ".png" ? 2 : 1;

@@ -12,12 +12,14 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 {
     /// <summary>
     /// MaterialTab.xaml の相互作用ロジック
-    /// 資料タブ：表示テキスト・ナレーション・タイムインデックスの一覧。選ぶとその位置へ再生位置を移す
+    /// 資料タブ：表示テキスト・ナレーション・タイムインデックス・スクリプト（同期コマンド）の一覧。選ぶとその位置へ再生位置を移す。
+    /// 選んだ同期コマンドは選択アイテムにする（メインウィンドウの削除の対象）
     /// </summary>
     public partial class MaterialTab : UserControl, IAuthorWindow
     {
         private readonly IVideoProject _project;
         private readonly IPlayControl _playControl;
+        private readonly IAuthorViewHandler _viewHandler;
 
         public MaterialTab(IAuthorViewHandler viewHandler, IToolMgr toolMgr, IUiCommandProcessor commandProcessor, IPlayControl playControl)
         {
@@ -25,14 +27,22 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             _project = (IVideoProject)toolMgr.Project;
             _playControl = playControl;
+            _viewHandler = viewHandler;
 
             _project.CaptionStateUpdated += Project_CaptionStateUpdated;
             _project.TimeIndexStateUpdated += Project_TimeIndexStateUpdated;
             _project.NarrationDatas.NarrationStateUpdated += NarrationDatas_NarrationStateUpdated;
+            _project.SyncCommandStateUpdated += Project_SyncCommandStateUpdated;
+            _project.SyncData.SyncCommandRemoved += SyncData_SyncCommandRemoved;
+            _project.SyncData.SyncCommandCleared += SyncData_Changed;
+            _project.SyncData.SyncCommandOffset += SyncData_Changed;
+            _project.SyncData.SyncCommandScriptImported += SyncData_SyncCommandScriptImported;
+            _project.SyncData.SlideDeleted += SyncData_Changed;
 
             ShowCaptions();
             ShowNarrations();
             ShowTimeIndexes();
+            ShowSyncCommands();
         }
 
         private void ShowCaptions()
@@ -51,6 +61,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 .Select(item => new TimeIndexContent(item.Position, item.Title)).ToList();
         }
 
+        private void ShowSyncCommands()
+        {
+            lvScript.ItemsSource = SyncCommandContent.CreateList(_project.SyncData);
+        }
+
         private void Project_CaptionStateUpdated(object sender, CaptionDatasUpdatedEventArgs e)
         {
             ShowCaptions();
@@ -64,6 +79,26 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         private void NarrationDatas_NarrationStateUpdated(object sender, EventArgs e)
         {
             ShowNarrations();
+        }
+
+        private void Project_SyncCommandStateUpdated(object sender, SyncCommandsUpdatedEventArgs e)
+        {
+            ShowSyncCommands();
+        }
+
+        private void SyncData_SyncCommandRemoved(object sender, SyncCommandUpdatedEventArgs e)
+        {
+            ShowSyncCommands();
+        }
+
+        private void SyncData_SyncCommandScriptImported(object sender, ScriptImportedEventArgs e)
+        {
+            ShowSyncCommands();
+        }
+
+        private void SyncData_Changed(object sender, EventArgs e)
+        {
+            ShowSyncCommands();
         }
 
         private void ListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -80,6 +115,16 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             else if (item is TimeIndexContent)
             {
                 _playControl.SetVideoPlayerTime(((TimeIndexContent)item).Position);
+            }
+            else if (item is SyncCommandContent)
+            {
+                _playControl.SetVideoPlayerTime(((SyncCommandContent)item).Position);
+                _viewHandler.SetSelectedItem(((SyncCommandContent)item).SyncCommand);
+            }
+            else if (sender == lvScript)
+            {
+                // 一覧を作り直して選択が外れたとき、削除済みのコマンドを選択アイテムに残さない
+                _viewHandler.SetSelectedItem(null);
             }
         }
 
@@ -102,6 +147,12 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             _project.CaptionStateUpdated -= Project_CaptionStateUpdated;
             _project.TimeIndexStateUpdated -= Project_TimeIndexStateUpdated;
             _project.NarrationDatas.NarrationStateUpdated -= NarrationDatas_NarrationStateUpdated;
+            _project.SyncCommandStateUpdated -= Project_SyncCommandStateUpdated;
+            _project.SyncData.SyncCommandRemoved -= SyncData_SyncCommandRemoved;
+            _project.SyncData.SyncCommandCleared -= SyncData_Changed;
+            _project.SyncData.SyncCommandOffset -= SyncData_Changed;
+            _project.SyncData.SyncCommandScriptImported -= SyncData_SyncCommandScriptImported;
+            _project.SyncData.SlideDeleted -= SyncData_Changed;
         }
 
         #endregion

@@ -228,8 +228,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             _viewHandler = viewHandler;
             _authMgr = authMgr;
             // This cast expects the manager's project to implement IMetaDataProject. A null
-            // project is allowed and is handled below.
-            _project = (IMetaDataProject)authMgr.Project;
+            // project is allowed and is handled below. IToolMgr.Project gives document projects too.
+            _project = (IMetaDataProject)((IToolMgr)authMgr).Project;
 
             // メンバーに格納
             _playControl = playControl;

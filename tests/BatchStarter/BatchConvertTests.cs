@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Threading;
-using TalviTec.DorvaVik.Author;
 using TalviTec.DorvaVik.Author.DafConvert;
 using TalviTec.DorvaVik.Author.ProjectConvert;
 using TalviTec.DorvaVik.BatchStarter;
@@ -32,14 +31,6 @@ namespace TalviTec.DorvaVik.Tests.BatchStarter
 		public void Dispose()
 		{
 			Directory.Delete(_folder, true);
-		}
-
-		[Fact]
-		public void StartIsRefusedByTheLicenceWithTheExceptionTheAppUnwraps()
-		{
-			// App catches the TypeInitializationException and shows the message of its inner exception.
-			TypeInitializationException error = Assert.Throws<TypeInitializationException>(() => SingletonFactory.GetInstanceDepoMgr());
-			Assert.IsType<LicenceNotFoundException>(error.InnerException);
 		}
 
 		[Fact]

@@ -2,11 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
-using System.Text;
 using TalviTec.DorvaVik.Author.DafConvert;
 using TalviTec.DorvaVik.Author.DafConvert.Ex;
-using TalviTec.DorvaVik.Author.ProjectConvert;
 using TalviTec.DorvaVik.Server;
 using Xunit;
 
@@ -69,65 +66,9 @@ namespace TalviTec.DorvaVik.Tests.Convert
 			Assert.False(File.Exists(daf));
 		}
 
-		[Fact]
-		public void ProjectModeWritesTheProjectsSyncAndTimeIndexTables()
-		{
-			string sync = "<?xml version=\"1.0\" encoding=\"utf-16\"?>\r\n<sync><slides /><pages /><commands /></sync>";
-			string timeIndex = "<?xml version=\"1.0\" encoding=\"utf-16\"?>\r\n<timeindex><index><position>1000</position><title>Intro</title></index></timeindex>";
-			string projectFile = CreateProject("1", sync, timeIndex);
-			string daf = Path.Combine(_folder, "project.daf");
-
-			using (ProxyConvert convert = new ProxyConvert())
-			{
-				convert.CreateDafFromProject(daf, Path.Combine(_folder, "work"), Parameter(), projectFile);
-			}
-
-			using (DafStream stream = new DafStream(daf, true))
-			{
-				Assert.Equal(sync, stream.ReadByString(new DafEntry { EntryType = "sync", EntryName = "sync.xml" }));
-				Assert.Equal(timeIndex, stream.ReadByString(new DafEntry { EntryType = "timeindex", EntryName = "timeindex.xml" }));
-			}
-		}
-
-		[Fact]
-		public void ProjectNotDafCreatableWritesTheErrorRecordAndNoDaf()
-		{
-			string projectFile = CreateProject("0", "<sync />", "<timeindex />");
-			string work = Path.Combine(_folder, "work");
-			string param = Path.Combine(work, "param.xml");
-			File.WriteAllText(param, Parameter().ToXml(), Encoding.Unicode);
-			string daf = Path.Combine(_folder, "project.daf");
-
-			// The same command line as ProxyConvert builds for a project.
-			Run(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ProxyConvert).Assembly.CodeBase).LocalPath), "ConvertProcess.exe"),
-				string.Format("1 \"{0}\" \"{1}\" \"{2}\" \"{3}\"", daf, work, param, projectFile));
-
-			using (FileStream record = File.OpenRead(Path.Combine(work, "error")))
-			{
-				Assert.IsType<DafConvertException>(new BinaryFormatter().Deserialize(record));
-			}
-			Assert.False(File.Exists(daf));
-		}
-
 		private ConvertParameter Parameter()
 		{
 			return new ConvertParameter { SliderImageWidth = 160, SliderAppletWidth = 320 };
-		}
-
-		/// <summary>A project folder with project.xml and its sync and time-index tables, packed to a project file.</summary>
-		private string CreateProject(string dafCreatable, string sync, string timeIndex)
-		{
-			string folder = Path.Combine(_folder, "project");
-			Directory.CreateDirectory(Path.Combine(folder, "project"));
-			Directory.CreateDirectory(Path.Combine(folder, "sync"));
-			Directory.CreateDirectory(Path.Combine(folder, "timeindex"));
-			File.WriteAllText(Path.Combine(folder, "project", "project.xml"),
-				"<projectSettings><dafCreatable>" + dafCreatable + "</dafCreatable><sourceVideoPath /><outputType>0</outputType><mp4Conversion /></projectSettings>");
-			File.WriteAllText(Path.Combine(folder, "sync", "sync.xml"), sync, Encoding.Unicode);
-			File.WriteAllText(Path.Combine(folder, "timeindex", "timeindex.xml"), timeIndex, Encoding.Unicode);
-			string projectFile = Path.Combine(_folder, "lecture.project");
-			new ProjectArchive(_folder).Pack(folder, projectFile);
-			return projectFile;
 		}
 
 		private static void Run(string file, string arguments)

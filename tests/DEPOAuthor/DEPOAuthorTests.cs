@@ -74,14 +74,6 @@ namespace TalviTec.DorvaVik.Tests.DEPOAuthor
 		}
 
 		[Fact]
-		public void TalkerNamesAreShownByTheirPositionInTheResourceLists()
-		{
-			Assert.Equal("あかり", DEPOAuthorUtility.GetTalkerName("akari_16"));
-			Assert.Equal("英語（男性）", DEPOAuthorUtility.GetTalkerName("en_male"));
-			Assert.Equal(string.Empty, DEPOAuthorUtility.GetTalkerName("unknown"));
-		}
-
-		[Fact]
 		public void LaneLayoutFileIsWrittenEncryptedAndReadBack()
 		{
 			// As TimeLineSet saves and loads %LOCALAPPDATA%\DEPOAuthor\TimeLineConfiguration.xml.

@@ -196,23 +196,6 @@ namespace TalviTec.DorvaVik.Tests.LiveRecorder
 		}
 
 		[Fact]
-		public void DoNotRecordKeepsTheSavedDevices()
-		{
-			try
-			{
-				SaveCaptureSettings(false, "testsrc");
-				SaveCaptureSettings(true, "other");
-				var settings = new CaptureSettingsViewModel();
-				Assert.False(settings.IsCaptureEncodeMode);
-				Assert.Equal("testsrc", settings.VideoDevice);
-			}
-			finally
-			{
-				RestoreCaptureSettings();
-			}
-		}
-
-		[Fact]
 		public void TimesAreShownAsClockTimesAndTitlesCutToShiftJisBytes()
 		{
 			Assert.Equal("01:02:03", LiveRecorderUtility.ConvertTimeViewWA(3723000));

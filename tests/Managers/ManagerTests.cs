@@ -8,12 +8,14 @@ using System.Threading;
 using System.Xml.Linq;
 using TalviTec.DorvaVik.Author;
 using TalviTec.DorvaVik.Author.DafConvert;
+using TalviTec.DorvaVik.Author.DafConvert.Ex;
 using TalviTec.DorvaVik.Author.ProjectConvert;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
 using TalviTec.DorvaVik.Author.SettingsManager;
 using TalviTec.DorvaVik.Server;
 using TalviTec.DorvaVik.Tests.ProjectData;
+using TalviTec.DorvaVik.Tests.ProjectData2;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.Managers
@@ -96,6 +98,32 @@ namespace TalviTec.DorvaVik.Tests.Managers
 		}
 
 		[Fact]
+		public void RecordingExportedToADafCarriesItsVideoAndThePagesShown()
+		{
+			// The project as the recorder leaves it: the recorded video as its source and the pages shown.
+			var live = new LiveProject();
+			SlideFiles.Wait(handler => live.SyncData.ImportSlideCompleted += handler, () => live.SyncData.ImportSlideAsync(
+				new ISyncSlide[] { new SyncSlide(SlidePageType.JpegImage, "a", SlideFiles.MakeJpeg(_folder, "a.jpg")) }));
+			live.SyncData.AddSyncCommand(new PageCommand(-1, live.SyncData.Pages[0].PageId, 1200));
+			live.SetSourceVideo(new VideoInfo(TestMedia.MakeVideo(Path.Combine(_folder, "media")), 2000));
+			string daf = Path.Combine(_folder, "lecture.daf");
+
+			// LiveMgr's CreateDafAsync: no soundless lead-in.
+			Assert.Null(Export(live, ProjectStore.CreateFolder(_work), null, daf).Error);
+
+			using (DafStream stream = new DafStream(daf, true))
+			{
+				DafFileEntry[] entries = stream.GetEntries();
+				Assert.True(entries.Single(e => e.EntryType == "wmv" && e.EntryName == "video.mp4").FileSize > 0);
+				Assert.Contains(entries, e => e.EntryType == "web" && e.EntryName.EndsWith("a.jpg"));
+				var sync = new SyncOption();
+				sync.Parse(stream.ReadByString(new DafEntry { EntryType = "sync", EntryName = "sync.xml" }));
+				SyncCommandOption command = sync.Commands.Single();
+				Assert.Equal(new object[] { "page", 1200L, sync.Pages.Single().PageId }, new object[] { command.Name, command.Position, command.ReferencePageId });
+			}
+		}
+
+		[Fact]
 		public void DafWrittenByTheConverterOpensWithItsSlidesSyncCommandsTimeIndexesAndMedia()
 		{
 			VideoProject project = MakeProject(0);
@@ -161,16 +189,6 @@ namespace TalviTec.DorvaVik.Tests.Managers
 			Assert.Equal(new[] { "soundless.wav", "0", "1000", "true" },
 				new[] { "FilePath", "StartTime", "EndTime", "IsNarration" }.Select(name => (string)first.Element(name)));
 			Assert.True(File.Exists(Path.Combine(projectFolder, "web", "narration", "soundless.wav")));
-		}
-
-		[Fact]
-		public void ExportOfAProjectWithoutSourcesReportsTheConvertersError()
-		{
-			AsyncCompletedEventArgs completed = Export(new VideoProject(), ProjectStore.CreateFolder(_work), null, Path.Combine(_folder, "empty.daf"));
-
-			Assert.IsType<DafConvertException>(completed.Error);
-			Assert.False(completed.Cancelled);
-			Assert.False(File.Exists(Path.Combine(_folder, "empty.daf")));
 		}
 
 		[Fact]

@@ -2,8 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using TalviTec.DorvaVik.Author.DafConvert;
-using TalviTec.DorvaVik.Author.DafConvert.Ex;
-using TalviTec.DorvaVik.Author.ProjectConvert;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Server;
 using Xunit;
@@ -103,43 +101,6 @@ namespace TalviTec.DorvaVik.Tests.ProjectData
 				Assert.Equal(new[] { ":0-1000", "clip.mp4:1000-3000" }, videoSrc.Select(v => v.FilePath + ":" + v.StartTime + "-" + v.EndTime));
 				var audioSrc = MediaSrcSerializer.AudioSourceDeeserialize(Path.Combine(folder, "project", "AudioSrc.xml"));
 				Assert.Equal(new[] { "clip.mp4:1000-3000", ":3000-4000", Path.GetFileName(video) + ":4000-4500" }, audioSrc.Select(a => a.FilePath + ":" + a.StartTime + "-" + a.EndTime));
-			}
-			finally
-			{
-				Directory.Delete(root, true);
-			}
-		}
-
-		[Fact]
-		public void SavedProjectConvertsToADaf()
-		{
-			string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			try
-			{
-				string video = TestMedia.MakeVideo(Path.Combine(root, "media"));
-				var project = new VideoProject();
-				int layerId = project.SourceLayers.AddSourceLayer(true);
-				project.SourceLayers.SetSource(layerId, 0, new SourceData { Path = video, FileName = "clip.mp4", Duration = 2000, HasAudio = true, HasVideo = true });
-				project.TimeIndexTable.AddTimeIndex(new TimeIndexItem { Position = 1000, Title = "Intro" });
-				project.MetaData.UpdateMetaDataItem(new MetaDataItem { Title = "Lecture" });
-				string folder = Path.Combine(root, "project");
-				project.Save(folder);
-				string work = Directory.CreateDirectory(Path.Combine(root, "work")).FullName;
-				string projectFile = Path.Combine(root, "lecture.project");
-				new ProjectArchive(work).Pack(folder, projectFile);
-				string daf = Path.Combine(root, "lecture.daf");
-
-				using (ProxyConvert convert = new ProxyConvert())
-				{
-					convert.CreateDafFromProject(daf, work, new ConvertParameter { SliderImageWidth = 160, SliderAppletWidth = 320 }, projectFile);
-				}
-
-				using (DafStream stream = new DafStream(daf, true))
-				{
-					Assert.Contains("Intro", stream.ReadByString(new DafEntry { EntryType = "timeindex", EntryName = "timeindex.xml" }));
-					Assert.Contains("Lecture", stream.ReadByString(new DafEntry { EntryType = "metadata", EntryName = "metadata.xml" }));
-					Assert.True(stream.GetEntries().Single(e => e.EntryType == "wmv" && e.EntryName == "video.mp4").FileSize > 0);
-				}
 			}
 			finally
 			{

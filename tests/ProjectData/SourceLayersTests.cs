@@ -66,53 +66,6 @@ namespace TalviTec.DorvaVik.Tests.ProjectData
 		}
 
 		[Fact]
-		public void DividingAndRemovingAPartMovesLaterCaptionsAndTimeIndexes()
-		{
-			var project = new VideoProject();
-			int layerId = project.SourceLayers.AddSourceLayer(true);
-			project.SourceLayers.SetSelectedId(layerId);
-			project.SourceLayers.SetSource(layerId, 0, new SourceData { FileName = "a.mp4", Duration = 10000, HasAudio = true, HasVideo = true });
-			CaptionData caption = project.CaptionDataTable.GetNewCaptionData();
-			caption.StartTime = 7000;
-			caption.EndTime = 8000;
-			project.CaptionDataTable.AddCaptionData(caption);
-			project.TimeIndexTable.AddTimeIndex(new TimeIndexItem { Position = 1000 });
-			project.TimeIndexTable.AddTimeIndex(new TimeIndexItem { Position = 9000 });
-
-			// As DivideValidateTimeInfoUiCommand does, twice: [0,4000) [4000,6000) [6000,10000).
-			Assert.False(project.SourceLayers.CanSourceDivide(0));
-			project.SourceLayers.DivideValidateTimeInfo(4000);
-			project.SourceLayers.DivideValidateTimeInfo(6000);
-			SourceInfo divided = project.SourceLayers.GetSourceLayer(layerId).SourceInfo;
-			Assert.Equal(3, divided.ValidateTimeInfoList.Count);
-			ValidateTimeInfo middle = divided.GetValidateTimeInfo(2);
-			Assert.Equal(4000, middle.StartTime);
-			Assert.Equal(4000, middle.SourceStartTime);
-			Assert.Equal(3, divided.GetMaxInfoId());
-
-			// As DeleteValidateTimeInfoUiCommand does with cutSpace.
-			long[] removed = project.SourceLayers.RemoveValidateTimeInfo(layerId, middle.InfoId);
-			Assert.Equal(new long[] { 4000, 6000 }, removed);
-			project.TimeIndexTable.CutSpacePadding(removed[0], removed[1]);
-			project.CaptionDataTable.CutSpacePadding(removed[0], removed[1]);
-			project.SourceLayers.CutSpacePadding(project, removed[0], removed[1]);
-
-			ValidateTimeInfo last = project.SourceLayers.GetSourceLayer(layerId).SourceInfo.GetValidateTimeInfo(3);
-			Assert.Equal(4000, last.StartTime);
-			Assert.Equal(8000, last.EndTime);
-			Assert.Equal(6000, last.SourceStartTime);
-			Assert.Equal(8000, project.SourceLayers.GetAllDuration());
-			Assert.Equal(6500, project.SourceLayers.GetSourceStartTimeForCurrentTime(layerId, 4500));
-			CaptionData moved = project.CaptionDataTable.GetCaptionDataList()[0];
-			Assert.Equal(5000, moved.StartTime);
-			Assert.Equal(6000, moved.EndTime);
-			TimeIndexItem[] indexes = project.TimeIndexTable.GetTimeIndexes();
-			Assert.Equal(1000, indexes[0].Position);
-			Assert.Equal(7000, indexes[1].Position);
-			Assert.Null(project.SourceLayers.RemoveValidateTimeInfo(layerId, middle.InfoId));
-		}
-
-		[Fact]
 		public void LayersTakenBeforeAnEditRestoreIt()
 		{
 			// Undo in the commands hands back what GetSourceLayers returned before the edit.

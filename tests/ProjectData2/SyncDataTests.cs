@@ -49,35 +49,6 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 		}
 
 		[Fact]
-		public void CommandsOffsetAndGoThroughTheScriptWithABadLineCounted()
-		{
-			VideoProject project = ImportSlides(_folder);
-			ISyncPage[] pages = project.SyncData.GetPagesSortedByOrder();
-			ISyncData sync = project.SyncData;
-			sync.AddSyncCommand(new PageCommand(0, pages[0].PageId, 1000));
-			sync.AddSyncCommand(new PointerCommand(0, pages[0].PageId, 1500, 0.5f, 0.25f, PointerColor.Red, 0));
-			sync.AddSyncCommand(new PageCommand(0, pages[1].PageId, 3000));
-			// A pointer on a page that is not shown at its position is refused.
-			Assert.Throws<MdOperationForbiddenException>(() => sync.AddSyncCommand(new PointerCommand(0, pages[0].PageId, 3500, 0, 0, PointerColor.Blue, 0)));
-			Assert.True(sync.CanSetNonePointerCommand(sync.Commands[1].CommandId));
-
-			sync.OffsetSyncCommand(500, 1200);
-			Assert.Equal(new long[] { 1000, 2000, 3500 }, sync.Commands.Select(command => command.Position));
-
-			string script = Path.Combine(_folder, "script.txt");
-			sync.ExportSyncCommandScript(script);
-			File.AppendAllText(script, "4000,page,99\nnot a command\n");
-			ScriptImportedEventArgs result = null;
-			sync.SyncCommandScriptImported += (sender, e) => result = e;
-			sync.ImportSyncCommandScript(script);
-
-			Assert.Equal(new[] { 3, 1, 1 }, new[] { result.CasesOfValid, result.CasesOfInvalidPageId, result.CasesOfInvalidScriptFormat });
-			var pointer = (IPointerCommand)sync.Commands[1];
-			Assert.Equal(new object[] { 2000L, 0.5f, 0.25f, PointerColor.Red, sync.Commands[0].CommandId },
-				new object[] { pointer.Position, pointer.X, pointer.Y, pointer.Color, pointer.ReferenceCommandId });
-		}
-
-		[Fact]
 		public void DeletedSlideInvalidatesItsCommandsAndARemovedPageCommandTakesItsPointers()
 		{
 			VideoProject project = ImportSlides(_folder);

@@ -1,11 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using TalviTec.DorvaVik.Author.DafConvert;
-using TalviTec.DorvaVik.Author.DafConvert.Ex;
-using TalviTec.DorvaVik.Author.ProjectConvert;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
-using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.ProjectData2
@@ -48,32 +44,6 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 			Assert.True(File.Exists(data.GetCaptureInfoList()[1].FullSizeFilePath));
 			Assert.Equal("tag", ((TagCommand)data.GetCaptureCommandList(CaptureCommandType.Tag).Single()).Text);
 			Assert.Equal(project.VoiceImageData.NextCommandId, data.NextCommandId);
-		}
-
-		[Fact]
-		public void SlideProjectConvertsToADafWhoseSyncTableHoldsItsCommands()
-		{
-			VideoProject project = MakeSlideProject();
-			int layerId = project.SourceLayers.AddSourceLayer(true);
-			project.SourceLayers.SetSource(layerId, 0, new SourceData { Path = TestMedia.MakeVideo(_folder), FileName = "clip.mp4", Duration = 2000, HasAudio = true, HasVideo = true });
-			string folder = Path.Combine(_folder, "project");
-			project.Save(folder);
-			string work = Directory.CreateDirectory(Path.Combine(_folder, "work")).FullName;
-			string projectFile = Path.Combine(_folder, "lecture.project");
-			new ProjectArchive(work).Pack(folder, projectFile);
-			string daf = Path.Combine(_folder, "lecture.daf");
-
-			using (ProxyConvert convert = new ProxyConvert())
-			{
-				convert.CreateDafFromProject(daf, work, new ConvertParameter { SliderImageWidth = 160, SliderAppletWidth = 320 }, projectFile);
-			}
-
-			using (DafStream stream = new DafStream(daf, true))
-			{
-				string sync = stream.ReadByString(new DafEntry { EntryType = "sync", EntryName = "sync.xml" });
-				Assert.Contains("<name>page</name>", sync);
-				Assert.Contains("<argument>0.5,0.5,green</argument>", sync);
-			}
 		}
 
 		[Fact]

@@ -5,6 +5,7 @@ using System.Threading;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.Ui.Logics;
 using TalviTec.DorvaVik.Author.UiHelper;
+using TalviTec.DorvaVik.Framework;
 using TalviTec.DorvaVik.Tests.ProjectData2;
 using Xunit;
 
@@ -84,19 +85,27 @@ namespace TalviTec.DorvaVik.Tests.UiHelper
 			ISyncCommand second = _project.SyncData.Commands[1];
 			CommandRun.DoUndoRedo(_processor, _project, new UpdateSyncCommandUiCommand(_project, new PageCommand(second.CommandId, pages[1].PageId, 2500)),
 				() => Assert.Equal(2500, _project.SyncData.GetSyncCommand(second.CommandId).Position));
+			// As MaterialSyncPageDisplay does: a pointer on a page that is not shown at its position is refused.
+			Assert.Throws<MdOperationForbiddenException>(() => _processor.Do(new AddSyncCommandUiCommand(_project,
+				new PointerCommand(0, pages[0].PageId, 3000, 0.5f, 0.5f, PointerColor.Red, 0)), true));
 
 			CommandRun.DoWithoutUndo(_processor, _project, new OffsetSyncCommandUiCommand(_project, 500, 2000),
 				() => Assert.Equal(new long[] { 1000, 3000 }, _project.SyncData.Commands.Select(c => c.Position)));
 
 			string script = Path.Combine(_folder, "script.txt");
 			_processor.Do(new SaveSyncCommandScriptFileUiCommand(_project, script), true);
+			File.AppendAllText(script, "4000,page,99\nnot a command\n");
 			CommandRun.DoUndoRedo(_processor, _project, new DeleteSyncCommandUiCommand(_project, second.CommandId),
 				() => Assert.Equal(1, _project.SyncData.CommandCount));
 			CommandRun.DoWithoutUndo(_processor, _project, new DeleteAllSyncCommandUiCommand(_project),
 				() => Assert.Equal(0, _project.SyncData.CommandCount));
 
+			ScriptImportedEventArgs imported = null;
+			_project.SyncData.SyncCommandScriptImported += (sender, e) => imported = e;
 			CommandRun.DoWithoutUndo(_processor, _project, new LoadSyncCommandScriptFileUiCommand(_project, script),
 				() => Assert.Equal(new long[] { 1000, 3000 }, _project.SyncData.Commands.Select(c => c.Position)));
+			// MainWindow reports the lines it could not take.
+			Assert.Equal(new[] { 2, 1, 1 }, new[] { imported.CasesOfValid, imported.CasesOfInvalidPageId, imported.CasesOfInvalidScriptFormat });
 		}
 	}
 }

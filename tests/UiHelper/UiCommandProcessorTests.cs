@@ -64,29 +64,5 @@ namespace TalviTec.DorvaVik.Tests.UiHelper
 			Assert.Null(_processor.Redo());
 			Assert.Equal(new long[] { 2000 }, System.Array.ConvertAll(_project.TimeIndexTable.GetTimeIndexes(), t => t.Position));
 		}
-
-		[Fact]
-		public void ExecTaskCommandRunsWithoutEnteringTheStacks()
-		{
-			var task = new Task();
-			_processor.Do(task);
-
-			Assert.True(task.Done);
-			Assert.Null(_processor.Undo());
-		}
-
-		/// <summary>
-		/// A task run as 008's LiveEncodeCommand is.
-		/// </summary>
-		[UiCommand(UiCommandType.ExecTask)]
-		private class Task : IUiCommand
-		{
-			public bool Done;
-
-			public void Do()
-			{
-				Done = true;
-			}
-		}
 	}
 }

@@ -84,9 +84,9 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         }
 
         /// <summary>
-        /// 動画・音声ソース（ナレーションのレイヤーは null）
+        /// 動画・音声ソース（ソースのないレイヤーとナレーションのレイヤーは空の SourceData）
         /// </summary>
-        public SourceData SourceData { get; internal set; }
+        public SourceData SourceData { get; internal set; } = new SourceData();
 
         /// <summary>
         /// ナレーション（ナレーション以外のレイヤーは null）
@@ -110,7 +110,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         {
             SourceInfo info = (SourceInfo)MemberwiseClone();
             info._validateTimeInfoList = _validateTimeInfoList.Select(i => i.Clone()).ToList();
-            info.SourceData = SourceData == null ? null : SourceData.Clone();
+            info.SourceData = SourceData.Clone();
             info.NarrationData = NarrationData == null ? null : NarrationData.Clone();
             return info;
         }

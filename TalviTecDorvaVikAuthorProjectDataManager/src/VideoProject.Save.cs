@@ -60,7 +60,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
                     new XAttribute("outputAudio", layer.IsOutputAudio),
                     new XAttribute("outputVideo", layer.IsOutputVideo));
                 SourceData source = layer.SourceInfo.SourceData;
-                if (source != null)
+                if (source.Path != null)
                 {
                     CopyFile(source.Path, Path.Combine(projectFolder, MEDIA_FOLDER_NAME, source.FileName));
                     layerElement.Add(new XElement("source",

@@ -121,8 +121,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
             {
                 return;
             }
-            layer.ClearSource();
-            _sourceLayers.NotifySourceChanged(layer);
+            _sourceLayers.RemoveNarrationSource(layer);
             NarrationRemoved?.Invoke(this, new NarrationDeletedEventArgs());
             NarrationStateUpdated?.Invoke(this, EventArgs.Empty);
         }
@@ -131,8 +130,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         {
             foreach (SourceLayerData layer in _sourceLayers.NarrationLayers.ToList())
             {
-                layer.ClearSource();
-                _sourceLayers.NotifySourceChanged(layer);
+                _sourceLayers.RemoveNarrationSource(layer);
             }
             NarrationCleared?.Invoke(this, EventArgs.Empty);
             NarrationStateUpdated?.Invoke(this, EventArgs.Empty);

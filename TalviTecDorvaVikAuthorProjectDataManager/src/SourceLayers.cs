@@ -117,12 +117,36 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         /// </summary>
         public void UpdateSourceLayers(SourceLayerData[] layers)
         {
+            List<SourceLayerData> oldLayers = _layers;
             _layers = layers.Select(layer => layer.Clone()).ToList();
             if (_layers.Count > 0)
             {
                 MaxLayerId = Math.Max(MaxLayerId, _layers.Max(layer => layer.LayerId));
             }
             _stateUpdated();
+            // 前からあるレイヤーごとに、レーンとプレーヤーが描き直すイベントを出す：ソースがあれば SourceChanged、
+            // なくなれば元の期間ごとの ValidateTimeInfoRemoved、空のままなら出力設定の変更（新しいレイヤーのレーンはそのデータで作られる）
+            foreach (SourceLayerData layer in _layers)
+            {
+                SourceLayerData oldLayer = oldLayers.FirstOrDefault(l => l.LayerId == layer.LayerId);
+                if (oldLayer == null)
+                {
+                    continue;
+                }
+                if (layer.HasSource)
+                {
+                    Raise(SourceChanged, layer, null);
+                }
+                else if (oldLayer.HasSource)
+                {
+                    RaiseRemoved(layer, oldLayer.SourceInfo.ValidateTimeInfoList);
+                }
+                else
+                {
+                    Raise(OutputAudioChanged, layer, null);
+                    Raise(OutputVideoChanged, layer, null);
+                }
+            }
         }
 
         /// <summary>
@@ -262,6 +286,17 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         internal IEnumerable<SourceLayerData> NarrationLayers
         {
             get { return _layers.Where(layer => layer.SourceInfo.NarrationData != null); }
+        }
+
+        /// <summary>
+        /// ナレーションを外してレイヤーを空に戻し、外した期間の削除を通知する
+        /// </summary>
+        internal void RemoveNarrationSource(SourceLayerData layer)
+        {
+            List<ValidateTimeInfo> infos = layer.SourceInfo.ValidateTimeInfoList;
+            layer.ClearSource();
+            _stateUpdated();
+            RaiseRemoved(layer, infos);
         }
 
         /// <summary>
@@ -452,8 +487,9 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         {
             foreach (SourceLayerData layer in _layers)
             {
+                List<ValidateTimeInfo> infos = layer.SourceInfo.ValidateTimeInfoList;
                 layer.ClearSource();
-                Raise(SourceChanged, layer, null);
+                RaiseRemoved(layer, infos);
             }
             _stateUpdated();
             if (ValidateTimeInfoCleared != null)
@@ -470,16 +506,16 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
             long length = toTime - fromTime;
             foreach (SourceLayerData layer in _layers)
             {
+                NarrationData narration = layer.SourceInfo.NarrationData;
+                if (narration != null && narration.StartTime >= toTime)
+                {
+                    narration.StartTime -= length;
+                }
                 foreach (ValidateTimeInfo info in layer.SourceInfo.ValidateTimeInfoList.Where(i => i.StartTime >= toTime))
                 {
                     info.StartTime -= length;
                     info.EndTime -= length;
                     Raise(ValidateTimeInfoUpdated, layer, info);
-                }
-                NarrationData narration = layer.SourceInfo.NarrationData;
-                if (narration != null && narration.StartTime >= toTime)
-                {
-                    narration.StartTime -= length;
                 }
             }
             _stateUpdated();
@@ -510,6 +546,17 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         private static ValidateTimeInfo FindInfo(SourceLayerData layer, long time)
         {
             return layer == null ? null : layer.SourceInfo.ValidateTimeInfoList.FirstOrDefault(info => info.Contains(time));
+        }
+
+        /// <summary>
+        /// 外した期間ごとに ValidateTimeInfoRemoved を通知する（プレーヤーはソースのなくなったレイヤーをこれで外す）
+        /// </summary>
+        private void RaiseRemoved(SourceLayerData layer, List<ValidateTimeInfo> infos)
+        {
+            foreach (ValidateTimeInfo info in infos)
+            {
+                Raise(ValidateTimeInfoRemoved, layer, info);
+            }
         }
 
         private void Raise(SourceLayerUpdatedEventHandler handler, SourceLayerData layer, ValidateTimeInfo info)

@@ -7,6 +7,7 @@ using System.Windows.Media.Imaging;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
 using TalviTec.DorvaVik.Author.UiHelper;
+using TalviTec.DorvaVik.AuthorCommon.View;
 
 namespace TalviTec.DorvaVik.DEPOAuthor.View
 {
@@ -34,6 +35,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
             // 分割はソースファイルのあるレイヤーだけ（ナレーションは分割しない）
             menuItemDivision.IsEnabled = (layerData.SourceType != SourceType.Narration);
+            // ナレーションのブロックはナレーション設定を開ける
+            menuItemNarration.Header = Properties.Resources.CONTEXT_SETTING_NARRATION;
+            menuItemNarration.Visibility = (layerData.SourceType == SourceType.Narration) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>
@@ -87,6 +91,30 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             {
                 dialog.Owner = Window.GetWindow(this);
                 dialog.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// ブロックのナレーションを設定ダイアログで編集する（準備中の表示は MainWindow.ImportNarration と同じ）
+        /// </summary>
+        private void menuItemNarration_Click(object sender, RoutedEventArgs e)
+        {
+            NarrationData narrationData = _authMgr.Project.NarrationDatas.GetNarrationData(LayerData.LayerId);
+            using (NarrationSettingDialog dialog = new NarrationSettingDialog(_authMgr, _commandProcessor, _playControl, narrationData))
+            {
+                ProcessStatusDisplayDialog waitDialog = new ProcessStatusDisplayDialog(new Model.NarrationSettingOpenState(dialog));
+                dialog.InitializeAsync();
+                waitDialog.Owner = Window.GetWindow(this);
+                waitDialog.ShowDialog();
+                if (waitDialog.DialogResult == true)
+                {
+                    dialog.Owner = Window.GetWindow(this);
+                    dialog.ShowDialog();
+                }
+                else
+                {
+                    dialog.Close();
+                }
             }
         }
 

@@ -29,6 +29,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             _project.CaptionStateUpdated += Project_CaptionStateUpdated;
             _project.TimeIndexStateUpdated += Project_TimeIndexStateUpdated;
             _project.NarrationDatas.NarrationStateUpdated += NarrationDatas_NarrationStateUpdated;
+            _project.SourceLayerStateUpdated += NarrationDatas_NarrationStateUpdated;
 
             ShowCaptions();
             ShowNarrations();
@@ -102,6 +103,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             _project.CaptionStateUpdated -= Project_CaptionStateUpdated;
             _project.TimeIndexStateUpdated -= Project_TimeIndexStateUpdated;
             _project.NarrationDatas.NarrationStateUpdated -= NarrationDatas_NarrationStateUpdated;
+            _project.SourceLayerStateUpdated -= NarrationDatas_NarrationStateUpdated;
         }
 
         #endregion

@@ -31,8 +31,16 @@ namespace TalviTec.DorvaVik.Tests.UiHelper
 				Assert.Equal(5000, _project.SourceLayers.GetAllDuration());
 			});
 
-			CommandRun.DoUndoRedo(_processor, _project, new DeleteNarrationUiCommand(_project, layerId),
-				() => Assert.Empty(_project.NarrationDatas.GetNarrationDataList()));
+			// VideoPlayer opens the source of a layer whose source changed, and drops the player of a layer whose last range was removed.
+			var removed = new List<string>();
+			_project.SourceLayers.SourceChanged += (s, e) => Assert.True(e.SourceLayer.HasSource);
+			_project.SourceLayers.ValidateTimeInfoRemoved += (s, e) => removed.Add(e.SourceLayer.LayerId + ":" + e.SourceLayer.HasSource + ":" + e.InfoId);
+			CommandRun.DoUndoRedo(_processor, _project, new DeleteNarrationUiCommand(_project, layerId), () =>
+			{
+				Assert.Empty(_project.NarrationDatas.GetNarrationDataList());
+				Assert.Equal(new[] { layerId + ":False:1" }, removed);
+			});
+			Assert.Equal(new[] { layerId + ":False:1", layerId + ":False:1" }, removed);
 		}
 
 		[Fact]

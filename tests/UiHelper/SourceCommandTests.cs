@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.Ui.Logics;
 using TalviTec.DorvaVik.Author.UiHelper;
@@ -60,12 +62,32 @@ namespace TalviTec.DorvaVik.Tests.UiHelper
 		[Fact]
 		public void RangeIsDividedMovedAndDeletedWithTheSpaceCut()
 		{
-			_project.SourceLayers.SetSource(_layerId, 0, new SourceData { FileName = "a.mp4", Duration = 10000, HasAudio = true, HasVideo = true });
+			// The layer's blocks by InfoId, kept from the layer events as TimeLineSourceContents keeps them.
+			var blocks = new Dictionary<int, string>();
+			Func<ValidateTimeInfo, string> span = info => info.StartTime + "-" + info.EndTime;
+			SourceLayers layers = _project.SourceLayers;
+			layers.SourceChanged += (s, e) => { blocks.Clear(); e.SourceLayer.SourceInfo.ValidateTimeInfoList.ForEach(info => blocks.Add(info.InfoId, span(info))); };
+			layers.ValidateTimeInfoDivided += (s, e) =>
+			{
+				SourceInfo divided = e.SourceLayer.SourceInfo;
+				Assert.True(blocks.Remove(e.InfoId));
+				blocks.Add(e.InfoId, span(divided.GetValidateTimeInfo(e.InfoId)));
+				blocks.Add(divided.GetMaxInfoId(), span(divided.GetValidateTimeInfo(divided.GetMaxInfoId())));
+			};
+			layers.ValidateTimeInfoUpdated += (s, e) => { Assert.True(blocks.Remove(e.Info.InfoId)); blocks.Add(e.Info.InfoId, span(e.Info)); };
+			layers.ValidateTimeInfoRemoved += (s, e) => Assert.True(blocks.Remove(e.InfoId));
+			Action laneIsTheLayer = () => Assert.Equal(layers.GetSourceLayer(_layerId).SourceInfo.ValidateTimeInfoList.OrderBy(info => info.InfoId).Select(span),
+				blocks.OrderBy(block => block.Key).Select(block => block.Value));
+			layers.SetSource(_layerId, 0, new SourceData { FileName = "a.mp4", Duration = 10000, HasAudio = true, HasVideo = true });
 			_project.TimeIndexTable.AddTimeIndex(new TimeIndexItem { Position = 8000, Title = "end" });
 
 			// As MainWindow does at the player position.
 			CommandRun.DoUndoRedo(_processor, _project, new DivideValidateTimeInfoUiCommand(_project, 4000),
 				() => Assert.Equal(2, _project.SourceLayers.GetSourceLayer(_layerId).SourceInfo.ValidateTimeInfoList.Count));
+			_processor.Undo();
+			laneIsTheLayer();
+			_processor.Redo();
+			laneIsTheLayer();
 			ValidateTimeInfo second = _project.SourceLayers.GetSourceLayer(_layerId).SourceInfo.ValidateTimeInfoList[1];
 
 			// As TimeLineSourceContents does when a range is dragged.
@@ -78,6 +100,7 @@ namespace TalviTec.DorvaVik.Tests.UiHelper
 				Assert.Equal(4000, _project.SourceLayers.GetAllDuration());
 				Assert.Equal(5000, _project.TimeIndexTable.GetTimeIndexes()[0].Position);
 			});
+			laneIsTheLayer();
 		}
 	}
 }

@@ -38,6 +38,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             _project.SyncData.SyncCommandOffset += SyncData_Changed;
             _project.SyncData.SyncCommandScriptImported += SyncData_SyncCommandScriptImported;
             _project.SyncData.SlideDeleted += SyncData_Changed;
+            _project.SourceLayerStateUpdated += NarrationDatas_NarrationStateUpdated;
 
             ShowCaptions();
             ShowNarrations();
@@ -153,6 +154,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             _project.SyncData.SyncCommandOffset -= SyncData_Changed;
             _project.SyncData.SyncCommandScriptImported -= SyncData_SyncCommandScriptImported;
             _project.SyncData.SlideDeleted -= SyncData_Changed;
+            _project.SourceLayerStateUpdated -= NarrationDatas_NarrationStateUpdated;
         }
 
         #endregion

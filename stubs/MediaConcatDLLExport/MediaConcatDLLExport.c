@@ -141,9 +141,9 @@ int Concatenate(int id)
     }
     int64_t audioTotal = 0;
     for (int i = 0; i < audioCount; i++, in++) {
-        Clip c = audios[i];
-        if (c.path[0] != 0 && !has_audio(c.path)) c.path[0] = 0;
-        n = add_input(argv, n, &c, silence);
+        Clip *c = &audios[i];
+        if (c->path[0] != 0 && !has_audio(c->path)) c->path[0] = 0;
+        n = add_input(argv, n, c, silence);
         snprintf(filter + strlen(filter), sizeof filter - strlen(filter),
             "[%d:a]aresample=%d,aformat=channel_layouts=%s[a%d];", in, rate, channels == 1 ? "mono" : "stereo", i);
         audioTotal += audios[i].duration;

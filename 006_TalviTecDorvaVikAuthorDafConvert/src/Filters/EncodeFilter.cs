@@ -148,7 +148,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
             string outputWmaFileName = string.Empty;
             long outputDuration = 0;
             List<AudioSrc> outputAudioSrcList = new List<AudioSrc>();
-            string sourceFile = string.Empty;
+            Dictionary<string, string> sourceFiles = new Dictionary<string, string>();
             try
             {
                 // Single-file path: the source video is re-encoded to MP4, or copied unchanged
@@ -201,13 +201,18 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                         {
                             // Relative layer paths point into the project's wmv folder; the file
                             // is copied under a random name into WorkFolder so the original is
-                            // never opened for encoding. sourceFile keeps only the last such copy,
-                            // and only that one is deleted at the end.
+                            // never opened for encoding. Each name gets one copy, reused when the
+                            // name comes again, and every copy is deleted at the end.
                             if (!string.IsNullOrEmpty(layer.FilePath) && !Path.IsPathRooted(layer.FilePath))
                             {
-                                string file = Path.GetRandomFileName() + Path.GetExtension(layer.FilePath);
-                                sourceFile = Path.Combine(context.WorkFolder, file);
-                                File.Copy(Path.Combine(context.ProjectFolder, "wmv", layer.FilePath), sourceFile, true);
+                                string sourceFile;
+                                if (!sourceFiles.TryGetValue(layer.FilePath, out sourceFile))
+                                {
+                                    string file = Path.GetRandomFileName() + Path.GetExtension(layer.FilePath);
+                                    sourceFile = Path.Combine(context.WorkFolder, file);
+                                    File.Copy(Path.Combine(context.ProjectFolder, "wmv", layer.FilePath), sourceFile, true);
+                                    sourceFiles.Add(layer.FilePath, sourceFile);
+                                }
                                 layer.FilePath = sourceFile;
 
                             }
@@ -233,11 +238,12 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                         }
                         else if (!string.IsNullOrEmpty(outputAudio.FilePath) && !Path.IsPathRooted(outputAudio.FilePath))
                         {
-                            // A relative audio path reuses the work copy already made for a video
-                            // layer, when one exists. That is the case when audio and video share
+                            // A relative audio path reuses the work copy already made for the same
+                            // name, when one exists. That is the case when audio and video share
                             // one file, and it keeps the FilePath equality test below true for the
                             // copy shortcut.
-                            if (string.IsNullOrEmpty(sourceFile))
+                            string sourceFile;
+                            if (!sourceFiles.TryGetValue(outputAudio.FilePath, out sourceFile))
                             {
                                 string file = Path.GetRandomFileName() + Path.GetExtension(outputAudio.FilePath);
                                 sourceFile = Path.Combine(context.WorkFolder, file);
@@ -251,6 +257,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                                 {
                                     File.Copy(Path.Combine(context.ProjectFolder, "wmv", outputAudio.FilePath), sourceFile, true);
                                 }
+                                sourceFiles.Add(outputAudio.FilePath, sourceFile);
                             }
                             outputAudio.FilePath = sourceFile;
                         }
@@ -324,9 +331,9 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                 //資料画面変換
                 EncodeSlideMovie(context);
 
-                // The random-named work copy is deleted only after all encodes have used it; if an
-                // exception occurs before this, it stays in WorkFolder.
-                if (!string.IsNullOrEmpty(sourceFile))
+                // The random-named work copies are deleted only after all encodes have used them; if
+                // an exception occurs before this, they stay in WorkFolder.
+                foreach (string sourceFile in sourceFiles.Values)
                 {
                     File.Delete(sourceFile);
                 }

@@ -1,7 +1,8 @@
 // Stand-in for the COM library DepoDshow (media info, snapshots, scene clusters, voice index).
-// Media info and snapshots hand on to ffprobe/ffmpeg. The cluster and voice index engines are plain
-// stand-ins that write their outputs from their inputs:
-//  - shot.dat: one line "startMs,endMs" per shot, a shot every 5 seconds of the movie;
+// Media info, snapshots and shot changes hand on to ffprobe/ffmpeg. The cluster and voice index
+// engines are otherwise plain stand-ins that write their outputs from their inputs:
+//  - shot.dat: one line "startMs,endMs" per shot, a shot starting at 0 and at each scene change that
+//    ffmpeg finds in the movie (scene score above 0.3);
 //    cluster.dat: one line "startMs,endMs" per cluster of 3 shots (read by SLIDERLib and MANGALib);
 //  - voice index: UTF-8 text "mode=N", "duration=ms" and one line per language with the first line
 //    of its pattern file (PatternFolder/ja.pat, en.pat).
@@ -9,8 +10,10 @@
 // stubs/Encode CaptureDeviceViewer) through ffplay, so the level can be heard.
 // The work runs inside Run(), so GetStatus() reports 0 (not processing) once Run() returns.
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Stubs;
 
 namespace DepoDshow
@@ -87,7 +90,6 @@ namespace DepoDshow
 
     public class ClusterCreateClass : IClusterCreate
     {
-        private const int SHOT_LENGTH = 5000;
         private const int SHOTS_PER_CLUSTER = 3;
 
         private string _movieFilename;
@@ -103,9 +105,16 @@ namespace DepoDshow
         {
             _duration = Ffmpeg.GetDuration(_movieFilename);
             _shotStarts.Clear();
-            for (int start = 0; start < _duration || start == 0; start += SHOT_LENGTH)
+            _shotStarts.Add(0);
+            string frames = Ffmpeg.Run("ffmpeg", "-nostdin -i " + Ffmpeg.Quote(_movieFilename)
+                + " -an -vf \"select='gt(scene,0.3)',metadata=print:file=-\" -f null -");
+            foreach (Match match in Regex.Matches(frames, @"pts_time:([0-9.]+)"))
             {
-                _shotStarts.Add(start);
+                int start = (int)(double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture) * 1000);
+                if (start > _shotStarts.Last() && start < _duration)
+                {
+                    _shotStarts.Add(start);
+                }
             }
         }
 

@@ -257,14 +257,14 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         }
 
         /// <summary>
-        /// 映像を出力する区間：各時間で最上位の映像出力レイヤーの期間を切り出し、続いている区間はまとめる
+        /// 映像を出力する区間：各時間で最上位の映像出力レイヤーの期間をプロジェクトの終わりまで切り出し、続いている区間はまとめる
         /// </summary>
         private XDocument GetVideoSrcList(SourceLayerData[] layers)
         {
             List<long> times = layers.Where(layer => layer.HasVideo && layer.IsOutputVideo)
                                      .SelectMany(layer => layer.SourceInfo.ValidateTimeInfoList)
                                      .SelectMany(info => new[] { info.StartTime, info.EndTime })
-                                     .Concat(new[] { 0L }).Distinct().OrderBy(time => time).ToList();
+                                     .Concat(new[] { 0L, _sourceLayers.GetAllDuration() }).Distinct().OrderBy(time => time).ToList();
             List<XElement> sources = new List<XElement>();
             XElement last = null;
             for (int i = 0; i + 1 < times.Count; i++)
@@ -294,26 +294,33 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         }
 
         /// <summary>
-        /// 音声を出力する区間：音声出力レイヤーの全期間を時間順に（ナレーションはファイル名のみ）。
-        /// 変換は区間を順につなぐため、区間の間はファイル名なし（無音）で埋める（先頭は CreateSoundlessWave の無音が埋める）
+        /// 音声を出力する区間：最初の音声からプロジェクトの終わりまで、各時間で最上位の音声出力レイヤーの期間を切り出し、続いている区間はまとめる（ナレーションはファイル名のみ）。
+        /// 変換は区間を順につなぐため、音声を出力するレイヤーのない区間はファイル名なし（無音）で埋める（先頭は CreateSoundlessWave の無音が埋める）
         /// </summary>
-        private static XDocument GetAudioSrcList(SourceLayerData[] layers)
+        private XDocument GetAudioSrcList(SourceLayerData[] layers)
         {
+            List<long> times = layers.Where(layer => layer.HasAudio && layer.IsOutputAudio)
+                                     .SelectMany(layer => layer.SourceInfo.ValidateTimeInfoList)
+                                     .SelectMany(info => new[] { info.StartTime, info.EndTime })
+                                     .Concat(new[] { _sourceLayers.GetAllDuration() }).Distinct().OrderBy(time => time).ToList();
             List<XElement> sources = new List<XElement>();
-            long end = -1;
-            foreach (var clip in from layer in layers
-                                 where layer.HasAudio && layer.IsOutputAudio
-                                 from info in layer.SourceInfo.ValidateTimeInfoList
-                                 orderby info.StartTime
-                                 select new { layer, info, isNarration = layer.SourceType == SourceType.Narration })
+            XElement last = null;
+            for (int i = 0; i + 1 < times.Count; i++)
             {
-                if (end >= 0 && clip.info.StartTime > end)
+                long start = times[i];
+                SourceLayerData layer = layers.FirstOrDefault(l => _sourceLayers.CanAudioOutput(l.LayerId, start));
+                ValidateTimeInfo info = layer == null ? null : _sourceLayers.GetValidateTimeInfo(layer.LayerId, start);
+                bool isNarration = layer != null && layer.SourceType == SourceType.Narration;
+                string fileName = layer == null ? "" : isNarration ? Path.GetFileName(layer.SourceInfo.NarrationData.Path) : layer.SourceInfo.SourceData.FileName;
+                long sourceStart = layer == null ? 0 : (long)(info.SourceStartTime + (start - info.StartTime));
+                if (last != null && (string)last.Element("FilePath") == fileName && (long)last.Element("EndTime") == start
+                    && (layer == null || (long)last.Element("SourceStartTime") + start - (long)last.Element("StartTime") == sourceStart))
                 {
-                    sources.Add(GetAudioSrc("", end, clip.info.StartTime, 0, false));
+                    last.SetElementValue("EndTime", times[i + 1]);
+                    continue;
                 }
-                sources.Add(GetAudioSrc(clip.isNarration ? Path.GetFileName(clip.layer.SourceInfo.NarrationData.Path) : clip.layer.SourceInfo.SourceData.FileName,
-                    clip.info.StartTime, clip.info.EndTime, (long)clip.info.SourceStartTime, clip.isNarration));
-                end = Math.Max(end, clip.info.EndTime);
+                last = GetAudioSrc(fileName, start, times[i + 1], sourceStart, isNarration);
+                sources.Add(last);
             }
             return new XDocument(new XElement("ArrayOfAudioSrc", sources));
         }

@@ -145,8 +145,11 @@ namespace TalviTec.DorvaVik.Tests.Managers
 		[Fact]
 		public void ExportOfAConvertibleProjectCompletesWithASoundlessLeadIn()
 		{
-			// The audio starts at 1 s, so the author makes a soundless wave for the first second.
+			// The audio starts at 1 s, so the author makes a soundless wave for the first second. The
+			// clip (440 Hz) plays at 1-3 s over a narration (880 Hz) at 2-4 s on the layer below.
 			VideoProject project = MakeProject(1000);
+			project.NarrationDatas.AddNarrationData(new NarrationData(project.SourceLayers.AddSourceLayer(false))
+				{ StartTime = 2000, Duration = 2000, Path = TestMedia.MakeTone(Path.Combine(_folder, "narration.wav"), 880, 2) });
 			NarrationData soundless = NarrationVoice.CreateSoundlessWave(project);
 			NarrationVoice.ReadWaveHeader(soundless);
 			Assert.Equal(1000, soundless.Duration);
@@ -161,6 +164,10 @@ namespace TalviTec.DorvaVik.Tests.Managers
 			Assert.Equal(new[] { "soundless.wav", "0", "1000", "true" },
 				new[] { "FilePath", "StartTime", "EndTime", "IsNarration" }.Select(name => (string)first.Element(name)));
 			Assert.True(File.Exists(Path.Combine(projectFolder, "web", "narration", "soundless.wav")));
+			// The DAF's video and sound both run to the project's end, each tone at its place.
+			SourceData[] media = DafProjectReader.Read(daf, Path.Combine(_folder, "opened")).SourceLayers.GetSourceLayers().Select(l => l.SourceInfo.SourceData).ToArray();
+			Assert.All(media, m => Assert.InRange(m.Duration, 3900, 4200));
+			Assert.Equal(new[] { 0, 440, 880 }, new[] { 0.5, 2, 3.5 }.Select(t => (int)Math.Round(TestMedia.ToneAt(media[1].Path, t) / 20.0) * 20));
 		}
 
 		[Fact]

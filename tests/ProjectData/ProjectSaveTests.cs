@@ -70,12 +70,11 @@ namespace TalviTec.DorvaVik.Tests.ProjectData
 				Assert.Equal("", settings.SelectSingleNode("/projectSettings/sourceVideoPath").InnerText);
 				Assert.Equal("0", settings.SelectSingleNode("/projectSettings/outputType").InnerText);
 				var videoSrc = MediaSrcSerializer.VideoSourceDeeserialize(Path.Combine(folder, "project", "VideoSrc.xml"));
-				Assert.Equal(new long[] { 0, 2000 }, new[] { videoSrc.Single().StartTime, videoSrc.Single().EndTime });
+				Assert.Equal(new long[] { 0, 2000 }, new[] { videoSrc[0].StartTime, videoSrc[0].EndTime });
 				Assert.Equal("clip.mp4", videoSrc[0].FilePath);
 				var audioSrc = MediaSrcSerializer.AudioSourceDeeserialize(Path.Combine(folder, "project", "AudioSrc.xml"));
-				Assert.Equal(new[] { false, false, true }, audioSrc.Select(a => a.IsNarration));
-				Assert.Equal("narr.wav", audioSrc[2].FilePath);
-				Assert.Equal(800, audioSrc[1].SourceStartTime);
+				Assert.Equal(new[] { false, true }, audioSrc.Select(a => a.IsNarration));
+				Assert.Equal("narr.wav", audioSrc[1].FilePath);
 			}
 			finally
 			{
@@ -100,7 +99,7 @@ namespace TalviTec.DorvaVik.Tests.ProjectData
 
 				// The converter joins the clips one after another.
 				var videoSrc = MediaSrcSerializer.VideoSourceDeeserialize(Path.Combine(folder, "project", "VideoSrc.xml"));
-				Assert.Equal(new[] { ":0-1000", "clip.mp4:1000-3000" }, videoSrc.Select(v => v.FilePath + ":" + v.StartTime + "-" + v.EndTime));
+				Assert.Equal(new[] { ":0-1000", "clip.mp4:1000-3000", ":3000-4500" }, videoSrc.Select(v => v.FilePath + ":" + v.StartTime + "-" + v.EndTime));
 				var audioSrc = MediaSrcSerializer.AudioSourceDeeserialize(Path.Combine(folder, "project", "AudioSrc.xml"));
 				Assert.Equal(new[] { "clip.mp4:1000-3000", ":3000-4000", Path.GetFileName(video) + ":4000-4500" }, audioSrc.Select(a => a.FilePath + ":" + a.StartTime + "-" + a.EndTime));
 			}

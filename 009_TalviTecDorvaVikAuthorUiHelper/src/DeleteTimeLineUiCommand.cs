@@ -36,8 +36,8 @@ namespace TalviTec.DorvaVik.Author.UiHelper
         /// </summary>
         public void Do()
         {
-            // Layers are snapshotted here, but Undo never restores them; the timeline itself is
-            // rebuilt through Create.
+            // Layers are snapshotted here, and Undo gives them back after rebuilding the timeline
+            // through Create.
             TargetLayers = _videoProject.SourceLayers.GetSourceLayers();
             TargetTimeIndexes = _videoProject.TimeIndexTable.GetTimeIndexes();
             // What gets snapshotted depends on the mode, and Undo restores the same set for the
@@ -90,6 +90,7 @@ namespace TalviTec.DorvaVik.Author.UiHelper
             // The timeline is recreated at its original index so that its order among the other
             // timelines is kept.
             _timeLine.Create(2, 2, _index);
+            _videoProject.SourceLayers.UpdateSourceLayers(TargetLayers);
 
         }
 

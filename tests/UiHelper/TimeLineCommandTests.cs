@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.UiHelper;
 using Xunit;
@@ -27,7 +28,7 @@ namespace TalviTec.DorvaVik.Tests.UiHelper
 			Assert.Equal(new[] { "Up", "Down", "Up" }, _lane.Calls);
 
 			// The lane's narration and layer go; undo asks the lane set to put the lane back at its index
-			// (007's TimeLineSet then rebuilds the layers from its lanes).
+			// and gives the layers back, narration included; redo deletes them again.
 			int layerId = _project.SourceLayers.AddSourceLayer(true);
 			_project.NarrationDatas.AddNarrationData(new NarrationData(layerId) { StartTime = 0, Duration = 1000 });
 			_lane.Calls.Clear();
@@ -36,6 +37,9 @@ namespace TalviTec.DorvaVik.Tests.UiHelper
 			Assert.Empty(_project.NarrationDatas.GetNarrationDataList());
 			_processor.Undo();
 			Assert.Equal(new[] { "Delete", "Create 2 2 1" }, _lane.Calls);
+			Assert.Equal(1000, _project.NarrationDatas.GetNarrationDataList().Single(n => n.NarrationId == layerId).Duration);
+			_processor.Redo();
+			Assert.Empty(_project.NarrationDatas.GetNarrationDataList());
 		}
 
 		/// <summary>

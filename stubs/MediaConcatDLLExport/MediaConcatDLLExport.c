@@ -150,7 +150,7 @@ int Concatenate(int id)
     }
     if (total == 0) total = audioTotal;
     for (int i = 0; i < videoCount; i++) snprintf(filter + strlen(filter), sizeof filter - strlen(filter), "[v%d]", i);
-    if (videoCount > 0) snprintf(filter + strlen(filter), sizeof filter - strlen(filter), "concat=n=%d:v=1:a=0[vout];", videoCount);
+    if (videoCount > 0) snprintf(filter + strlen(filter), sizeof filter - strlen(filter), "concat=n=%d:v=1:a=0[vout]%s", videoCount, audioCount > 0 ? ";" : "");
     for (int i = 0; i < audioCount; i++) snprintf(filter + strlen(filter), sizeof filter - strlen(filter), "[a%d]", i);
     if (audioCount > 0) snprintf(filter + strlen(filter), sizeof filter - strlen(filter), "concat=n=%d:v=0:a=1[aout]", audioCount);
     if (videoCount + audioCount == 0 || output[0] == 0) return -1;

@@ -11,12 +11,12 @@ namespace TalviTec.DorvaVik.Tests.ProjectData
 	internal static class TestMedia
 	{
 		/// <summary>
-		/// Writes a 2 s 160x120 mp4 with a test picture and a sine tone.
+		/// Writes a 2 s 160x120 movie (mp4 unless named otherwise) with a test picture and a 440 Hz tone.
 		/// </summary>
-		public static string MakeVideo(string folder)
+		public static string MakeVideo(string folder, string name = "clip.mp4")
 		{
 			Directory.CreateDirectory(folder);
-			string path = Path.Combine(folder, "clip.mp4");
+			string path = Path.Combine(folder, name);
 			var info = new ProcessStartInfo("ffmpeg",
 				"-v error -y -f lavfi -i testsrc=d=2:s=160x120:r=10 -f lavfi -i sine=d=2 -shortest \"" + path + "\"")
 			{ UseShellExecute = false };

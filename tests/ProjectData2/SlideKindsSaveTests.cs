@@ -1,9 +1,12 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using TalviTec.DorvaVik.Author.DafConvert.Ex;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
+using TalviTec.DorvaVik.Author.SettingsManager;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
@@ -20,7 +23,7 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 		}
 
 		[Fact]
-		public void JpegScreenCaptureAndUrlSlidesAreSavedReopenedAndSavedAgain()
+		public void JpegScreenCaptureAndUrlSlidesAreSavedReopenedSavedAgainAndExported()
 		{
 			var project = new VideoProject { Mode = VideoProjectMode.SlideVideo };
 			var processor = new UiCommandProcessor();
@@ -31,9 +34,12 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 				processor.Do(new AddSyncSlideUiCommand(project, new ISyncSlide[] {
 					new SyncSlide(SlidePageType.JpegImage, "jpeg", SlideFiles.MakeJpeg(_folder, "a.jpg")), new SyncSlide(SlidePageType.Url, "web", "http://localhost/") }), true);
 				Assert.True(completed.Wait(TimeSpan.FromSeconds(30)));
-				processor.Do(new AddSyncSlideUiCommand(project, new ISyncSlide[] { new SyncSlide(SlidePageType.Movie, "screen", TestMedia.MakeVideo(_folder)) }, "screen"), true);
+				processor.Do(new AddSyncSlideUiCommand(project, new ISyncSlide[] { new SyncSlide(SlidePageType.Movie, "screen", TestMedia.MakeVideo(_folder, "screen.wmv")) }, "screen"), true);
 				Assert.True(completed.Wait(TimeSpan.FromSeconds(30)));
 			}
+			// The lecture video that a DAF needs beside the slides.
+			project.SourceLayers.SetSource(project.SourceLayers.AddSourceLayer(false), 0, new SourceData
+				{ Path = TestMedia.MakeVideo(Path.Combine(_folder, "media")), FileName = "clip.mp4", Duration = 2000, HasAudio = true, HasVideo = true });
 			string work = Directory.CreateDirectory(Path.Combine(_folder, "work")).FullName;
 			string file = Path.Combine(_folder, "lecture.dapx");
 			ProjectStore.Save(project, ProjectStore.CreateFolder(work), file, work);
@@ -48,6 +54,24 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 			Assert.Equal(kinds, reopened.SyncData.Slides.Select(slide => slide.SlideType).ToArray());
 			Assert.Equal(kinds, reopened.SyncData.GetPagesSortedByOrder().Select(page => page.PageType).ToArray());
 			Assert.True(File.Exists(((IImgPage)reopened.SyncData.GetPagesSortedByOrder()[2]).LargeThumbnailPath));
+
+			// Exported as CreateDafAsync does: the recording becomes an mp4 in the DAF that keeps its sound.
+			AsyncCompletedEventArgs exported = null;
+			using (var done = new ManualResetEventSlim())
+			{
+				var export = new DafExport(work);
+				export.CreateCompleted += (sender, e) => { exported = e; done.Set(); };
+				export.CreateAsync(reopened, ProjectStore.CreateFolder(work), 0, null, new DepoSettings(), Path.Combine(_folder, "lecture.daf"));
+				Assert.True(done.Wait(TimeSpan.FromMinutes(2)));
+			}
+			Assert.Null(exported.Error);
+			string movie = Path.Combine(_folder, "screen.mp4");
+			using (var daf = new DafStream(Path.Combine(_folder, "lecture.daf"), true))
+			using (Stream copy = File.Create(movie))
+			{
+				daf.Read(daf.GetEntries().Single(e => e.EntryType == "web" && e.EntryName.EndsWith("_.mp4"))).CopyTo(copy);
+			}
+			Assert.Equal(440, (int)Math.Round(TestMedia.ToneAt(movie, 1) / 20.0) * 20);
 		}
 	}
 }

@@ -651,10 +651,9 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                                 List<VideoSrc> layerList = new List<VideoSrc>();
                                 layerList.Add(new VideoSrc { FilePath = sourceFilename, StartTime = 0, EndTime = duration, SourceStartTime = 0 });
                                 mcWrapper.SetVideoSource(layerList);
-                                // This condition needs audioCodecString to be null or empty, so
-                                // the audio track is added only when the media info reports an
-                                // empty codec string.
-                                if (mInfo.audioCodecString != "undefined" && string.IsNullOrEmpty(mInfo.audioCodecString))
+                                // The audio track is added only when the media info names its
+                                // codec (neither "undefined" nor empty).
+                                if (mInfo.audioCodecString != "undefined" && !string.IsNullOrEmpty(mInfo.audioCodecString))
                                 {
                                     List<AudioSrc> audioOutputSrcList = new List<AudioSrc>();
                                     audioOutputSrcList.Add(new AudioSrc { FilePath = sourceFilename, StartTime = 0, EndTime = duration, SourceStartTime = 0 }); //ダミーで音声のエンコードをかける

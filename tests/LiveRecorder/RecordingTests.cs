@@ -163,6 +163,9 @@ namespace TalviTec.DorvaVik.Tests.LiveRecorder
 			Assert.Equal(new[] { SlidePageType.JpegImage, SlidePageType.Url }, pages.Select(page => page.PageType).ToArray());
 			Assert.True(File.Exists(new Uri(((IImgPage)pages[0]).SmallThumbnailPath).LocalPath));
 			Assert.False(pages[1] is IImgPage);
+			// SlideViewControl's slide list: each slide's icon from its kind.
+			Assert.Equal(new[] { "/AuthorCommon;component/Contents/Slide_jpeg.png", "/AuthorCommon;component/Contents/slide_url.png" },
+				_project.SyncData.Slides.Select(slide => new SlideItem(0, (int)slide.SlideType, slide.Title, slide.CanDownload, slide).ImagePath));
 
 			var recordControl = new RecordControl(Path.Combine(_folder, "recorded.wmv"), false);
 			ShowPage(recordControl, pages[0]);

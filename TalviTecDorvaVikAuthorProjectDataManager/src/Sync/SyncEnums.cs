@@ -2,6 +2,7 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
 {
     /// <summary>
     /// スライド・ページの種類（スライドは取り込んだファイルの種類、ページは表示する内容の種類）
+    /// <para>値の順は LiveRecorder の SlideItem が読むアイコンの順（保存は名前）</para>
     /// </summary>
     public enum SlidePageType
     {
@@ -11,24 +12,24 @@ namespace TalviTec.DorvaVik.Author.ProjectDataManager
         PowerPoint,
 
         /// <summary>
-        /// 文書（PDF, DocuWorks）。ページは文書のページごとの画像
-        /// </summary>
-        Document,
-
-        /// <summary>
         /// 画像（JPEG, PNG）
         /// </summary>
         JpegImage,
 
         /// <summary>
-        /// 動画（画面キャプチャの録画も）
+        /// 文書（PDF, DocuWorks）。ページは文書のページごとの画像
         /// </summary>
-        Movie,
+        Document,
 
         /// <summary>
         /// Webページ
         /// </summary>
-        Url
+        Url,
+
+        /// <summary>
+        /// 動画（画面キャプチャの録画も）
+        /// </summary>
+        Movie
     }
 
     /// <summary>

@@ -109,7 +109,7 @@ namespace TalviTec.DorvaVik.Tests.Managers
 			string daf = Path.Combine(_folder, "lecture.daf");
 
 			// LiveMgr's CreateDafAsync: no soundless lead-in.
-			Assert.Null(Export(live, ProjectStore.CreateFolder(_work), null, daf).Error);
+			Assert.Null(Export(live, _work, ProjectStore.CreateFolder(_work), null, daf).Error);
 
 			using (DafStream stream = new DafStream(daf, true))
 			{
@@ -184,7 +184,7 @@ namespace TalviTec.DorvaVik.Tests.Managers
 			string projectFolder = ProjectStore.CreateFolder(_work);
 			string daf = Path.Combine(_folder, "lecture.daf");
 
-			AsyncCompletedEventArgs completed = Export(project, projectFolder, soundless, daf);
+			AsyncCompletedEventArgs completed = Export(project, _work, projectFolder, soundless, daf);
 
 			Assert.Null(completed.Error);
 			Assert.True(File.Exists(daf));
@@ -232,13 +232,13 @@ namespace TalviTec.DorvaVik.Tests.Managers
 			return project;
 		}
 
-		/// <summary>Runs the export as CreateDafAsync does and waits for its completion report.</summary>
-		private AsyncCompletedEventArgs Export(VideoProject project, string projectFolder, NarrationData soundless, string daf)
+		/// <summary>Runs the export as CreateDafAsync does, in the given work folder, and waits for its completion report.</summary>
+		internal static AsyncCompletedEventArgs Export(IProject project, string work, string projectFolder, NarrationData soundless, string daf)
 		{
 			AsyncCompletedEventArgs completed = null;
 			using (var done = new ManualResetEventSlim())
 			{
-				var export = new DafExport(_work);
+				var export = new DafExport(work);
 				export.CreateCompleted += (sender, e) => { completed = e; done.Set(); };
 				export.CreateAsync(project, projectFolder, 0, soundless, new DepoSettings(), daf);
 				Assert.True(done.Wait(TimeSpan.FromMinutes(2)));

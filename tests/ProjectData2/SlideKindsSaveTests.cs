@@ -1,13 +1,12 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using TalviTec.DorvaVik.Author.DafConvert.Ex;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
-using TalviTec.DorvaVik.Author.SettingsManager;
 using TalviTec.DorvaVik.Author.UiHelper;
+using TalviTec.DorvaVik.Tests.Managers;
 using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
@@ -56,15 +55,7 @@ namespace TalviTec.DorvaVik.Tests.ProjectData2
 			Assert.True(File.Exists(((IImgPage)reopened.SyncData.GetPagesSortedByOrder()[2]).LargeThumbnailPath));
 
 			// Exported as CreateDafAsync does: the recording becomes an mp4 in the DAF that keeps its sound.
-			AsyncCompletedEventArgs exported = null;
-			using (var done = new ManualResetEventSlim())
-			{
-				var export = new DafExport(work);
-				export.CreateCompleted += (sender, e) => { exported = e; done.Set(); };
-				export.CreateAsync(reopened, ProjectStore.CreateFolder(work), 0, null, new DepoSettings(), Path.Combine(_folder, "lecture.daf"));
-				Assert.True(done.Wait(TimeSpan.FromMinutes(2)));
-			}
-			Assert.Null(exported.Error);
+			Assert.Null(ManagerTests.Export(reopened, work, ProjectStore.CreateFolder(work), null, Path.Combine(_folder, "lecture.daf")).Error);
 			string movie = Path.Combine(_folder, "screen.mp4");
 			using (var daf = new DafStream(Path.Combine(_folder, "lecture.daf"), true))
 			using (Stream copy = File.Create(movie))

@@ -96,8 +96,11 @@ namespace TalviTec.DorvaVik.AuthorCommon.Model
         public static BitmapImage GetBitmapImageByIcon(Uri uri, int width)
         {
             // Width is in pixels. Decoding at a small width keeps icon loading cheap.
-            BitmapImage bitmapImage = new BitmapImage(uri);
+            BitmapImage bitmapImage = new BitmapImage();
+            bitmapImage.BeginInit();
+            bitmapImage.UriSource = uri;
             bitmapImage.DecodePixelWidth = width;
+            bitmapImage.EndInit();
             return bitmapImage;
         }
     }

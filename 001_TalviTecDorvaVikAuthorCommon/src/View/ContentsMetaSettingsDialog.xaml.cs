@@ -251,12 +251,12 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 		}
 
 		/// <summary>
-		/// This enables OK from the title alone; the other fields are checked when the watcher
-		/// raises its change event.
+		/// This enables OK only when all fields pass their checks; they are checked again when the
+		/// watcher raises its change event.
 		/// </summary>
 		private void txtTitle_Loaded(object sender, RoutedEventArgs e)
 		{
-			if (this.CheckTitle())
+			if (this.CheckAll())
 			{
 				this.btnOk.IsEnabled = true;
 			}
@@ -295,6 +295,7 @@ namespace TalviTec.DorvaVik.AuthorCommon.View
 			}
 			catch (MdApplicationException me)
 			{
+				this._canClose = false;
 				MessageBox.Show(me.Message, this._messageTitle,
 					MessageBoxButton.OK, MessageBoxImage.Hand);
 			}

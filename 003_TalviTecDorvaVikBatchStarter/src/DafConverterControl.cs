@@ -56,8 +56,13 @@ namespace TalviTec.DorvaVik.BatchStarter
                 // array from the last reset.
                 OnBatchConvertBegun();
                 _currentCsvParams = csvParams;
-                // An empty array fails here with an index error, because the first job is started
-                // without a length check.
+                // An empty array completes the batch at once, because there is no first job to start.
+                if (0 == _currentCsvParams.Length)
+                {
+                    OnBatchConvertCompleted();
+                    InitBatchVariables();
+                    return;
+                }
                 PreConvert();
             }
             else

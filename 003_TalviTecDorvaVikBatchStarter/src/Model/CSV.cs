@@ -32,8 +32,7 @@ namespace TalviTec.DorvaVik.BatchStarter.Model
                 if (lines[i].Trim().Length != 0)
                     csvParams.Add(ParseLine(lines[i], i + 1));
             }
-            // An empty list is refused here, because the batch starts its first job without a
-            // length check.
+            // An empty list is refused here with its own message.
             if (csvParams.Count == 0)
                 throw new MdParameterException(Resources.MSG_EX_NOTHING_RECORD);
             return csvParams.ToArray();

@@ -570,6 +570,7 @@ namespace TalviTec.DorvaVik.BatchStarter
             if (txtCSVFilePath.Text != null)
             {
                 string path = txtCSVFilePath.Text;
+                this._csvFilePath = path;
                 // Extensions are lowercased before the lookup because ExeBatchList holds only
                 // lowercase entries.
                 if (isFileExt((Path.GetExtension(path)).ToLower()))
@@ -652,7 +653,7 @@ namespace TalviTec.DorvaVik.BatchStarter
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.BeginInvoke(new ConvertProgressChangedEventHandler(this._dafConverterControl_BatchConvertBegun), this, e);
+                Dispatcher.BeginInvoke(new EventHandler(this._dafConverterControl_BatchConvertBegun), this, e);
                 return;
             }
 

@@ -204,15 +204,23 @@ namespace TalviTec.DorvaVik.Author.Ui.Logics
             this._project.VoiceImageData.CaptureImageImportProgressChanged -=
                 new CaptureImageImportProgressChangedEventHandler(this.VoiceImageData_CaptureImageImportProgressChanged);
 
-            // With no recorded failures the final state is completed and shows the last title; the
-            // completed event's own error is not checked.
-            if (_exceptions.Count == 0)
+            // With no recorded failures, no overall error and no cancellation the final state is
+            // completed and shows the last title.
+            if (_exceptions.Count == 0 && e.Error == null && !e.Cancelled)
             {
                 this._progressState = this.GetProgressState(this.GetLastFileTitle, true);
             }
             else
             {
                 string message = string.Empty;
+                if (e.Error != null)
+                {
+                    message += e.Error.Message + System.Environment.NewLine;
+                }
+                else if (e.Cancelled)
+                {
+                    message += new OperationCanceledException().Message + System.Environment.NewLine;
+                }
                 // One formatted line per failure, e.g. two failures give two lines each ending in
                 // a newline.
                 for (int index = 0; index < _exceptions.Count; index++)

@@ -120,9 +120,13 @@ namespace TalviTec.DorvaVik.Author.Ui.Logics
 
 			// Failures found during import only show up here at the end, as a single combined
 			// error.
-			if (_exceptions.Count == 0)
+			if (_exceptions.Count == 0 && e.Error == null && !e.Cancelled)
 			{
 				_progressState = GetProgressState(GetLastSlideTitle, true);
+			}
+			else if (_exceptions.Count == 0)
+			{
+				_progressState = new ProgressState(e.Error ?? new OperationCanceledException());
 			}
 			else
 			{

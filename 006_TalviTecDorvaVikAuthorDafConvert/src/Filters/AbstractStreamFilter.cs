@@ -93,9 +93,9 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters {
 
             MdMaterial material = new MdMaterial();
             material.MaterialType = (int)MaterialType.File;
-            // DataSize is taken from the sound file's duration, not from the stream file's
-            // duration.
-            material.DataSize = GetDuration(soundFile);
+            // DataSize is taken from the sound file's duration, or from the stream file's
+            // duration when no sound file is given.
+            material.DataSize = GetDuration(string.IsNullOrEmpty(soundFile) ? streamFile : soundFile);
             material.Sources = sources.ToArray();
             material.Mp4Status = (int)Mp4Status.Finish;
             return material;

@@ -263,7 +263,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                     while ((readSize = fileStream.Read(buffer, 0, buffer.Length)) > 0)
                     {
                         // The abort check comes between chunks, so a large file can be cancelled
-                        // partway; the abort exception is caught below.
+                        // partway; the abort exception is passed on below.
                         this.CheckAborted();
                         Logger.Debug("readSize     :" + readSize);
                         Logger.Debug("buffer.Length:" + buffer.Length);
@@ -273,9 +273,10 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
             }
             catch (Exception e)
             {
-                // Read and write errors, an abort included, are logged and swallowed, so the run
-                // goes on and the entry keeps the size recorded before.
+                // Read and write errors, an abort included, are logged and passed on, so the run
+                // stops and the archive is deleted.
                 Logger.Error(e);
+                throw;
             }
         }
 

@@ -123,7 +123,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
             Logger.Debug("ClusterFilter Abort()");
             // Stops the native job only while it reports processing, then marks this filter
             // aborted.
-            if (this._clusterCreate.GetStatus() == CLUSTER_CREATE_STATUS_PROCESSING)
+            if (this._clusterCreate != null && this._clusterCreate.GetStatus() == CLUSTER_CREATE_STATUS_PROCESSING)
             {
                 this._clusterCreate.Stop();
             }

@@ -78,6 +78,19 @@ namespace TalviTec.DorvaVik.Tests.BatchStarter
 			Assert.True(SpinWait.SpinUntil(() => !control.IsBusy, TimeSpan.FromSeconds(10)));
 		}
 
+		[Fact]
+		public void ProjectSavedWithoutOutputTypeAndMp4ConversionConvertsWithTheirDefaults()
+		{
+			string list = WriteList(Line("a", "1", ""));
+			DafConverterControl control = Control();
+
+			control.BeginBatchConvert(new CSV().Parse(list));
+
+			Assert.True(_ended.WaitOne(TimeSpan.FromMinutes(2)));
+			Assert.Equal(new[] { "begun", "started 1/1", "succeeded 1/1", "batch completed 1/1/1" }, _log);
+			Assert.True(File.Exists(Path.Combine(_folder, "a.daf")));
+		}
+
 		/// <summary>The control with every event written to the log; the batch's end sets _ended.</summary>
 		private DafConverterControl Control()
 		{
@@ -106,15 +119,16 @@ namespace TalviTec.DorvaVik.Tests.BatchStarter
 			return list;
 		}
 
-		/// <summary>A list line for a packed project named <paramref name="name"/>, convertible when dafCreatable is 1.</summary>
-		private string Line(string name, string dafCreatable)
+		/// <summary>A list line for a packed project named <paramref name="name"/>, convertible when dafCreatable is 1;
+		/// <paramref name="outputSettings"/> are the settings' outputType and mp4Conversion elements.</summary>
+		private string Line(string name, string dafCreatable, string outputSettings = "<outputType>0</outputType><mp4Conversion />")
 		{
 			string folder = Path.Combine(_folder, name);
 			Directory.CreateDirectory(Path.Combine(folder, "project"));
 			Directory.CreateDirectory(Path.Combine(folder, "sync"));
 			Directory.CreateDirectory(Path.Combine(folder, "timeindex"));
 			File.WriteAllText(Path.Combine(folder, "project", "project.xml"),
-				"<projectSettings><dafCreatable>" + dafCreatable + "</dafCreatable><sourceVideoPath /><outputType>0</outputType><mp4Conversion /></projectSettings>");
+				"<projectSettings><dafCreatable>" + dafCreatable + "</dafCreatable><sourceVideoPath />" + outputSettings + "</projectSettings>");
 			File.WriteAllText(Path.Combine(folder, "sync", "sync.xml"), "<sync><slides /><pages /><commands /></sync>", Encoding.Unicode);
 			File.WriteAllText(Path.Combine(folder, "timeindex", "timeindex.xml"), "<timeindex />", Encoding.Unicode);
 			string projectFile = Path.Combine(_folder, name + ".project");

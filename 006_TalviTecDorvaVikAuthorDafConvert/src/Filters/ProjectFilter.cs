@@ -61,8 +61,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                     }
                     //outputType取得
                     string outputType = GetoutputType(context.ProjectFolder);
-                    // Only empty element text reaches the default here. A missing element already
-                    // threw in GetProjectInfoParameter.
+                    // A missing element or empty element text reaches the default here.
                     if (string.IsNullOrEmpty(outputType))
                     {
                         //nullの場合はoutputTypeが無い（バージョンが古い等）デフォルト値を設定
@@ -234,13 +233,13 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
             xmlDocument.Load(projectInfoFile);
 
             XmlNode node = xmlDocument.SelectSingleNode(string.Format("/projectSettings/{0}", name));
-            // A missing element is always an error, never an empty result.
-            if (node == null)
+            // A missing element is an error, except for outputType and mp4Conversion, which return null.
+            if (node == null && name != "outputType" && name != "mp4Conversion")
             {
                 throw new DafConvertException(DafConvertResource.EX_INVALID_PROJECT_XML);
             }
 
-            return node.InnerText;
+            return node == null ? null : node.InnerText;
         }
     }
 }

@@ -247,7 +247,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert
             int test = NativeMethods.ShowError();
             Logger.Debug("CoInit:" + test);
 
-            if (ret >= 0)
+            if (ret < 0)
             {
                 return;
             }

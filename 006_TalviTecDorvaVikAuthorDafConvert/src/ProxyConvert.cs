@@ -292,13 +292,13 @@ namespace TalviTec.DorvaVik.Author.DafConvert
                 }
                 catch (Exception e)
                 {
-                    // Launch and wait failures are swallowed here; the finally block still turns
+                    // Launch and wait failures are logged and rethrown; the finally block still turns
                     // an abort or an error file into an exception.
                     Logger.Error("ProxyConvert.ExecuteAndWaitConvertProcess()", e);
 
-                    //Exception処理は行わない
+                    //例外を呼び出し元へ通知する
 
-                    return;
+                    throw new DafConvertException(e.Message, e);
                 }
                 finally
                 {
@@ -311,6 +311,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert
                     // rather than any error file.
                     if (_isAborted)
                     {
+                        _isAborted = false;
                         throw new DafConvertAbortException(DafConvertResource.EX_ABORT);
                     }
 

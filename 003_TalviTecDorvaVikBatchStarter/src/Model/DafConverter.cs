@@ -28,8 +28,7 @@ namespace TalviTec.DorvaVik.BatchStarter.Model
         /// <summary>コンバートを開始します。</summary>
         public void ConvertAsync(CsvParameter csvParameter)
         {
-            // A new ProxyConvert for each job, because one that was aborted refuses every later
-            // call.
+            // A new ProxyConvert for each job, disposed when the job ends.
             var convert = new ProxyConvert();
             _convert = convert;
             ThreadPool.QueueUserWorkItem(state =>

@@ -195,6 +195,8 @@ namespace TalviTec.DorvaVik.Author.DafConvert
         /// <param name="context">変換パラメータ</param>
         private void ExecutePipe(ConvertContext context)
         {
+            IsAborted = false;
+
             //フィルタ作成
             foreach (IConvertFilter filter in _filterFactory)
             {

@@ -70,7 +70,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.Model
                             {
                                 //minStartTimeの値が更新された時に以下の if 文を評価して値が誤って更新されないように対策しました
                                 if ( layer.LayerId != LayerId || time.InfoId != targetTime.InfoId ) {                                   
-                                    minStartTime = layer.SourceInfo.ValidateTimeInfoList[0].StartTime;
+                                    minStartTime = time.StartTime;
                                 }  
                             }
                         }

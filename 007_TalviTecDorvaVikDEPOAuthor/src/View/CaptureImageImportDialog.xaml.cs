@@ -203,12 +203,14 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 CaptureInfo addCap = new CaptureInfo();
                 addCap.Url = dialog.FileName;
 
-                // Only the first 127 characters of the path feed the title. For a 140-character
-                // path, the last 13 characters are dropped before the extension is stripped, so
-                // the title can lose its end, and an extension cut short can remain in it.
+                // The title is the file name without its extension, cut to at most 127 characters.
                 if (dialog.FileName.Length > 127)
                 {
-                    addCap.Title = System.IO.Path.GetFileNameWithoutExtension(dialog.FileName.Remove(127));
+                    addCap.Title = System.IO.Path.GetFileNameWithoutExtension(dialog.FileName);
+                    if (addCap.Title.Length > 127)
+                    {
+                        addCap.Title = addCap.Title.Remove(127);
+                    }
                 }
                 else
                 {
@@ -261,7 +263,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     // This uses the same 127-character title rule as the file picker.
                     if (data.Length > 127)
                     {
-                        addCap.Title = System.IO.Path.GetFileNameWithoutExtension(data.Remove(127));
+                        addCap.Title = System.IO.Path.GetFileNameWithoutExtension(data);
+                        if (addCap.Title.Length > 127)
+                        {
+                            addCap.Title = addCap.Title.Remove(127);
+                        }
                     }
                     else
                     {

@@ -48,6 +48,13 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 		{
 			if (disposing)
 			{
+				if (_project != null)
+				{
+					_project.VoiceImageData.CaptureUpdated -= VoiceImageData_CaptureUpdated;
+					_project.VoiceImageData.CaptureImageRemoved -= VoiceImageData_CaptureImageRemoved;
+					_project.VoiceImageData.CaptureImageImported -= VoiceImageData_CaptureImageImportCompleted;
+				}
+
 				_project = null;
 				_viewHandler = null;
 
@@ -74,8 +81,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 			_thumbControls = new Dictionary<int, CaptureImageListThumbnailChildren>();
 
 
-			// These project events are never removed in Dispose, so the project keeps this view
-			// reachable.
+			// These project events are removed again in Dispose.
 			_project.VoiceImageData.CaptureUpdated += VoiceImageData_CaptureUpdated;
 			_project.VoiceImageData.CaptureImageRemoved += VoiceImageData_CaptureImageRemoved;
 			_project.VoiceImageData.CaptureImageImported += VoiceImageData_CaptureImageImportCompleted;

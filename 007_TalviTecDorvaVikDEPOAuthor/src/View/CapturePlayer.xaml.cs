@@ -84,6 +84,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     this._dispatcherTimer = null;
                 }
 
+                this.ClearAudioControl();
+
                 // Unsubscribing from the project and the play control keeps them from holding this
                 // control alive or calling it after disposal.
                 this._project.SourceLayerStateUpdated -= this._project_SourceLayerStateUpdated;
@@ -217,6 +219,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             if (this._audioControls.ContainsKey(sourceLayerId))
             {
                 this._audioControls[sourceLayerId].Dispose();
+                this.gridMediaControl.Children.Remove(this._audioControls[sourceLayerId]);
                 this._audioControls[sourceLayerId] = null;
                 this._audioControls.Remove(sourceLayerId);
             }

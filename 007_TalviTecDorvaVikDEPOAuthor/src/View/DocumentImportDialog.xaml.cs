@@ -282,15 +282,15 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         /// <param name="e">EventArgsクラス</param>
         private void DocumentImportDialog_WatchControlChanged(object sender, EventArgs e)
         {
-            // OK starts disabled on every edit and is enabled again only when the text is not
-            // null.
+            // OK starts disabled on every edit and is enabled again only when the text names an
+            // existing file.
             btnOK.IsEnabled = false;
             if (txtFileSelect.Text != null)
             {
                 string text = txtFileSelect.Text;
                 try
                 {
-                    btnOK.IsEnabled = true;
+                    btnOK.IsEnabled = File.Exists(text);
                 }
                 catch (Framework.MdApplicationException)
                 {

@@ -423,6 +423,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 // 実行対象のコマンドがPageCommandでないなら、カレント実行対象同期コマンドが取得できているか確認する
                 if (info.Type != SyncCommandType.Page && _playControl.CurrentSyncCommand == null)
                 {
+                    _commandDoProcessing = false;
                     return;
                 }
 

@@ -140,7 +140,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 if (e.CurrentSyncCommand != null)
                 {
                     // 指定されたIDのページのインデックスを取得
-                    GetListViewIndex(e.CurrentSyncCommand.ReferencePageId);
+                    dgDetailList.SelectedIndex = GetListViewIndex(e.CurrentSyncCommand.ReferencePageId);
                 }
             }
         }

@@ -610,6 +610,12 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
                     return;　//音声が作成できない時はじく。
                 }
+
+                //音声が作成されなかった場合は保存しない
+                if (_isUpdate)
+                {
+                    return;
+                }
             }
 
             //変更

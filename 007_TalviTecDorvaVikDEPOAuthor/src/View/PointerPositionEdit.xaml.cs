@@ -136,6 +136,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         /// </summary>
         private void SyncData_SyncPageUpdated(object sender, SyncPageUpdatedEventArgs e)
         {
+            // The page content may have changed, so the thumbnail is loaded again.
+            this._loadingImagePageId = -1;
             ISyncCommand command = this._playControl.CurrentSyncCommand;
             this.SetSlideControl(command);
         }

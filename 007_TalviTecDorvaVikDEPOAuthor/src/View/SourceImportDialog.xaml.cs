@@ -62,6 +62,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
         protected int _usingAsync;
         private Bitmap _thumbnail = null;
         private BackgroundWorker _thumbBgWorker = null;
+        private string _pendingThumbFile = null;
 
         // Addin drag and drop
         private static string[] extVideoList = { ".mp4", ".wmv", ".3gp", ".mov"};
@@ -306,12 +307,17 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                             _thumbBgWorker.DoWork += new DoWorkEventHandler(_thumbBgWorker_DoWork);
                             _thumbBgWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_thumbBgWorker_RunWorkerCompleted);
                         }
-                        // When a thumbnail job is already running, no job is started for the newly
-                        // chosen file. The image area stays cleared until the running job
-                        // completes.
+                        // When a thumbnail job is already running, the newly chosen file is kept
+                        // and its job starts when the running job completes. The image area stays
+                        // cleared until then.
                         if (_thumbBgWorker.IsBusy == false)
                         {
+                            _pendingThumbFile = null;
                             _thumbBgWorker.RunWorkerAsync(file);
+                        }
+                        else
+                        {
+                            _pendingThumbFile = file;
                         }
                     }
                     catch (Exception exception)
@@ -371,6 +377,17 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             // A null result leaves imgThumbnail as it was, which is the cleared image set before
             // the worker was started.
             Bitmap image = (Bitmap)e.Result;
+            if (_pendingThumbFile != null)
+            {
+                string nextFile = _pendingThumbFile;
+                _pendingThumbFile = null;
+                if (image != null)
+                {
+                    image.Dispose();
+                }
+                _thumbBgWorker.RunWorkerAsync(nextFile);
+                return;
+            }
             if (image != null)
             {
                 _thumbnail = image;
@@ -409,12 +426,9 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
             Bitmap image = null;
             try
             {
-                // This loop repeats until the creator returns an image. An exception ends it and
-                // leaves the result null.
-                while (image == null)
-                {
-                    image = ThumbnailCreator.GetInstance().GetThumbnail((string)e.Argument, 0, null);
-                }
+                // The creator is asked once. A null return or an exception leaves the result
+                // null.
+                image = ThumbnailCreator.GetInstance().GetThumbnail((string)e.Argument, 0, null);
             }
             catch (Exception exception)
             {

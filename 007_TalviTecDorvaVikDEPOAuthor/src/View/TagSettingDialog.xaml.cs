@@ -373,6 +373,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
                 // targetCaptureCommand comes from the slide search above. Its ReferenceCaptureId
                 // and CommandId become the new tag's references.
+                if (targetCaptureCommand == null)
+                {
+                    return;
+                }
                 _command = GetAddCaptureCommand(targetCaptureCommand);
             }
             else

@@ -111,10 +111,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 
 			_checkEditControl = new CheckEditControl();
 			// Setting the text boxes raises their TextChanged handlers, which set UpdatesTime to
-			// true. In this edit-mode path nothing resets it afterwards, so the position is taken
-			// from the boxes.
+			// true. It is reset afterwards, so only a later edit makes the position come from the
+			// boxes.
 			SetValueTextTime(timeIndex.Position);
 			SetValueTextTitle(timeIndex.Title);
+			UpdatesTime = false;
 
 			// IndexTime holds the untruncated original position, which is reused when the time is
 			// left unchanged.
@@ -124,8 +125,8 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 			// handler.
 			_checkEditControl.WatchControlChanged += NewTimeIndexSettingDialog_WatchControlChanged;
 
-			// In edit mode the range check (CheckTimeAll) is not part of enabling OK; the duration
-			// check in btnOK_Click still applies.
+			// When the dialog opens in edit mode, the range check (CheckTimeAll) is not part of the
+			// initial enabling of OK; the duration check in btnOK_Click still applies.
 			bool isEnable = CheckAllTimeInput() &&
 							CheckTimeNumeric(txtHour) &&
 							CheckTimeNumeric(txtMinute) &&
@@ -194,6 +195,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
 							CheckTimeNumeric(txtMinute) &&
 							CheckTimeNumeric(txtSecond) &&
 							CheckTimeNumeric(txtMillSecond) &&
+							CheckTimeAll() &&
 							CheckTitle();
 			btnOK.IsEnabled = isEnable;
 		}

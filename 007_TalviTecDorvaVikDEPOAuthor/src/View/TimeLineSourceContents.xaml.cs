@@ -327,11 +327,12 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 return;
             }
             SetSourceLayer(e.SourceLayer);
-            // The block must already exist for e.Info.InfoId; otherwise the indexer throws. Only
-            // the left edge is set here, and the width is not recomputed.
+            // The block must already exist for e.Info.InfoId; otherwise the indexer throws. The
+            // left edge and the width are both set here.
             TimeLineSourceBlock block = _sourceBlocks[e.Info.InfoId];
             block.SetValidateTimeInfo(e.Info);
             Canvas.SetLeft(block, _scale.CalculatePixel(e.Info.StartTime));
+            block.Width = _scale.CalculatePixel(e.Info.Duration);
 
             //　トリム変更時にスライダーバーが飛ぶのに対応
             _viewHandler.SetSelectedItem(e.Info);
@@ -666,6 +667,7 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 Point pt = e.GetPosition(canvasLine);
                 double posX = pt.X - _dragOffset.X;
                 // Canvasからはみ出す方向はずらさない
+                block.GetValidateTimeInfo().UpdateStartTime = 0;
                 if (posX <= 0)
                 {
                     Canvas.SetLeft(block, 0);

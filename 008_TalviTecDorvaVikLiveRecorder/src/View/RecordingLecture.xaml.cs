@@ -746,7 +746,7 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
 
             // 非表示
             this.EfectGridRow.Height = new GridLength(
-                this.EfectGridRow.Height.Value - 160);
+                Math.Max(this.EfectGridRow.Height.Value - 160, PANELCONTROLEMAIN_BASE_HEIGHT_MIN));
         }
         #endregion
 

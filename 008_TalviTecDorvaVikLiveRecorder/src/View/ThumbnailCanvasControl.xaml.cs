@@ -95,13 +95,12 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
         private void SelectedImage(int num)
         {
             //現在の選択が同じなら何もしない
-            if (nowImageNunm == num)
+            if (_pageCtl != null && _pageCtl.CurrentPage != null && _pageCtl.CurrentPage.PageId == num)
             {
                 return;
             }
-            // nowImageNunm starts at 0, so a first selection whose page ID is 0 is ignored as
-            // "already selected"; it only tracks the last ID passed in, not the page set by other
-            // means.
+            // The check above compares with the page actually shown by the PageControl;
+            // nowImageNunm only records the last ID passed in.
             nowImageNunm = num;
             //----------
             //選択されたページを通知する

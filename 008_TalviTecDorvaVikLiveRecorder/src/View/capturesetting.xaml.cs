@@ -293,14 +293,15 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
                 // No is also the default button, so pressing Enter skips the test recording.
                 return;
             }
+            string filePath = null;
+            ICaptureEncoder captureEncoder = null;
             try
             {
                 // The path is made before the encoder, because a new encoder is given the file it
                 // writes.
-                string filePath = GetTempWMVFilePath();
+                filePath = GetTempWMVFilePath();
 
                 // キャプチャエンコーダを生成
-                ICaptureEncoder captureEncoder;
                 if (_captureEncoder == null)
                 {
                     // ビデオデバイス
@@ -344,6 +345,7 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
                     {
                         // リソースの解放に失敗してもエラーにしない
                     }
+                    captureEncoder = null;
                 }
 
                 // ムービーを再生
@@ -354,6 +356,29 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
             }
             catch (Exception exception)
             {
+                if (_captureEncoder == null && captureEncoder != null)
+                {
+                    try
+                    {
+                        captureEncoder.Dispose();
+                    }
+                    catch
+                    {
+                        // リソースの解放に失敗してもエラーにしない
+                    }
+                }
+                if (filePath != null)
+                {
+                    try
+                    {
+                        File.Delete(filePath);
+                    }
+                    catch
+                    {
+                        // 一時ファイルの削除に失敗してもエラーにしない
+                    }
+                }
+
                 // Any failure in creating, recording, merging, playing or deleting is reported
                 // here, and the dialog stays open.
                 MessageBox.Show(

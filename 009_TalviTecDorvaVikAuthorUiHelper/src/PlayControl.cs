@@ -756,8 +756,8 @@ namespace TalviTec.DorvaVik.Author.UiHelper
         /// <param name="e">Event arguments</param>
         private void VoiceImageData_CaptureCommandCleared(object sender, EventArgs e)
         {
-            // Removal and clearing only refresh the cached arrays and raise no current-item
-            // events, unlike a state update.
+            // Removal and clearing refresh the cached arrays and raise current-item events, but
+            // do not reset durations as a state update does.
             CaptureCommandEvent();
         }
 
@@ -792,8 +792,14 @@ namespace TalviTec.DorvaVik.Author.UiHelper
         /// <summary>Event wrapper for capture command state update</summary>
         private void CaptureCommandEvent()
         {
+            ICaptureCommand oldCurrentCaptureCommand = this.CurrentCaptureCommand;
+            VoiceImagePointer oldCurrentVoiceImagePointer = this.CurrentVoiceImagePointer;
             this.CaptureCommands = _project.VoiceImageData.GetCaptureCommandList().ToArray();
             this.VoiceImagePointers = _project.VoiceImageData.GetVoiceImagePointerList().ToArray();
+            ICaptureCommand newCurrentCaptureCommand = this.CurrentCaptureCommand;
+            VoiceImagePointer newCurrentVoiceImagePointer = this.CurrentVoiceImagePointer;
+            ExecuteCurrentCaptureCommandChanged(oldCurrentCaptureCommand, newCurrentCaptureCommand);
+            ExecuteCurrentVoiceImagePointerChanged(oldCurrentVoiceImagePointer, newCurrentVoiceImagePointer);
         }
 
 

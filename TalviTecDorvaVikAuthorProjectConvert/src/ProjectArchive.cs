@@ -42,6 +42,7 @@ namespace TalviTec.DorvaVik.Author.ProjectConvert
 
         public void Pack(string projectFolder, string projectFile)
         {
+            _isAborted = false;
             using (ZipArchive archive = new ZipArchive(new FileStream(projectFile, FileMode.Create), ZipArchiveMode.Create))
             {
                 // Folders are stored too, so empty folders of the project survive a save.

@@ -199,6 +199,31 @@ namespace TalviTec.DorvaVik.Tests.Managers
 		}
 
 		[Fact]
+		public void ExportAfterAnExportAbortedWhileTheConverterRunsCompletes()
+		{
+			// The author keeps one DafExport, so the export after a cancelled one runs on the same converter.
+			VideoProject project = MakeProject(0);
+			string work = Directory.CreateDirectory(Path.Combine(_folder, "export")).FullName;
+			string daf = Path.Combine(_folder, "lecture.daf");
+			var export = new DafExport(work);
+			AsyncCompletedEventArgs completed = null;
+			var done = new AutoResetEvent(false);
+			export.CreateCompleted += (sender, e) => { completed = e; done.Set(); };
+
+			export.CreateAsync(project, ProjectStore.CreateFolder(_work), 0, null, new DepoSettings(), daf);
+			// The converter runs once its temporary folder holds the extracted project.
+			Assert.True(SpinWait.SpinUntil(() => Directory.GetDirectories(work).Any(temp => Directory.GetDirectories(temp).Length > 0), TimeSpan.FromMinutes(1)));
+			export.Abort();
+			Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)));
+			Assert.IsType<DafConvertAbortException>(completed.Error);
+
+			export.CreateAsync(project, ProjectStore.CreateFolder(_work), 0, null, new DepoSettings(), daf);
+			Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)));
+			Assert.Null(completed.Error);
+			Assert.True(File.Exists(daf));
+		}
+
+		[Fact]
 		public void NarrationTextBecomesAWaveWhoseHeaderGivesItsLength()
 		{
 			var voice = new NarrationVoice();

@@ -10,7 +10,7 @@ using TalviTec.DorvaVik.Author.Ui.Logics;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.LiveRecorder.Model;
 using TalviTec.DorvaVik.LiveRecorder.ViewModel;
-using TalviTec.DorvaVik.Tests.ProjectData2;
+using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.LiveRecorder

@@ -15,7 +15,6 @@ using TalviTec.DorvaVik.Author.ProjectManager;
 using TalviTec.DorvaVik.Author.SettingsManager;
 using TalviTec.DorvaVik.Server;
 using TalviTec.DorvaVik.Tests.ProjectData;
-using TalviTec.DorvaVik.Tests.ProjectData2;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.Managers

@@ -5,7 +5,7 @@ using System.Threading;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.Ui.Logics;
 using TalviTec.DorvaVik.Author.UiHelper;
-using TalviTec.DorvaVik.Tests.ProjectData2;
+using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.UiHelper

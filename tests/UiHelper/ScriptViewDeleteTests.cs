@@ -4,7 +4,7 @@ using System.Linq;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.DEPOAuthor.ViewModel;
-using TalviTec.DorvaVik.Tests.ProjectData2;
+using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.UiHelper

@@ -4,10 +4,9 @@ using System.IO;
 using System.Linq;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Framework;
-using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
-namespace TalviTec.DorvaVik.Tests.ProjectData2
+namespace TalviTec.DorvaVik.Tests.ProjectData
 {
 	public class SyncDataTests : IDisposable
 	{

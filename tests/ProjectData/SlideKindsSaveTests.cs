@@ -7,10 +7,9 @@ using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Author.ProjectManager;
 using TalviTec.DorvaVik.Author.UiHelper;
 using TalviTec.DorvaVik.Tests.Managers;
-using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
-namespace TalviTec.DorvaVik.Tests.ProjectData2
+namespace TalviTec.DorvaVik.Tests.ProjectData
 {
 	public class SlideKindsSaveTests : IDisposable
 	{

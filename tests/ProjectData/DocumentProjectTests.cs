@@ -3,7 +3,7 @@ using System.IO;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using Xunit;
 
-namespace TalviTec.DorvaVik.Tests.ProjectData2
+namespace TalviTec.DorvaVik.Tests.ProjectData
 {
 	public class DocumentProjectTests : IDisposable
 	{

@@ -6,7 +6,7 @@ using TalviTec.DorvaVik.Author.ProjectDataManager;
 using TalviTec.DorvaVik.Framework;
 using Xunit;
 
-namespace TalviTec.DorvaVik.Tests.ProjectData2
+namespace TalviTec.DorvaVik.Tests.ProjectData
 {
 	public class VoiceImageDataTests : IDisposable
 	{

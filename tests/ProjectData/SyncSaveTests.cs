@@ -4,7 +4,7 @@ using System.Linq;
 using TalviTec.DorvaVik.Author.ProjectDataManager;
 using Xunit;
 
-namespace TalviTec.DorvaVik.Tests.ProjectData2
+namespace TalviTec.DorvaVik.Tests.ProjectData
 {
 	public class SyncSaveTests : IDisposable
 	{

@@ -7,7 +7,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 
-namespace TalviTec.DorvaVik.Tests.ProjectData2
+namespace TalviTec.DorvaVik.Tests.ProjectData
 {
 	/// <summary>
 	/// Slide files made by the tests, and a wait for the model's asynchronous imports.

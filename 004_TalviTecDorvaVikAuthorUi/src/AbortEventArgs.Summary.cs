@@ -5,7 +5,7 @@ namespace TalviTec.DorvaVik.Author.Ui
 	/// <summary>
 	/// 処理の中止イベントのイベントデータを提供します。
 	/// </summary>
-	public class AbortEventArgs : EventArgs
+	public partial class AbortEventArgs : EventArgs
 	{
 	}
 }

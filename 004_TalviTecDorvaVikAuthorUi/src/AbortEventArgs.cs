@@ -5,7 +5,7 @@ namespace TalviTec.DorvaVik.Author.Ui
     /// <summary>
     /// 中止時カスタムイベントの引数
     /// </summary>
-    public class AbortEventArgs : EventArgs
+    public partial class AbortEventArgs : EventArgs
     {
         /// <summary>
         /// 中止フラグ

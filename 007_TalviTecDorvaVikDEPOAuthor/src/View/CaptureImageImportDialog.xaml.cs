@@ -204,17 +204,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                 addCap.Url = dialog.FileName;
 
                 // The title is the file name without its extension, cut to at most 127 characters.
-                if (dialog.FileName.Length > 127)
+                addCap.Title = System.IO.Path.GetFileNameWithoutExtension(dialog.FileName);
+                if (addCap.Title.Length > 127)
                 {
-                    addCap.Title = System.IO.Path.GetFileNameWithoutExtension(dialog.FileName);
-                    if (addCap.Title.Length > 127)
-                    {
-                        addCap.Title = addCap.Title.Remove(127);
-                    }
-                }
-                else
-                {
-                    addCap.Title = System.IO.Path.GetFileNameWithoutExtension(dialog.FileName);
+                    addCap.Title = addCap.Title.Remove(127);
                 }
 
                 // The picker returns one file. Nothing here blocks a duplicate path, and Add is
@@ -261,17 +254,10 @@ namespace TalviTec.DorvaVik.DEPOAuthor.View
                     addCap.Url = data;
 
                     // This uses the same 127-character title rule as the file picker.
-                    if (data.Length > 127)
+                    addCap.Title = System.IO.Path.GetFileNameWithoutExtension(data);
+                    if (addCap.Title.Length > 127)
                     {
-                        addCap.Title = System.IO.Path.GetFileNameWithoutExtension(data);
-                        if (addCap.Title.Length > 127)
-                        {
-                            addCap.Title = addCap.Title.Remove(127);
-                        }
-                    }
-                    else
-                    {
-                        addCap.Title = System.IO.Path.GetFileNameWithoutExtension(data);
+                        addCap.Title = addCap.Title.Remove(127);
                     }
 
                     this.AddCaptureList(addCap);

@@ -13,7 +13,6 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
     {
         PageControl _pageCtl;
         ISyncPage[] _pages;
-        int nowImageNunm;
 
         public ThumbnailCanvasControl()
         {
@@ -99,9 +98,6 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
             {
                 return;
             }
-            // The check above compares with the page actually shown by the PageControl;
-            // nowImageNunm only records the last ID passed in.
-            nowImageNunm = num;
             //----------
             //選択されたページを通知する
             if (ChangeImage != null)

@@ -134,15 +134,18 @@ namespace TalviTec.DorvaVik.BatchStarter
 				}
 
 				// WaitOne(0) succeeds only if this thread can own the mutex, so ReleaseMutex is
-				// never reached for one held by the companion tool, which would throw.
+				// never reached for one held by the companion tool, which would throw. On this
+				// thread it adds a second count to the one taken at startup, so both are released.
 				if (_mutexDa != null && _mutexDa.WaitOne(0, false))
 				{
+					_mutexDa.ReleaseMutex();
 					_mutexDa.ReleaseMutex();
 					_mutexDa.Close();
 				}
 
 				if (_mutexLr != null && _mutexLr.WaitOne(0, false))
 				{
+					_mutexLr.ReleaseMutex();
 					_mutexLr.ReleaseMutex();
 					_mutexLr.Close();
 				}

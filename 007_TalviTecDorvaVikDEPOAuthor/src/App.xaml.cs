@@ -142,9 +142,11 @@ namespace TalviTec.DorvaVik.DEPOAuthor
                 if (mutexExclude != null)
                 {
                     // The mutex is released only after WaitOne succeeds, so ReleaseMutex is never
-                    // called without ownership.
+                    // called without ownership. WaitOne adds a second count to the one taken at
+                    // startup, so both are released.
                     if (mutexExclude.WaitOne(0, false))
                     {
+                        mutexExclude.ReleaseMutex();
                         mutexExclude.ReleaseMutex();
                         mutexExclude.Close();
                     }

@@ -137,8 +137,10 @@ namespace TalviTec.DorvaVik.LiveRecorder
                     this.mutexDuplex.Close();
                 }
 
+                // WaitOne adds a second count to the one taken at startup, so both are released.
                 if (this.mutexExclude != null && this.mutexExclude.WaitOne(0, false))
                 {
+                    this.mutexExclude.ReleaseMutex();
                     this.mutexExclude.ReleaseMutex();
                     this.mutexExclude.Close();
                 }

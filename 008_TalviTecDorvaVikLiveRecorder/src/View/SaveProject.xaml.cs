@@ -95,10 +95,6 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
                 return;
             }
 
-            // Recorded before the progress dialog runs; null when the video path was locked, so an
-            // overwrite save clears any pending video.
-            _projectRecordState.SourceVideo = insertVideoInfo;
-
             // 名前を付けて保存が有効場合は、プロジェクト動画を更新する
             // ※ プロジェクトファイル動画の登録処理を実行する
             var convertDialog = new ProcessStatusDisplayDialog(saveState, Properties.Resources.TITLE_MAIN)
@@ -111,6 +107,10 @@ namespace TalviTec.DorvaVik.LiveRecorder.View
             var result = convertDialog.ShowDialog();
             if (result.Value)
             {
+                // Recorded only once the save succeeded; null when the video path was locked, so an
+                // overwrite save clears any pending video.
+                _projectRecordState.SourceVideo = insertVideoInfo;
+
                 // 動画の処理がOKの場合、動画の保存先フォルダを更新する
                 if (gridVideoPath.IsEnabled)
                 {

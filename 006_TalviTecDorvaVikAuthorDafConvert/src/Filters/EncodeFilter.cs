@@ -577,24 +577,30 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                 // the completed or the error event has fired.
                 using (ManualResetEventSlim signal = new ManualResetEventSlim(false))
                 {
+                    bool isFailed = false;
                     _mfConvert.EncodeErrorEvent += (exception) =>
                     {
                         Logger.Error("EncodeWmv Error:" + exception.ToString());
+                        // The failure is only noted here. The converting thread throws it once the
+                        // wait is released, so it reaches Encode's try block, not the event thread.
+                        isFailed = true;
                         signal.Set();
-                        // This exception is raised inside the encoder's event thread after the
-                        // wait has already been released, so it does not reach Encode's try block
-                        // from here.
-                        throw new DafConvertException(string.Format(DafConvertResource.EX_ENCODE, "wmv変換に失敗"));
                     };
                     _mfConvert.EncodeCompletedEvent += (sender, args) =>
                     {
                         Logger.Debug("EncodeWmv Complite");
-                        signal.Set();
+                        // Unhooked before the signal, while _mfConvert is not yet disposed and
+                        // cleared by the finally below.
                         _mfConvert.EncodeProgressEvent -= new MfEncodeProgressHandler(WmvEncodeProgressEvent);
+                        signal.Set();
                     };
 
                     _mfConvert.MfEncode(duration, new Size(TEMP_WMV_WIDTH, TEMP_WMV_HEIGHT), outputFileName, context.WmvFile);
                     signal.Wait();
+                    if (isFailed)
+                    {
+                        throw new DafConvertException(string.Format(DafConvertResource.EX_ENCODE, "wmv変換に失敗"));
+                    }
                 }
             }
             catch (COMException ex)

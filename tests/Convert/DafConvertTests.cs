@@ -2,9 +2,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using TalviTec.DorvaVik.Author.DafConvert;
 using TalviTec.DorvaVik.Author.DafConvert.Ex;
+using TalviTec.DorvaVik.Author.ProjectConvert;
 using TalviTec.DorvaVik.Server;
+using TalviTec.DorvaVik.Tests.ProjectData;
 using Xunit;
 
 namespace TalviTec.DorvaVik.Tests.Convert
@@ -64,6 +67,42 @@ namespace TalviTec.DorvaVik.Tests.Convert
 				Assert.Contains("この映像ソースは取り込みができません", error.Message);
 			}
 			Assert.False(File.Exists(daf));
+		}
+
+		[Fact]
+		public void ProjectModeGivesEachMovieSlideItsOwnClipAndPointsItsUrlAtIt()
+		{
+			// Two wmv slides share a folder, and a third stands at the top of web/sync.
+			string folder = Path.Combine(_folder, "project");
+			Directory.CreateDirectory(Path.Combine(folder, "project"));
+			File.WriteAllText(Path.Combine(folder, "project", "project.xml"), "<projectSettings><dafCreatable>1</dafCreatable><sourceVideoPath>"
+				+ TestMedia.MakeVideo(_folder) + "</sourceVideoPath><outputType>0</outputType><mp4Conversion /></projectSettings>");
+			string[] urls = { "1/a.wmv", "1/b.wmv", "c.wmv" };
+			string slides = string.Empty;
+			for (int i = 0; i < urls.Length; i++)
+			{
+				TestMedia.MakeVideo(Path.GetDirectoryName(Path.Combine(folder, "web", "sync", urls[i])), Path.GetFileName(urls[i]));
+				slides += "<slide><slideId>" + (i + 1) + "</slideId><typeId>4</typeId><url>" + urls[i] + "</url></slide>";
+			}
+			Directory.CreateDirectory(Path.Combine(folder, "sync"));
+			File.WriteAllText(Path.Combine(folder, "sync", "sync.xml"), "<sync><slides>" + slides + "</slides><pages /><commands /></sync>", Encoding.Unicode);
+			string projectFile = Path.Combine(_folder, "sample.project");
+			new ProjectArchive(_folder).Pack(folder, projectFile);
+			string daf = Path.Combine(_folder, "sample.daf");
+
+			using (ProxyConvert convert = new ProxyConvert())
+			{
+				convert.CreateDafFromProject(daf, Path.Combine(_folder, "work"), Parameter(), projectFile);
+			}
+
+			using (DafStream stream = new DafStream(daf, true))
+			{
+				SyncOption sync = new SyncOption();
+				sync.Parse(stream.ReadByString(new DafEntry { EntryType = "sync", EntryName = "sync.xml" }));
+				string[] clips = sync.Slides.Select(slide => slide.URL).ToArray();
+				Assert.Equal(new[] { "1/a.wmv_.mp4", "1/b.wmv_.mp4", "c.wmv_.mp4" }, clips);
+				Assert.All(clips, clip => Assert.Single(stream.GetEntries(), e => e.EntryType == "web" && e.EntryName.Replace('\\', '/') == clip));
+			}
 		}
 
 		private ConvertParameter Parameter()

@@ -667,10 +667,10 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                                 }
                                 Logger.Debug("資料動画OutputDuration:" + duration);
                                 SetVideoConcatParam(context, mcWrapper, 0, 0, 0);
-                                // Every converted slide writes to "_.mp4" in its own folder, so
-                                // two non-MP4 slides in the same folder would end up with the same
-                                // output file.
-                                string outputFilename = Path.Combine(Path.GetDirectoryName(sourceFilename), "_.mp4");
+                                // Each converted slide writes beside its source, to the source's
+                                // name followed by "_.mp4", so two non-MP4 slides in the same
+                                // folder keep their own output files.
+                                string outputFilename = Path.Combine(Path.GetDirectoryName(sourceFilename), Path.GetFileName(sourceFilename) + "_.mp4");
                                 mcWrapper.SetOutputFile(outputFilename);  //出力用のファイルネームが通常のファイルと被ることは無い。
 
                                 MediaConcatDllWrapper.CallbackDelegate functionCallback = new MediaConcatDllWrapper.CallbackDelegate(OnCallback);
@@ -683,8 +683,10 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
 
                                 functionCallback = null;
                                 // The URL is rebuilt with "/" so it points at the new clip, e.g.
-                                // "clips\a.wmv" becomes "clips/_.mp4".
-                                slide.URL = Path.GetDirectoryName(slide.URL) + "/" + Path.GetFileName(outputFilename);
+                                // "clips\a.wmv" becomes "clips/a.wmv_.mp4", and "a.wmv" becomes
+                                // "a.wmv_.mp4".
+                                string urlFolder = Path.GetDirectoryName(slide.URL);
+                                slide.URL = (urlFolder.Length == 0 ? string.Empty : urlFolder + "/") + Path.GetFileName(outputFilename);
                             }
                         }
                     }

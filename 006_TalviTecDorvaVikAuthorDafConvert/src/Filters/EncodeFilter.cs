@@ -670,7 +670,7 @@ namespace TalviTec.DorvaVik.Author.DafConvert.Filters
                                 // Each converted slide writes beside its source, to the source's
                                 // name followed by "_.mp4", so two non-MP4 slides in the same
                                 // folder keep their own output files.
-                                string outputFilename = Path.Combine(Path.GetDirectoryName(sourceFilename), Path.GetFileName(sourceFilename) + "_.mp4");
+                                string outputFilename = sourceFilename + "_.mp4";
                                 mcWrapper.SetOutputFile(outputFilename);  //出力用のファイルネームが通常のファイルと被ることは無い。
 
                                 MediaConcatDllWrapper.CallbackDelegate functionCallback = new MediaConcatDllWrapper.CallbackDelegate(OnCallback);
